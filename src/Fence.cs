@@ -1,0 +1,19 @@
+using Invector;
+using UnityEngine;
+
+/// <summary>
+/// Redirects every AI standing in the trigger toward target.
+/// </summary>
+public class Fence : MonoBehaviour {
+  public Transform target;
+
+  private void OnTriggerStay(Collider collider)
+  {
+    if(collider)
+    {
+      // Assumes every collider that reaches this trigger has v_AIController. Anything else would
+      // throw.
+      collider.GetComponent<v_AIController>().target = target;
+    }
+  }
+}
