@@ -95,6 +95,7 @@ public class GameStatistics : MonoBehaviour
         OnLeaderboardFindResultCallResult = CallResult<LeaderboardFindResult_t>.Create(OnLeaderboardFindResult);
 
         OnLeaderboardScoresDownloadedCallResult = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoresDownloaded);
+        OnLeaderboardScoreUploadedCallResult = CallResult<LeaderboardScoreUploaded_t>.Create(OnLeaderboardScoreUploaded);
 
     }
 
@@ -325,9 +326,9 @@ public class GameStatistics : MonoBehaviour
         if (m_SteamLeaderboard.m_SteamLeaderboard != 0)
         {
             Debug.Log("Значение выгружено в лидер боард");
-            // Only submits the score; OnLeaderboardScoreUploaded is never registered with this
-            // call, so the entry count and rank are not refreshed from here.
+            // OnLeaderboardScoreUploaded then refreshes the entry count and rank.
             SteamAPICall_t handle = SteamUserStats.UploadLeaderboardScore(m_SteamLeaderboard, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodForceUpdate, instance.GetTotalSurvivalScore(), null, 0);
+            OnLeaderboardScoreUploadedCallResult.Set(handle);
         }
     }
 

@@ -6,16 +6,6 @@ using InControl;
 using Lean.Localization;
 
 
-[System.Serializable]
-public class KeyImage
-{
-	
-	public string actionName;
-	public string keyName;
-	public string keyNameShow;
-
-}
-
 public class KeyBindField : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler
 {
 	public Text actionNameTextField;
@@ -26,7 +16,6 @@ public class KeyBindField : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 	public Image backgroundImage;
 	public Sprite backgroundActiveImage;
 	public Sprite backgroundInActiveImage;
-	public List<KeyImage> keyImages = new List<KeyImage> ();
 
 	void Start () 
 	{

@@ -31,7 +31,7 @@ public class MeleeDamagedEnemyPart : MonoBehaviour {
 		// Enables only the first inactive decal; once all are active further hits show nothing
 		// new.
 		foreach (var item in decalCutBody) {
-			if (!item.GetActive())
+			if (!item.activeInHierarchy)
 			{
 				item.SetActive(true);
 				return;

@@ -44,7 +44,7 @@ public class OpenMainMenu : Pause
         {
             // Opening disables waves, rolling and shooting, unlocks the cursor and pauses sounds
             // before the fade.
-            if (openMainMenu.GetButtonDown() && mainMenu.GetActive() == false)
+            if (openMainMenu.GetButtonDown() && mainMenu.activeInHierarchy == false)
             {
                 SoundManager.instance.Pause(true);
                 waveController.enabled = false;
@@ -60,7 +60,7 @@ public class OpenMainMenu : Pause
                 Cursor.visible = true;
                 FadeOtherMenus(true);
             }
-            else if (openMainMenu.GetButtonDown() && mainMenu.GetActive() == true)
+            else if (openMainMenu.GetButtonDown() && mainMenu.activeInHierarchy == true)
             {
                 CloseMainMenu();
             }

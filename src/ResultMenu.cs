@@ -30,12 +30,12 @@ public class ResultMenu : MonoBehaviour
     void Update()
     {
         // Restart and main menu only respond while the details tab content is shown.
-        if (resetLevel.GetButtonDown() && detailsTab.content.gameObject.GetActive())
+        if (resetLevel.GetButtonDown() && detailsTab.content.gameObject.activeInHierarchy)
         {
             resetGameEvent.Invoke();
         }
 
-        if (loadMainMenu.GetButtonDown() && detailsTab.content.gameObject.GetActive())
+        if (loadMainMenu.GetButtonDown() && detailsTab.content.gameObject.activeInHierarchy)
         {
             loadMainMenuEvent.Invoke();
         }

@@ -307,7 +307,7 @@ public class SaveManager : MonoBehaviour
             }
         }
 
-        foreach (ItemManager.ItemReference itemReference in player.GetComponent<ItemManager.vItemManager>().startItems)
+        foreach (Invector.ItemManager.ItemReference itemReference in player.GetComponent<Invector.ItemManager.vItemManager>().startItems)
         {
             // Only the saved current weapon is auto-equipped; every other start item has autoEquip
             // cleared.
@@ -323,7 +323,7 @@ public class SaveManager : MonoBehaviour
             {
                 if(WeaponsManager.instance.weapons.Find(x => x.weaponId == 26).bought)
                 {
-                    foreach (ItemManager.vItemAttribute attribute in itemReference.attributes)
+                    foreach (Invector.ItemManager.vItemAttribute attribute in itemReference.attributes)
                     {
                         attribute.value = 0;
                     }

@@ -57,6 +57,10 @@ public class Sound : MonoBehaviour {
 		}
 	}
 	
+	public void Spawn(Vector3 position) {
+		Instantiate(gameObject, position, transform.rotation);
+	}
+
 	IEnumerator DestroySound() {
 		yield return new WaitForSeconds(time);
 		Destroy(gameObject);

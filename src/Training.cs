@@ -13,7 +13,7 @@ public class Training : MonoBehaviour
 
 	public void ShowStoreOpen()
 	{
-		if (gameObject.GetActive ()) 
+		if (gameObject.activeInHierarchy) 
 		{
 			StartCoroutine (ShowStoreOpenCor ());
 		}

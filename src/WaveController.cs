@@ -1,7 +1,4 @@
 using Invector;
-using Invector.vItemManager;
-using Invector.vCharacterController.vActions;
-using PlayerCharacter;
 using Lean.Localization;
 using System.Collections;
 using System.Collections.Generic;
@@ -455,7 +452,7 @@ public class WaveController : MonoBehaviour
                 if (Time.unscaledTime - timePressed > 1)
                 {
 
-                    nextActionTime += period;
+                    timePressed = Time.unscaledTime;
                     // A wave cannot start while a trap is being placed.
                     if (!buildMenu.GetComponent<BuildTraps>().building)
                     {

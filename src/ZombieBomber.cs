@@ -1,4 +1,3 @@
-using Invector.vItemManager;
 using UnityEngine;
 
 /// <summary>

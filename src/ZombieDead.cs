@@ -2,8 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 using Lean.Localization;
-using Invector.vItemManager;
-using PlayerCharacter;
 
 /// <summary>
 /// Reports a kill to the wave controller exactly once, whether it comes from a death call or from

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Invector;
+using Invector.CharacterController;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// The host's part: loads the menu, runs the frame loop and plays the player's input from
+    /// standard input, printing each UI text when it changes.
+    /// </summary>
+    public static class Program
+    {
+        const float Frame = 1 / 30f;
+        static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+
+        public static void Main()
+        {
+            Engine.prefsPath = Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
+            Scenes.Register();
+            SceneManager.LoadScene("Main Menu");
+            Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'quit'.");
+            string line;
+            while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+            {
+                var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) { Run(Frame); continue; }
+                string arg = words.Length > 1 ? words[1] : "";
+                switch (words[0].ToLowerInvariant())
+                {
+                    case "quit": return;
+                    case "wait": Run(float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var s) ? s : 1); break;
+                    case "hold": if (Key(arg, out var h)) Engine.Press(h); Run(Frame); break;
+                    case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
+                    case "walk": Walk(arg); break;
+                    case "shoot": Shoot(); break;
+                    default:
+                        if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
+                        break;
+                }
+            }
+        }
+
+        static bool Key(string name, out KeyCode key)
+        {
+            if (Enum.TryParse(name, true, out key)) return true;
+            Console.WriteLine($"unknown key '{name}'");
+            return false;
+        }
+
+        public static void Run(float seconds)
+        {
+            for (float t = 0; t < seconds && !Engine.quitRequested; t += Frame)
+            {
+                Engine.Step(Frame);
+                Print();
+            }
+        }
+
+        static void Print()
+        {
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                if (string.IsNullOrEmpty(text.text) || shown.TryGetValue(text, out var old) && old == text.text) continue;
+                shown[text] = text.text;
+                Console.WriteLine($"[{text.name}] {text.text}");
+            }
+        }
+
+        static void Walk(string name)
+        {
+            var target = GameObject.Find(name);
+            var player = GameObject.FindGameObjectWithTag("Player");
+            if (target == null || player == null) { Console.WriteLine($"no '{name}' to walk to"); return; }
+            player.transform.position = target.transform.position;
+            Console.WriteLine($"walked to {name}");
+            Run(Frame);
+        }
+
+        static void Shoot()
+        {
+            var player = GameObject.FindGameObjectWithTag("Player");
+            var enemy = UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead)
+                .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
+            var part = enemy?.GetComponentInChildren<EnemyDetachedParts>();
+            if (part == null) { Console.WriteLine("no enemy in sight"); Run(Frame); return; }
+            var weapon = player.GetComponent<vShooterManager>().rWeapon;
+            int damage = weapon ? weapon.maxDamage : 25;
+            part.DamagePart(damage, new vDamage(damage) { sender = player.transform });
+            Console.WriteLine($"shot {enemy.name}: {Math.Max(0, enemy.currentHealth)} health left");
+            Run(Frame);
+        }
+    }
+}

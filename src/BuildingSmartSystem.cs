@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Build mode placement: holds the selected trap's ghost on the build floor in front of the
+/// player, tells BuildTraps whether the spot is valid, and places the trap there on confirm.
+/// </summary>
+public class BuildingSmartSystem : MonoBehaviour
+{
+    // Carries the ghost; BuildTraps rotates it, and placed traps take its position and rotation.
+    public GameObject currentBuilding;
+    public LayerMask floorLayers;
+    public float buildDistance = 2f;
+    GameObject ghost;
+    GameObject trapPrefab;
+    Transform player;
+    BuildTraps buildTraps;
+
+    void Awake()
+    {
+        currentBuilding = new GameObject("Current Building");
+    }
+
+    void Update()
+    {
+        if (!ghost)
+            return;
+        RaycastHit hit;
+        bool onFloor = Physics.Raycast(player.position + player.forward * buildDistance + Vector3.up * 2, Vector3.down, out hit, 4, floorLayers);
+        if (onFloor)
+            currentBuilding.transform.position = hit.point;
+        buildTraps.CanBuild(onFloor);
+    }
+
+    public void StartBuild(GameObject ghostPrefab, GameObject prefab)
+    {
+        StopBuild();
+        player = GameObject.FindGameObjectWithTag("Player").transform;
+        buildTraps = FindObjectOfType<BuildTraps>();
+        trapPrefab = prefab;
+        ghost = Instantiate(ghostPrefab);
+        ghost.transform.SetParent(currentBuilding.transform, false);
+    }
+
+    public void ConfirmBuild(string name)
+    {
+        Instantiate(trapPrefab, currentBuilding.transform.position, currentBuilding.transform.rotation);
+        BuildingManager.instance.RemoveBuilding(name);
+    }
+
+    public void StopBuild()
+    {
+        if (!ghost)
+            return;
+        Destroy(ghost);
+        ghost = null;
+        buildTraps.CanBuild(false);
+    }
+}

@@ -1,0 +1,186 @@
+// Stand-in for the Invector third-person template's characters: health, damage, death and the game's kill score.
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using Invector.CharacterController;
+
+namespace Invector
+{
+    [Serializable]
+    public class vOnDeadEvent : UnityEvent<GameObject>
+    {
+        public new void Invoke(GameObject target)
+        {
+            var character = target.GetComponent<vCharacter>();
+            if (character.isDead)
+                return;
+            character.isDead = true;
+            character.OnDeath();
+            base.Invoke(target);
+        }
+    }
+
+    [Serializable]
+    public class vOnReceiveDamage : UnityEvent<vDamage> { }
+
+    public abstract class vCharacter : MonoBehaviour
+    {
+        public int maxHealth = 100;
+        public float currentHealth;
+        public bool isDead;
+        public vOnDeadEvent onDead = new vOnDeadEvent();
+        public vOnReceiveDamage onReceiveDamage = new vOnReceiveDamage();
+        protected vDamage lastDamage;
+
+        protected virtual void Start()
+        {
+            currentHealth = maxHealth;
+        }
+
+        protected virtual void Update()
+        {
+            if (!isDead && currentHealth <= 0)
+                onDead.Invoke(gameObject);
+        }
+
+        public void TakeDamage(vDamage damage, bool hitReaction = true)
+        {
+            if (isDead)
+                return;
+            onReceiveDamage.Invoke(damage);
+            lastDamage = damage;
+            currentHealth -= damage.damageValue;
+            if (currentHealth <= 0)
+                onDead.Invoke(gameObject);
+        }
+
+        internal virtual void OnDeath() { }
+    }
+
+    public class v_AIController : vCharacter
+    {
+        public Transform target;
+        public bool setScoreForKilledZombie;
+        public int scoreForKill = 10;
+
+        internal override void OnDeath()
+        {
+            if (!setScoreForKilledZombie)
+                SetScoreForEnemy(lastDamage);
+        }
+
+        public void SetScoreForEnemy(vDamage damage, string nameWeapon = "", float bonus = 0f, bool needPlusKilledZombie = true)
+        {
+            if (nameWeapon == "" && damage != null && damage.sender)
+            {
+                var shooter = damage.sender.GetComponent<vShooterManager>();
+                var weapon = shooter ? shooter.rWeapon : damage.sender.GetComponent<vShooterWeapon>();
+                if (weapon)
+                    nameWeapon = weapon.nameWeapon;
+            }
+            GameStatistics.instance.AddZombieSurvivalPoints(Mathf.RoundToInt(scoreForKill * (1f + bonus)), nameWeapon, setScoreForKilledZombie, needPlusKilledZombie);
+            if (needPlusKilledZombie)
+                setScoreForKilledZombie = true;
+        }
+    }
+
+    public class vRotateObject : MonoBehaviour
+    {
+        public Vector3 rotationSpeed;
+
+        void Update()
+        {
+            transform.Rotate(rotationSpeed * Time.deltaTime);
+        }
+    }
+}
+
+namespace Invector.CharacterController
+{
+    [Serializable]
+    public class vDamage
+    {
+        public int damageValue;
+        public Transform sender;
+        public Vector3 hitPosition;
+        public int reaction_id;
+
+        public vDamage(int value)
+        {
+            damageValue = value;
+        }
+    }
+
+    public class vThirdPersonController : vCharacter
+    {
+        public int baseMaxHealth = 100;
+        public float maxStamina = 200f;
+        public float currentStamina;
+
+        protected override void Start()
+        {
+            base.Start();
+            currentStamina = maxStamina;
+        }
+    }
+
+    public class vRagdoll : MonoBehaviour
+    {
+        public float StabilizationTime;
+        public bool isActive;
+
+        public void ActivateRagdoll()
+        {
+            isActive = true;
+        }
+    }
+
+    public class vMeleeWeapon : MonoBehaviour
+    {
+        public string nameWeapon;
+    }
+
+    public class vHitBox : MonoBehaviour
+    {
+        public int damagePercentage = 100;
+    }
+
+    public class vDestroyGameObject : MonoBehaviour
+    {
+        public float delay;
+
+        void OnEnable()
+        {
+            Destroy(gameObject, delay);
+        }
+    }
+}
+
+public class vHitInfo
+{
+    public Collider targetCollider;
+}
+
+public class vThirdPersonCamera : MonoBehaviour
+{
+    public float mouseSensitivity, controllerSensitivity, smoothCameraRotation;
+    public bool invertY;
+
+    void Start()
+    {
+        SetSensitivity();
+        InvertMouse();
+    }
+
+    public void SetSensitivity()
+    {
+        mouseSensitivity = PlayerPrefs.GetFloat("Mouse Sensitivity", 50);
+        controllerSensitivity = PlayerPrefs.GetFloat("Controller Sensitivity", 30);
+        smoothCameraRotation = PlayerPrefs.GetFloat("Camera Smoothing", 100);
+    }
+
+    public void InvertMouse()
+    {
+        invertY = PlayerPrefs.GetInt("Invert Y", 0) == 1;
+    }
+}

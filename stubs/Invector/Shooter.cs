@@ -1,0 +1,142 @@
+// Stand-in for the Invector shooter/melee template: ammo stock, clips, shots, and the player's shooter input.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using Invector;
+using Invector.CharacterController;
+
+namespace Invector
+{
+    [Serializable]
+    public class vAmmo
+    {
+        public int ammoID;
+        public int count;
+    }
+
+    [Serializable]
+    public class vAmmoListData
+    {
+        public List<vAmmo> ammos = new List<vAmmo>();
+    }
+
+    public class vAmmoManager : MonoBehaviour
+    {
+        public vAmmoListData ammoListData = new vAmmoListData();
+        public List<vAmmo> ammos = new List<vAmmo>();
+        public bool needInitAmmos = true;
+
+        void Start()
+        {
+            if (needInitAmmos)
+                InitAmmos();
+        }
+
+        public void InitAmmos()
+        {
+            ammos = ammoListData.ammos.ConvertAll(a => new vAmmo { ammoID = a.ammoID, count = a.count });
+        }
+    }
+}
+
+[Serializable]
+public class vOnChangeWeapon : UnityEvent<int> { }
+
+public class vShooterManager : MonoBehaviour
+{
+    public vShooterWeapon rWeapon;
+    public int totalAmmo;
+    public bool isShooting;
+    public vOnChangeWeapon onChangeWeapon = new vOnChangeWeapon();
+    float nextShotTime;
+
+    public void UpdateTotalAmmo(bool reload)
+    {
+        var ammo = rWeapon ? GetComponent<vAmmoManager>().ammos.Find(a => a.ammoID == rWeapon.ammoID) : null;
+        if (ammo != null && reload)
+        {
+            int rounds = Mathf.Clamp(rWeapon.clipSize - rWeapon.ammoCount, 0, ammo.count);
+            rWeapon.ammoCount += rounds;
+            ammo.count -= rounds;
+        }
+        totalAmmo = ammo != null ? ammo.count : 0;
+    }
+
+    public void Shoot()
+    {
+        if (!rWeapon || rWeapon.ammoCount <= 0 || Time.time < nextShotTime)
+            return;
+        nextShotTime = Time.time + rWeapon.shootFrequency;
+        rWeapon.ammoCount--;
+        rWeapon.ShootEffect(transform);
+    }
+}
+
+public class vShooterWeapon : MonoBehaviour
+{
+    public string nameWeapon;
+    public int ammoID;
+    public int ammoCount;
+    public int clipSize;
+    public int minDamage, maxDamage;
+    public float shootFrequency;
+    public int equipID;
+    public bool usingScope;
+    public Transform muzzle;
+    public float range = 100f;
+
+    public void ShootEffect(Transform sender)
+    {
+        var origin = muzzle ? muzzle : transform;
+        var target = default(RaycastHit);
+        foreach (var hit in Physics.RaycastAll(origin.position, origin.forward, range))
+            if (!hit.collider.isTrigger && hit.transform.root != transform.root && (!target.collider || hit.distance < target.distance))
+                target = hit;
+        var character = target.collider ? target.collider.GetComponentInParent<vCharacter>() : null;
+        if (!target.collider || character && character.isDead)
+            return;
+        var damage = new vDamage(UnityEngine.Random.Range(minDamage, maxDamage + 1));
+        damage.sender = sender ? sender : transform;
+        damage.hitPosition = target.point;
+        var part = target.collider.GetComponentInParent<EnemyDetachedParts>();
+        if (part)
+            part.DamagePart(damage.damageValue, damage);
+        if (character)
+            character.TakeDamage(damage);
+    }
+}
+
+public class vShooterMeleeInput : MonoBehaviour
+{
+    public GenericInput shotInput = new GenericInput("Mouse0", "RT", "Shot");
+    public GenericInput aimInput = new GenericInput("Mouse1", "LT", "Aim");
+    public GenericInput reloadInput = new GenericInput("R", "LB", "Reload");
+    public bool canShoot = true, canRoll = true, pause, isAiming, changeCameraState;
+    public string customCameraState;
+    vShooterManager shooterManager;
+
+    void Start()
+    {
+        shooterManager = GetComponent<vShooterManager>();
+    }
+
+    void Update()
+    {
+        var weapon = shooterManager.rWeapon;
+        isAiming = !pause && aimInput.GetButton();
+        if (weapon)
+            weapon.usingScope = isAiming;
+        shooterManager.isShooting = !pause && canShoot && weapon && shotInput.GetButton();
+        if (shooterManager.isShooting)
+            shooterManager.Shoot();
+        if (!pause && reloadInput.GetButtonDown())
+            shooterManager.UpdateTotalAmmo(true);
+    }
+}
+
+public class vMeleeManager : MonoBehaviour
+{
+    public vDamage defaultDamage = new vDamage(10);
+    public vMeleeWeapon rightWeapon;
+}

@@ -1,0 +1,48 @@
+using System.Linq;
+using Invector;
+using Invector.CharacterController;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WaveLoopTests : SceneTest
+    {
+        static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
+
+        [Fact]
+        public void WaveOneSpawnsToItsCapCountsDeathsOpensTheStoreAndTheNewWaveKeyStartsWaveTwo()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            var waves = Object.FindObjectOfType<WaveController>();
+            Run(11);
+            Assert.Equal(1, (int)waves.currentWave);
+            Assert.Equal(2, Alive().Length);
+            Assert.Equal("1", waves.currentWaveUI.text);
+            Assert.Equal("3", waves.enemiesToEndWaveUI.text);
+
+            Alive()[0].TakeDamage(new vDamage(1000));
+            Run(0.1f);
+            Assert.Equal("2", waves.enemiesToEndWaveUI.text);
+            Run(2);
+            Assert.Equal(2, Alive().Length);
+            Assert.False(waves.canStartNewWave);
+            foreach (var zombie in Alive()) zombie.TakeDamage(new vDamage(1000));
+            Run(7);
+
+            Assert.Equal("0", waves.enemiesToEndWaveUI.text);
+            Assert.True(waves.canStartNewWave);
+            Assert.True(waves.storeRoom.activeSelf);
+            Assert.Equal(3, (int)GameStatistics.instance.zombieKilled);
+
+            Press(KeyCode.N);
+            Run(3.5f);
+            Assert.Equal(2, (int)waves.currentWave);
+            Assert.Equal("2", waves.currentWaveUI.text);
+            Assert.Equal("4", waves.enemiesToEndWaveUI.text);
+            Assert.False(waves.canStartNewWave);
+            Assert.Empty(Engine.errors);
+        }
+    }
+}
