@@ -85,7 +85,13 @@ namespace Example
             player.AddComponent<Rigidbody>();
             var controller = player.AddComponent<vThirdPersonController>();
             player.AddComponent<vShooterMeleeInput>();
-            player.AddComponent<vShooterManager>();
+            var shooter = player.AddComponent<vShooterManager>();
+            shooter.rWeapon = Obj("Handgun", player.transform).AddComponent<vShooterWeapon>();
+            shooter.rWeapon.nameWeapon = "Handgun";
+            shooter.rWeapon.ammoID = 1;
+            shooter.rWeapon.clipSize = shooter.rWeapon.ammoCount = 12;
+            shooter.rWeapon.minDamage = 20;
+            shooter.rWeapon.maxDamage = 35;
             var ammo = player.AddComponent<vAmmoManager>();
             ammo.ammoListData = new vAmmoListData { ammos = new List<vAmmo> { new vAmmo { ammoID = 1, count = 60 } } };
             player.AddComponent<Invector.ItemManager.vItemManager>();
@@ -95,10 +101,10 @@ namespace Example
             player.AddComponent<PlayerSkillUpgrade>();
 
             var spawnRoot = Obj("Spawn Points");
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 6; i++)
             {
                 var point = Obj("Spawn Point " + i, spawnRoot.transform, "SpawnPoints");
-                point.transform.position = new Vector3(20 * (i - 1), 0, 30);
+                point.transform.position = new Vector3(10 * (i - 3), 0, 30);
                 point.AddComponent<BoxCollider>().isTrigger = true;
                 point.AddComponent<SpawnPoint>();
             }
@@ -171,7 +177,7 @@ namespace Example
             var training = Obj("Training", hud.transform).AddComponent<Training>();
             training.openMainMenu = openMainMenu;
             training.gameMenu = hud.GetComponent<CanvasGroup>();
-            var fade = Obj("Fade Screen", hud.transform, "Untagged", false);
+            var fade = Obj("Fade Screen", null, "Untagged", false);
             fade.AddComponent<CanvasGroup>();
             training.fadeScreen = fade.AddComponent<FadeScreen>();
             waves.training = training;
@@ -192,7 +198,9 @@ namespace Example
             var ai = zombie.AddComponent<v_AIController>();
             ai.maxHealth = 100;
             var dead = zombie.AddComponent<ZombieDead>();
+            var effects = zombie.AddComponent<EnemyEffects>();
             ai.onDead.AddListener(go => dead.EnemyDead());
+            ai.onDead.AddListener(go => effects.Die());
             var head = Obj("Head", zombie.transform);
             head.transform.localPosition = new Vector3(0, 1.7f, 0);
             var part = head.AddComponent<EnemyDetachedParts>();

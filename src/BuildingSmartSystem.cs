@@ -37,8 +37,7 @@ public class BuildingSmartSystem : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").transform;
         buildTraps = FindObjectOfType<BuildTraps>();
         trapPrefab = prefab;
-        ghost = Instantiate(ghostPrefab);
-        ghost.transform.SetParent(currentBuilding.transform, false);
+        ghost = Instantiate(ghostPrefab, currentBuilding.transform);
     }
 
     public void ConfirmBuild(string name)

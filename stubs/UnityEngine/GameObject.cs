@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -25,10 +23,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.objects.Add(this);
         }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
 
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
@@ -45,6 +39,7 @@ namespace UnityEngine
         internal Component AddComponentSilently(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            FillSerialized(c, type);
             c.Attach(this);
             components.Add(c);
             return c;
@@ -82,11 +77,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour m) m.StopAllCoroutines();
             }
             foreach (Transform child in transform.children.ToArray()) if (child.gameObject.activeSelf) child.gameObject.Deactivate();
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in components.ToArray()) if (c is MonoBehaviour m) m.SendMessage(methodName);
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);

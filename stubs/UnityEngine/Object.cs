@@ -21,14 +21,12 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other ? this == other : o == null && !Alive(this);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name;
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t)
         {
             if (Alive(obj)) Engine.pendingDestroys.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -97,6 +95,22 @@ namespace UnityEngine
             if (declaring.Assembly == typeof(Object).Assembly) return !f.Name.StartsWith("<gameObject>");
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
+
+        internal static void FillSerialized(object target, Type type)
+        {
+            for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (f.GetValue(target) != null || !Serialized(f, t) || typeof(Object).IsAssignableFrom(ft) || ft.IsValueType || ft.IsAbstract || ft.IsInterface) continue;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if ((ft.IsSerializable || IsEvent(ft) || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(target, Activator.CreateInstance(ft));
+                }
+        }
+
+        static bool IsEvent(Type t) => t != null && (t.Namespace == "UnityEngine.Events" || IsEvent(t.BaseType));
 
         static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
         {

@@ -12,9 +12,7 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public Vector3 size => extents * 2;
         public bool Intersects(Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
     }
 
     public class Collider : Component
@@ -50,8 +48,6 @@ namespace UnityEngine
         protected override Vector3 Size { get { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return s; } }
     }
 
-    public class MeshCollider : Collider { }
-
     public class Collision
     {
         public Collider collider { get; internal set; }
@@ -60,16 +56,9 @@ namespace UnityEngine
         public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
-    }
-
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
@@ -121,9 +110,6 @@ namespace UnityEngine
             hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
             return hits.Length > 0;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             direction = direction.normalized;
@@ -132,18 +118,17 @@ namespace UnityEngine
             {
                 Bounds b = c.bounds;
                 float near = 0, far = maxDistance;
-                Vector3 normal = -direction;
                 bool miss = false;
                 for (int axis = 0; axis < 3 && !miss; axis++)
                 {
                     if (Math.Abs(direction[axis]) < 1e-8f) { miss = origin[axis] < b.min[axis] || origin[axis] > b.max[axis]; continue; }
                     float t1 = (b.min[axis] - origin[axis]) / direction[axis], t2 = (b.max[axis] - origin[axis]) / direction[axis];
                     if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-                    if (t1 > near) { near = t1; normal = Vector3.zero; normal[axis] = -Math.Sign(direction[axis]); }
+                    near = Math.Max(near, t1);
                     far = Math.Min(far, t2);
                     miss = near > far;
                 }
-                if (!miss) hits.Add(new RaycastHit { collider = c, distance = near, point = origin + direction * near, normal = normal });
+                if (!miss) hits.Add(new RaycastHit { collider = c, distance = near, point = origin + direction * near });
             }
             return hits.ToArray();
         }
@@ -164,8 +149,6 @@ namespace UnityEngine
         public Vector2 offset;
         public Vector2 size = Vector2.one;
     }
-
-    public class BoxCollider2D : Collider2D { }
 
     public struct RaycastHit2D
     {

@@ -15,6 +15,7 @@ namespace Game.Tests
         protected SceneTest()
         {
             Engine.Reset();
+            UnityEngine.Random.InitState(7);
             Engine.prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
             Example.Scenes.Register();
         }
