@@ -49,7 +49,6 @@ public class vShooterManager : MonoBehaviour
     public int totalAmmo;
     public bool isShooting;
     public vOnChangeWeapon onChangeWeapon = new vOnChangeWeapon();
-    float nextShotTime;
 
     public void UpdateTotalAmmo(bool reload)
     {
@@ -61,15 +60,6 @@ public class vShooterManager : MonoBehaviour
             ammo.count -= rounds;
         }
         totalAmmo = ammo != null ? ammo.count : 0;
-    }
-
-    public void Shoot()
-    {
-        if (!rWeapon || rWeapon.ammoCount <= 0 || Time.time < nextShotTime)
-            return;
-        nextShotTime = Time.time + rWeapon.shootFrequency;
-        rWeapon.ammoCount--;
-        rWeapon.ShootEffect(transform);
     }
 }
 
@@ -109,30 +99,8 @@ public class vShooterWeapon : MonoBehaviour
 
 public class vShooterMeleeInput : MonoBehaviour
 {
-    public GenericInput shotInput = new GenericInput("Mouse0", "RT", "Shot");
-    public GenericInput aimInput = new GenericInput("Mouse1", "LT", "Aim");
-    public GenericInput reloadInput = new GenericInput("R", "LB", "Reload");
     public bool canShoot = true, canRoll = true, pause, isAiming, changeCameraState;
     public string customCameraState;
-    vShooterManager shooterManager;
-
-    void Start()
-    {
-        shooterManager = GetComponent<vShooterManager>();
-    }
-
-    void Update()
-    {
-        var weapon = shooterManager.rWeapon;
-        isAiming = !pause && aimInput.GetButton();
-        if (weapon)
-            weapon.usingScope = isAiming;
-        shooterManager.isShooting = !pause && canShoot && weapon && shotInput.GetButton();
-        if (shooterManager.isShooting)
-            shooterManager.Shoot();
-        if (!pause && reloadInput.GetButtonDown())
-            shooterManager.UpdateTotalAmmo(true);
-    }
 }
 
 public class vMeleeManager : MonoBehaviour

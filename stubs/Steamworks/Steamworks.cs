@@ -171,12 +171,6 @@ namespace Steamworks
             return true;
         }
 
-        public static bool GetAchievement(string pchName, out bool pbAchieved)
-        {
-            pbAchieved = SteamAPI.achievements.Contains(pchName);
-            return SteamManager.Initialized;
-        }
-
         public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName)
         {
             return SteamAPI.Call(new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = 1 }, m_bLeaderboardFound = 1 });
