@@ -44,5 +44,41 @@ namespace Game.Tests
             Assert.False(waves.canStartNewWave);
             Assert.Empty(Engine.errors);
         }
+
+        [Fact]
+        public void HordeModeAndASavedWaveBeginInTheStorePhase()
+        {
+            SceneManager.LoadScene("Zombie Scene Infinite");
+            var waves = Object.FindObjectOfType<WaveController>();
+            Run(7);
+            Assert.Equal(0, (int)waves.currentWave);
+            Assert.Equal("PREPARE FOR BATTLE", waves.waveInfoUI.text);
+            Assert.True(waves.storeRoom.activeSelf);
+            Press(KeyCode.N);
+            Run(7.5f);
+            Assert.Equal("1", waves.currentWaveUI.text);
+
+            SceneManager.LoadScene("Zombie Scene");
+            Run(11);
+            Alive()[0].TakeDamage(new vDamage(1000));
+            Run(2);
+            foreach (var zombie in Alive())
+            {
+                zombie.TakeDamage(new vDamage(1000));
+                Run(0.1f);
+            }
+            Run(7);
+            Assert.True(Object.FindObjectOfType<WaveController>().storeRoom.activeSelf);
+
+            SceneManager.LoadScene("Zombie Scene");
+            waves = Object.FindObjectOfType<WaveController>();
+            Run(5);
+            Assert.Equal(1, (int)waves.currentWave);
+            Assert.True(waves.canStartNewWave);
+            Assert.Equal("WAVE CLEARED", waves.waveInfoUI.text);
+            Assert.Empty(Alive());
+
+            Assert.Empty(Engine.errors);
+        }
     }
 }
