@@ -91,8 +91,8 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f, Type declaring)
         {
-            if (f.IsNotSerialized || f.FieldType == typeof(GameObject) && f.Name == "<gameObject>k__BackingField") return false;
-            if (declaring.Assembly == typeof(Object).Assembly) return !f.Name.StartsWith("<gameObject>");
+            if (f.IsNotSerialized) return false;
+            if (declaring.Assembly == typeof(Object).Assembly) return declaring != typeof(MonoBehaviour);
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
 
