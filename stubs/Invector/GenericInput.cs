@@ -45,11 +45,6 @@ namespace Invector
             return IsKey(out key) ? (Input.GetKey(key) ? 1f : 0f) : Input.GetAxis(keyboard);
         }
 
-        public bool GetButton()
-        {
-            return GetAxis() != 0;
-        }
-
         public bool GetButtonDown()
         {
             KeyCode key;

@@ -10,8 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<TAction> calls = new List<TAction>();
         public void AddListener(TAction call) { calls.Add(call); }
-        public void RemoveListener(TAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         protected IEnumerable<TAction> Listeners()
         {
             foreach (var call in calls.ToArray())
