@@ -69,7 +69,7 @@ namespace Example
             {
                 if (string.IsNullOrEmpty(text.text) || shown.TryGetValue(text, out var old) && old == text.text) continue;
                 shown[text] = text.text;
-                Console.WriteLine($"[{text.name}] {text.text}");
+                Console.WriteLine($"{Time.time,7:0.0}s [{text.name}] {text.text}");
             }
         }
 

@@ -10,8 +10,12 @@ namespace Example
     /// The scenes the game loads by name, built as the engine's scene files would: objects with the
     /// game's own components, joined by inspector references, tags and event listeners.
     /// </summary>
-    public static class Scenes
+    public static partial class Scenes
     {
+        static GameObject player, hud;
+        static WaveController waves;
+        static OpenMainMenu pauseMenu;
+
         public static void Register()
         {
             Engine.RegisterScene("Main Menu", MainMenu);
@@ -32,35 +36,9 @@ namespace Example
             return Obj(name, parent).AddComponent<Text>();
         }
 
-        static AudioSource Sound(string name, Transform parent)
+        public static AudioSource Sound(string name, Transform parent)
         {
             return Obj(name, parent).AddComponent<AudioSource>();
-        }
-
-        static void MainMenu()
-        {
-            Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
-            var menu = Obj("Game Modes");
-            var loadLevel = menu.AddComponent<LoadLevel>();
-            var modes = menu.AddComponent<GameModes>();
-            modes.loadLevel = loadLevel;
-            modes.nextGameMode = new GenericInput("RightArrow", "", "");
-            modes.prevGameMode = new GenericInput("LeftArrow", "", "");
-            modes.loadLevelButton = new GenericInput("Return", "", "");
-            foreach (var level in new[] { "Zombie Scene", "Zombie Scene Infinite" })
-            {
-                var button = Obj(level, menu.transform);
-                modes.gameModeButtons.Add(new GameModeButton
-                {
-                    nameLoadedLevel = level,
-                    imageButton = button.AddComponent<Image>(),
-                    blockImage = Obj("Lock", button.transform).AddComponent<Image>(),
-                    modeBloked = level == "Zombie Scene Infinite",
-                    selectedSprite = new Sprite { name = level + " selected" },
-                    unSelectedSprite = new Sprite { name = level },
-                });
-            }
-            modes.gameModeButtons[0].blockImage.gameObject.SetActive(false);
         }
 
         public static void ZombieScene(bool hordeMode)
@@ -73,27 +51,18 @@ namespace Example
             managers.AddComponent<UpgradeWeaponManager>();
             managers.AddComponent<SkillManager>();
             managers.AddComponent<SoundManager>();
-            var weapons = managers.AddComponent<WeaponsManager>();
-            weapons.weapons.Add(new WeaponData(1, 1, true));
-            weapons.currentWeaponID = 1;
+            managers.AddComponent<WeaponsManager>();
             var buildings = managers.AddComponent<BuildingManager>();
             Obj("Building Smart System").AddComponent<BuildingSmartSystem>();
 
-            var player = Obj("Player", null, "Player");
+            player = Obj("Player", null, "Player");
             player.transform.position = new Vector3(0, 0, 0);
             player.AddComponent<CapsuleCollider>();
             player.AddComponent<Rigidbody>();
             var controller = player.AddComponent<vThirdPersonController>();
             player.AddComponent<vShooterMeleeInput>();
-            var shooter = player.AddComponent<vShooterManager>();
-            shooter.rWeapon = Obj("Handgun", player.transform).AddComponent<vShooterWeapon>();
-            shooter.rWeapon.nameWeapon = "Handgun";
-            shooter.rWeapon.ammoID = 1;
-            shooter.rWeapon.clipSize = shooter.rWeapon.ammoCount = 12;
-            shooter.rWeapon.minDamage = 20;
-            shooter.rWeapon.maxDamage = 35;
-            var ammo = player.AddComponent<vAmmoManager>();
-            ammo.ammoListData = new vAmmoListData { ammos = new List<vAmmo> { new vAmmo { ammoID = 1, count = 60 } } };
+            player.AddComponent<vShooterManager>();
+            player.AddComponent<vAmmoManager>();
             player.AddComponent<Invector.ItemManager.vItemManager>();
             player.AddComponent<Armor>();
             player.AddComponent<PlayerBonuses>();
@@ -109,7 +78,7 @@ namespace Example
                 point.AddComponent<SpawnPoint>();
             }
 
-            var hud = Obj("HUD");
+            hud = Obj("HUD");
             hud.AddComponent<Canvas>();
             hud.AddComponent<CanvasGroup>();
             hud.AddComponent<Animator>();
@@ -122,11 +91,11 @@ namespace Example
             var wave = Obj("Wave Controller", hud.transform, "Untagged", false);
             wave.AddComponent<Animator>();
             wave.AddComponent<CanvasGroup>();
-            var waves = wave.AddComponent<WaveController>();
+            waves = wave.AddComponent<WaveController>();
             waves.hordeMode = hordeMode;
             waves.leaderboardName = hordeMode ? "Horde Mode" : "Survival Mode";
             waves.statisticFieldName = hordeMode ? "BestHordeScore" : "BestSurvivalScore";
-            waves.enemyTypes = new[] { new SpawnedObject { prefab = Zombie(), weight = 100, wave = 1 } };
+            waves.enemyTypes = Enemies();
             for (int i = 1; i <= 30; i++)
             {
                 waves.maxZombiesOnScene.Add(2 + i / 3);
@@ -152,62 +121,40 @@ namespace Example
             musicController.isMusic = true;
             musicController.audioSources.Add(musicSource);
 
-            waves.buildMenu = Obj("Build Menu", hud.transform, "Untagged", false);
-            waves.buildMenu.AddComponent<Canvas>();
-            waves.buildMenu.AddComponent<CanvasGroup>();
-            var buildTraps = waves.buildMenu.AddComponent<BuildTraps>();
-            buildTraps.waveController = waves;
-            buildTraps.audioSource = Sound("Build Sound", waves.buildMenu.transform);
-            buildTraps.buildingIcon = Obj("Building Icon", waves.buildMenu.transform).AddComponent<Image>();
-            Label("Building Amount", buildTraps.buildingIcon.transform);
-
-            var pauseMenu = Obj("Pause Menu", hud.transform);
-            pauseMenu.AddComponent<Canvas>();
-            pauseMenu.AddComponent<CanvasGroup>();
-            var openMainMenu = pauseMenu.AddComponent<OpenMainMenu>();
-            openMainMenu.openMainMenu = new GenericInput("Escape", "", "");
-            openMainMenu.waveController = waves;
-            openMainMenu.mainMenu = Obj("Main Menu", pauseMenu.transform, "Untagged", false);
-            openMainMenu.mainMenuCanvasGroup = openMainMenu.mainMenu.AddComponent<CanvasGroup>();
-            openMainMenu.soundController = pauseMenu.AddComponent<MenuPadSoundController>();
-            openMainMenu.soundController.audioSourceOpen = Sound("Menu Open Sound", pauseMenu.transform);
-            openMainMenu.soundController.audioSourceClose = Sound("Menu Close Sound", pauseMenu.transform);
-            waves.openMainMenu = openMainMenu;
+            var pause = Obj("Pause Menu", hud.transform);
+            pause.AddComponent<Canvas>();
+            pause.AddComponent<CanvasGroup>();
+            pauseMenu = pause.AddComponent<OpenMainMenu>();
+            pauseMenu.openMainMenu = new GenericInput("Escape", "", "");
+            pauseMenu.waveController = waves;
+            pauseMenu.mainMenu = Obj("Main Menu", pause.transform, "Untagged", false);
+            pauseMenu.mainMenuCanvasGroup = pauseMenu.mainMenu.AddComponent<CanvasGroup>();
+            pauseMenu.soundController = pause.AddComponent<MenuPadSoundController>();
+            pauseMenu.soundController.audioSourceOpen = Sound("Menu Open Sound", pause.transform);
+            pauseMenu.soundController.audioSourceClose = Sound("Menu Close Sound", pause.transform);
+            waves.openMainMenu = pauseMenu;
+            PauseMenuPad();
 
             var training = Obj("Training", hud.transform).AddComponent<Training>();
-            training.openMainMenu = openMainMenu;
+            training.openMainMenu = pauseMenu;
             training.gameMenu = hud.GetComponent<CanvasGroup>();
             var fade = Obj("Fade Screen", null, "Untagged", false);
             fade.AddComponent<CanvasGroup>();
             training.fadeScreen = fade.AddComponent<FadeScreen>();
             waves.training = training;
 
-            waves.resultMenu = Obj("Result Menu", hud.transform, "Untagged", false);
-            waves.resultMenu.AddComponent<CanvasGroup>();
+            Weapons();
+            Store();
+            BuildMode();
+            Workbench();
+            Perks();
+            Results();
             wave.SetActive(true);
             fade.SetActive(true);
             controller.onDead.AddListener(dead => waves.StopWaves());
-            Obj("Save Manager").AddComponent<SaveManager>();
-        }
-
-        static GameObject Zombie()
-        {
-            var zombie = Obj("Zombie", null, "Untagged", false);
-            zombie.AddComponent<CapsuleCollider>();
-            zombie.AddComponent<Rigidbody>();
-            var ai = zombie.AddComponent<v_AIController>();
-            ai.maxHealth = 100;
-            var dead = zombie.AddComponent<ZombieDead>();
-            var effects = zombie.AddComponent<EnemyEffects>();
-            ai.onDead.AddListener(go => dead.EnemyDead());
-            ai.onDead.AddListener(go => effects.Die());
-            var head = Obj("Head", zombie.transform);
-            head.transform.localPosition = new Vector3(0, 1.7f, 0);
-            var part = head.AddComponent<EnemyDetachedParts>();
-            part.aIController = ai;
-            part.isHead = true;
-            part.deathByHit = true;
-            return Engine.Prefab(zombie);
+            var save = Obj("Save Manager", null, "Untagged", false).AddComponent<SaveManager>();
+            save.traps = trapData;
+            save.gameObject.SetActive(true);
         }
     }
 }
