@@ -45,14 +45,7 @@ namespace Example
         {
             Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
             Obj("SteamManager").AddComponent<SteamManager>();
-            var managers = Obj("Managers");
-            managers.AddComponent<GameStatistics>();
-            managers.AddComponent<PlayerData>();
-            managers.AddComponent<UpgradeWeaponManager>();
-            managers.AddComponent<SkillManager>();
-            managers.AddComponent<SoundManager>();
-            managers.AddComponent<WeaponsManager>();
-            var buildings = managers.AddComponent<BuildingManager>();
+            Obj("Managers");
             Obj("Building Smart System").AddComponent<BuildingSmartSystem>();
 
             player = Obj("Player", null, "Player");
