@@ -17,6 +17,8 @@ namespace Game.Tests
             Engine.Reset();
             UnityEngine.Random.InitState(7);
             Engine.prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+            PlayerPrefs.SetString("Tutorial Start", "Yes");
+            PlayerPrefs.SetString("Tutorial Store", "Yes");
             Example.Scenes.Register();
         }
 
