@@ -45,7 +45,7 @@ namespace Example
         {
             Obj("Main Camera", null, "MainCamera").AddComponent<Camera>();
             Obj("SteamManager").AddComponent<SteamManager>();
-            Obj("Managers");
+            Obj("Managers").AddComponent<BuildingManager>();
             Obj("Building Smart System").AddComponent<BuildingSmartSystem>();
 
             player = Obj("Player", null, "Player");
