@@ -71,7 +71,9 @@ namespace Game.Tests
 
             Press(KeyCode.Escape);
             Assert.Null(GameObject.Find("Workbench Menu"));
+            Run(1);
             Assert.Equal(1f, Time.timeScale);
+            Assert.False(Object.FindObjectOfType<OpenMainMenu>().isOpen);
             Assert.Empty(Engine.errors);
         }
 
