@@ -54,6 +54,7 @@ public class WaveController : MonoBehaviour
     float period = 0.2f;
     float nextActionTime = 0.0f;
     float timePressed;
+    Coroutine spawnChain;
 
     public bool hordeMode;
     /// <summary>
@@ -167,7 +168,7 @@ public class WaveController : MonoBehaviour
         }
         else
         {
-            StartCoroutine(SpawnZombieCor());
+            spawnChain = StartCoroutine(SpawnZombieCor());
         }
     }
 
@@ -198,10 +199,10 @@ public class WaveController : MonoBehaviour
                 emptyEnemy++;
             }
         }
-        // This can start a second spawn chain next to the one already rescheduling itself.
         if (emptyEnemy == 0 && enemisToEndWave <= 2 && enemisToEndWave != 0)
         {
-            StartCoroutine(SpawnZombieCor());
+            StopCoroutine(spawnChain);
+            spawnChain = StartCoroutine(SpawnZombieCor());
         }
     }
 
@@ -357,7 +358,7 @@ public class WaveController : MonoBehaviour
             // Cleared before spawning starts so the end-of-wave check counts only this wave's
             // enemies.
             allSpawnedZombies.Clear();
-            StartCoroutine(SpawnZombieCor());
+            spawnChain = StartCoroutine(SpawnZombieCor());
             enemiesToEndWaveUI.text = enemisToEndWave.ToString();
             currentWaveUI.text = currentWave.ToString();
             GameStatistics.instance.wave = currentWave;
