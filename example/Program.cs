@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'mouse X Y'; 'shoot'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -40,6 +40,7 @@ namespace Example
                     case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
                     case "walk": Walk(arg); break;
                     case "shoot": Shoot(); break;
+                    case "mouse": Mouse(arg); break;
                     default:
                         if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
                         break;
@@ -80,6 +81,16 @@ namespace Example
             if (target == null || player == null) { Console.WriteLine($"no '{name}' to walk to"); return; }
             player.transform.position = target.transform.position;
             Console.WriteLine($"walked to {name}");
+            Run(Frame);
+        }
+
+        static void Mouse(string arg)
+        {
+            var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var n = System.Globalization.NumberStyles.Float;
+            var c = System.Globalization.CultureInfo.InvariantCulture;
+            if (xy.Length == 2 && float.TryParse(xy[0], n, c, out var x) && float.TryParse(xy[1], n, c, out var y)) Engine.SetMousePosition(new Vector3(x, y, 0));
+            else Console.WriteLine("mouse needs X and Y");
             Run(Frame);
         }
 
