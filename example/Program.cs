@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'attack'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -40,6 +40,7 @@ namespace Example
                     case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
                     case "walk": Walk(arg); break;
                     case "shoot": Shoot(); break;
+                    case "attack": Attack(); break;
                     default:
                         if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
                         break;
@@ -95,6 +96,18 @@ namespace Example
             part.DamagePart(damage, new vDamage(damage) { sender = player.transform });
             Console.WriteLine($"shot {enemy.name}: {Math.Max(0, enemy.currentHealth)} health left");
             Run(Frame);
+        }
+
+        static void Attack()
+        {
+            var player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<vThirdPersonController>();
+            var enemy = player == null ? null : UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead)
+                .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
+            if (enemy == null) { Console.WriteLine("no enemy to attack"); Run(Frame); return; }
+            Console.WriteLine($"{enemy.name} attacks");
+            Scenes.EnemyAttack(enemy);
+            Run(0.5f);
+            Console.WriteLine($"player health {Math.Max(0, player.currentHealth)}, armor {player.GetComponent<Armor>().currentArmor}");
         }
     }
 }

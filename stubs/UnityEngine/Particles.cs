@@ -9,7 +9,7 @@ namespace UnityEngine
         public Vector3 intersection, normal;
     }
 
-    public class ParticleSystem : Component
+    public partial class ParticleSystem : Component
     {
         public List<ParticleCollisionEvent> collisionEvents = new List<ParticleCollisionEvent>();
         public bool isPlaying { get; private set; }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics, plain: colliders are world-space bounds (rotation ignored); triggers,
-// collisions, Raycast, RaycastAll and OverlapSphere test those bounds.
+// collisions, Raycast, RaycastAll and OverlapSphere test those bounds. As the engine's physics step comes after the
+// frame's destroys, objects destroyed this frame take no part in triggers and collisions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,7 +76,9 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            var all = Live(~0).ToList();
+            var dying = new HashSet<Object>(Engine.pendingDestroys.Where(d => d.at <= Time.time).Select(d => d.obj));
+            Func<Collider, bool> gone = c => dying.Contains(c) || Dying(c.transform, dying);
+            var all = Live(~0).Where(c => !gone(c)).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
@@ -83,10 +86,12 @@ namespace UnityEngine
                         && (all[i].isTrigger || all[j].isTrigger || all[i].attachedRigidbody != null || all[j].attachedRigidbody != null))
                         now.Add((all[i], all[j]));
             foreach (var pair in now) Send(pair, contacts.Contains(pair) ? "Stay" : "Enter");
-            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToArray()) if (pair.Item1 && pair.Item2) Send(pair, "Exit");
+            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToArray()) if (pair.Item1 && pair.Item2 && !gone(pair.Item1) && !gone(pair.Item2)) Send(pair, "Exit");
             contacts.Clear();
             contacts.UnionWith(now);
         }
+
+        static bool Dying(Transform t, HashSet<Object> dying) => t != null && (dying.Contains(t.gameObject) || Dying(t.parent, dying));
 
         static void Send((Collider a, Collider b) pair, string phase)
         {
