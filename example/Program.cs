@@ -87,7 +87,7 @@ namespace Example
         static void Shoot()
         {
             var player = GameObject.FindGameObjectWithTag("Player");
-            var enemy = UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead)
+            var enemy = UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead && e.currentHealth > 0)
                 .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
             var part = enemy?.GetComponentInChildren<EnemyDetachedParts>();
             if (part == null) { Console.WriteLine("no enemy in sight"); Run(Frame); return; }
@@ -101,7 +101,7 @@ namespace Example
         static void Attack()
         {
             var player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<vThirdPersonController>();
-            var enemy = player == null ? null : UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead)
+            var enemy = player == null ? null : UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead && e.currentHealth > 0)
                 .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
             if (enemy == null) { Console.WriteLine("no enemy to attack"); Run(Frame); return; }
             Console.WriteLine($"{enemy.name} attacks");

@@ -4,7 +4,6 @@ using DigitalRuby.ThunderAndLightning;
 using Invector;
 using Invector.CharacterController;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {
