@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics, plain: colliders are world-space bounds (rotation ignored); triggers,
-// collisions, Raycast, RaycastAll and OverlapSphere test those bounds. As the engine's physics step comes after the
-// frame's destroys, objects destroyed this frame take no part in triggers and collisions.
+// collisions, Raycast, RaycastAll and OverlapSphere test those bounds. The engine's physics step runs after the frame's
+// destroys, so objects destroyed this frame take no part in trigger and collision messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
