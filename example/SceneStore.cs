@@ -29,7 +29,7 @@ namespace Example
 
         static void Weapons()
         {
-            var weapons = GameObject.Find("Managers").GetComponent<WeaponsManager>();
+            var weapons = WeaponsManager.instance;
             var items = player.GetComponent<vItemManager>();
             var ammo = player.GetComponent<vAmmoManager>();
             var shooter = player.GetComponent<vShooterManager>();
@@ -106,7 +106,7 @@ namespace Example
 
         static void Store()
         {
-            GameObject.Find("Managers").GetComponent<PlayerData>().cash = 0;
+            PlayerData.instance.cash = 0;
             Obj("Cash Controller", hud.transform).AddComponent<CashControllerUI>().cashUI = Label("Cash", hud.transform);
             var prompt = Obj("Buy Prompt", hud.transform, "Untagged", false);
             Label("Buy Key", prompt.transform).text = "E";
