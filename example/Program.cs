@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'click OBJECT'; 'shoot'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -40,6 +40,7 @@ namespace Example
                     case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
                     case "walk": Walk(arg); break;
                     case "shoot": Shoot(); break;
+                    case "click": Click(arg); break;
                     default:
                         if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
                         break;
@@ -81,6 +82,24 @@ namespace Example
             player.transform.position = target.transform.position;
             Console.WriteLine($"walked to {name}");
             Run(Frame);
+        }
+
+        static void Click(string name)
+        {
+            var target = GameObject.Find(name) ?? UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.text == name)?.gameObject;
+            if (target == null) { Console.WriteLine($"no '{name}' to click"); return; }
+            var data = new UnityEngine.EventSystems.PointerEventData();
+            Handler<UnityEngine.EventSystems.IPointerEnterHandler>(target)?.OnPointerEnter(data);
+            Handler<UnityEngine.EventSystems.IPointerDownHandler>(target)?.OnPointerDown(data);
+            Handler<UnityEngine.EventSystems.IPointerClickHandler>(target)?.OnPointerClick(data);
+            Run(Frame);
+        }
+
+        static T Handler<T>(GameObject target) where T : class
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() is T handler) return handler;
+            return null;
         }
 
         static void Shoot()

@@ -52,12 +52,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level;
         public static int vSyncCount;
         static QualitySettings() { Engine.resetHooks.Add(Init); Init(); }
-        static void Init() { level = 2; vSyncCount = 1; }
-        public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index) { level = index; }
+        static void Init() { vSyncCount = 1; }
+        public static int GetQualityLevel() => PlayerPrefs.GetInt("UnityGraphicsQuality", 2);
+        public static void SetQualityLevel(int index) { PlayerPrefs.SetInt("UnityGraphicsQuality", index); }
     }
 
     public class Canvas : Behaviour { }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop, Time, Input and PlayerPrefs. Engine holds the host's own calls:
+// Stand-in for the Unity engine's player loop, Time, Input (with the default "Horizontal"/"Vertical" axes on the arrows and WASD) and PlayerPrefs. Engine holds the host's own calls:
 // step a frame, press and release keys, set axes, register scene builders, reset for a test, name the prefs file.
 using System;
 using System.Collections.Generic;
@@ -155,7 +155,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
+        public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v
+            : name == "Horizontal" ? Keys(KeyCode.RightArrow, KeyCode.D) - Keys(KeyCode.LeftArrow, KeyCode.A)
+            : name == "Vertical" ? Keys(KeyCode.UpArrow, KeyCode.W) - Keys(KeyCode.DownArrow, KeyCode.S) : 0;
+        static float Keys(KeyCode key, KeyCode alt) => GetKey(key) || GetKey(alt) ? 1 : 0;
     }
 
     public static class PlayerPrefs

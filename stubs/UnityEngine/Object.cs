@@ -82,7 +82,7 @@ namespace UnityEngine
             go.transform.localRotation = source.transform.localRotation;
             go.transform.localScale = source.transform.localScale;
             foreach (var c in source.components)
-                if (!(c is Transform) && Alive(c)) map[c] = go.AddComponentSilently(c.GetType());
+                if (c != source.transform && Alive(c)) map[c] = go.AddComponentSilently(c.GetType());
             foreach (Transform child in source.transform)
                 CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
             go.activeSelfValue = source.activeSelf;
