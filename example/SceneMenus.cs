@@ -80,6 +80,13 @@ namespace Example
             MenusItem("Exit To Menu", pad.transform, () => { pauseMenu.CloseMainMenu(); loadLevel.StartLoadLevel("Main Menu"); });
             MenusItem("Exit", pad.transform, exit.Exit);
             pad.SetActive(true);
+            var tips = Obj("Control Tips", hud.transform);
+            tips.AddComponent<CanvasGroup>();
+            var controlTips = tips.AddComponent<ControlTips>();
+            controlTips.leftHandedTips = Obj("Left-Handed Tips", tips.transform, "Untagged", false);
+            controlTips.rightHandedTips = Obj("Right-Handed Tips", tips.transform, "Untagged", false);
+            Label("Left-Handed Tip", controlTips.leftHandedTips.transform).text = "Pad: move with the right stick, shoot with the left trigger";
+            Label("Right-Handed Tip", controlTips.rightHandedTips.transform).text = "Pad: move with the left stick, shoot with the right trigger";
         }
 
         static void MenusGraphics(GameObject camera)

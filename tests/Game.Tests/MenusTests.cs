@@ -1,5 +1,4 @@
 using System.Linq;
-using InControl;
 using Lean.Localization;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -139,6 +138,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKeyReboundInThePauseMenuStartsTheNextWaveInPlaceOfTheOldOne()
+        {
+            SceneManager.LoadScene("Zombie Scene Infinite");
+            var waves = Object.FindObjectOfType<WaveController>();
+            Run(11);
+            Press(KeyCode.Escape);
+            Run(0.3f);
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.Return);
+            Press(KeyCode.Tab);
+            Object.FindObjectsOfType<KeyBindField>().First(f => f.actionNameTextField.text == "NEW WAVE").OnPointerDown(new PointerEventData());
+            Press(KeyCode.M);
+            Press(KeyCode.Escape);
+            Press(KeyCode.Return);
+            Assert.Equal(1f, Time.timeScale);
+            Press(KeyCode.N);
+            Run(7.5f);
+            Assert.Equal(0, (int)waves.currentWave);
+            Press(KeyCode.M);
+            Run(7.5f);
+            Assert.Equal(1, (int)waves.currentWave);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
         public void TheLeftHandedToggleSwapsThePadSticksAndTriggersAndBack()
         {
             OpenSettings(1);
@@ -188,15 +212,22 @@ namespace Game.Tests
             Assert.InRange(value, 53, 57);
             Press(KeyCode.Escape);
             Assert.Equal(value, Object.FindObjectOfType<vThirdPersonCamera>().mouseSensitivity);
-            Assert.True(pauseMenuOpen());
+            Assert.True(PauseMenuOpen());
             Assert.Equal("> Resume", Find<Text>("Selected").text);
             Press(KeyCode.Return);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(input.pause);
-            Assert.False(pauseMenuOpen());
+            Assert.False(PauseMenuOpen());
+            Press(KeyCode.Escape);
+            Run(0.3f);
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.Return);
+            Assert.Equal("Main Menu", Engine.currentScene);
+            Assert.Equal(1f, Time.timeScale);
             Assert.Empty(Engine.errors);
         }
 
-        static bool pauseMenuOpen() => Object.FindObjectOfType<OpenMainMenu>().mainMenu.activeSelf;
+        static bool PauseMenuOpen() => Object.FindObjectOfType<OpenMainMenu>().mainMenu.activeSelf;
     }
 }

@@ -17,6 +17,7 @@ namespace Game.Tests
             Engine.Reset();
             UnityEngine.Random.InitState(7);
             Engine.prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+            PlayerActions.SetPlayerActions();
             Example.Scenes.Register();
         }
 
