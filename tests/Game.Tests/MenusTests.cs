@@ -201,8 +201,10 @@ namespace Game.Tests
             var input = GameObject.FindWithTag("Player").GetComponent<vShooterMeleeInput>();
             Press(KeyCode.Escape);
             Run(0.3f);
+            var music = Object.FindObjectOfType<WaveController>().music.GetComponent<AudioSource>();
             Assert.Equal(0.0001f, Time.timeScale);
             Assert.True(input.pause);
+            Assert.Equal(0f, music.volume);
             Press(KeyCode.DownArrow);
             Press(KeyCode.Return);
             Press(KeyCode.Tab);
@@ -217,6 +219,7 @@ namespace Game.Tests
             Press(KeyCode.Return);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(input.pause);
+            Assert.Equal(1f, music.volume);
             Assert.False(PauseMenuOpen());
             Press(KeyCode.Escape);
             Run(0.3f);
