@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'mouse X Y'; 'shoot'; 'attack'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'mouse X Y'; 'click OBJECT'; 'shoot'; 'attack'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -42,6 +42,7 @@ namespace Example
                     case "shoot": Shoot(); break;
                     case "mouse": Mouse(arg); break;
                     case "attack": Attack(); break;
+                    case "click": Click(arg); break;
                     default:
                         if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
                         break;
@@ -93,6 +94,24 @@ namespace Example
             if (xy.Length == 2 && float.TryParse(xy[0], n, c, out var x) && float.TryParse(xy[1], n, c, out var y)) Engine.SetMousePosition(new Vector3(x, y, 0));
             else Console.WriteLine("mouse needs X and Y");
             Run(Frame);
+        }
+
+        static void Click(string name)
+        {
+            var target = GameObject.Find(name) ?? UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.text == name)?.gameObject;
+            if (target == null) { Console.WriteLine($"no '{name}' to click"); return; }
+            var data = new UnityEngine.EventSystems.PointerEventData();
+            Handler<UnityEngine.EventSystems.IPointerEnterHandler>(target)?.OnPointerEnter(data);
+            Handler<UnityEngine.EventSystems.IPointerDownHandler>(target)?.OnPointerDown(data);
+            Handler<UnityEngine.EventSystems.IPointerClickHandler>(target)?.OnPointerClick(data);
+            Run(Frame);
+        }
+
+        static T Handler<T>(GameObject target) where T : class
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() is T handler) return handler;
+            return null;
         }
 
         static void Shoot()

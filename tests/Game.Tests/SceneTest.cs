@@ -19,6 +19,7 @@ namespace Game.Tests
             Engine.prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
             PlayerPrefs.SetString("Tutorial Start", "Yes");
             PlayerPrefs.SetString("Tutorial Store", "Yes");
+            PlayerActions.SetPlayerActions();
             Example.Scenes.Register();
         }
 
