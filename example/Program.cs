@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'shoot'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'point OBJECT'; 'shoot'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -39,6 +39,7 @@ namespace Example
                     case "hold": if (Key(arg, out var h)) Engine.Press(h); Run(Frame); break;
                     case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
                     case "walk": Walk(arg); break;
+                    case "point": Point(arg); break;
                     case "shoot": Shoot(); break;
                     default:
                         if (Key(words[0], out var k)) { Engine.Press(k); Run(Frame); Engine.Release(k); Run(Frame); }
@@ -80,6 +81,14 @@ namespace Example
             if (target == null || player == null) { Console.WriteLine($"no '{name}' to walk to"); return; }
             player.transform.position = target.transform.position;
             Console.WriteLine($"walked to {name}");
+            Run(Frame);
+        }
+
+        static void Point(string name)
+        {
+            var target = GameObject.Find(name);
+            if (target == null) { Console.WriteLine($"no '{name}' to point at"); return; }
+            Engine.SetMousePosition(target.transform.position);
             Run(Frame);
         }
 

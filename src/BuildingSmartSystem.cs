@@ -12,7 +12,6 @@ public class BuildingSmartSystem : MonoBehaviour
     public float buildDistance = 2f;
     GameObject ghost;
     GameObject trapPrefab;
-    Transform player;
     BuildTraps buildTraps;
 
     void Awake()
@@ -22,10 +21,13 @@ public class BuildingSmartSystem : MonoBehaviour
 
     void Update()
     {
-        if (!ghost)
+        if (!buildTraps)
+            buildTraps = FindObjectOfType<BuildTraps>();
+        if (!buildTraps || !buildTraps.building)
             return;
+        Transform player = GameObject.FindGameObjectWithTag("Player").transform;
         RaycastHit hit;
-        bool onFloor = Physics.Raycast(player.position + player.forward * buildDistance + Vector3.up * 2, Vector3.down, out hit, 4, floorLayers);
+        bool onFloor = Physics.Raycast(player.position + player.forward * buildDistance + Vector3.up * 2, Vector3.down, out hit, 4, floorLayers) && ghost;
         if (onFloor)
             currentBuilding.transform.position = hit.point;
         buildTraps.CanBuild(onFloor);
@@ -34,8 +36,6 @@ public class BuildingSmartSystem : MonoBehaviour
     public void StartBuild(GameObject ghostPrefab, GameObject prefab)
     {
         StopBuild();
-        player = GameObject.FindGameObjectWithTag("Player").transform;
-        buildTraps = FindObjectOfType<BuildTraps>();
         trapPrefab = prefab;
         ghost = Instantiate(ghostPrefab, currentBuilding.transform);
     }
@@ -48,10 +48,7 @@ public class BuildingSmartSystem : MonoBehaviour
 
     public void StopBuild()
     {
-        if (!ghost)
-            return;
         Destroy(ghost);
         ghost = null;
-        buildTraps.CanBuild(false);
     }
 }

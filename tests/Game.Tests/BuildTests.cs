@@ -1,0 +1,204 @@
+using System.Linq;
+using Invector;
+using Invector.CharacterController;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BuildTests : SceneTest
+    {
+        WaveController waves;
+        static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
+        static Transform Player => GameObject.FindWithTag("Player").transform;
+        static BuildTraps Build => Object.FindObjectOfType<BuildTraps>();
+        static HealthTrap Trap(string name) => Object.FindObjectsOfType<HealthTrap>().First(t => t.trapName == name);
+
+        void PlayToStore(int lastWave)
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            waves = Object.FindObjectOfType<WaveController>();
+            for (int wave = 1; wave <= lastWave; wave++)
+            {
+                if (wave > 1) Press(KeyCode.N);
+                Run(4);
+                while (!waves.canStartNewWave)
+                {
+                    foreach (var zombie in Alive()) zombie.TakeDamage(new vDamage(10000));
+                    Run(0.5f);
+                }
+                Run(10);
+            }
+        }
+
+        static void Stock(string trap, int count)
+        {
+            GameStatistics.instance.AddWeaponStatistics(trap);
+            for (int i = 0; i < count; i++) BuildingManager.instance.AddBuilding(trap, 300, 3);
+        }
+
+        static void Choose(string trap)
+        {
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            Engine.SetMousePosition(GameObject.Find(trap + " Item").transform.position);
+            Press(KeyCode.Mouse0);
+            Engine.Release(KeyCode.Tab);
+            Run(0.2f);
+        }
+
+        static void PlaceAt(string trap, Vector3 playerPosition)
+        {
+            Player.position = playerPosition;
+            Choose(trap);
+            Press(KeyCode.Mouse0);
+        }
+
+        [Fact]
+        public void BuildModeWheelShowsTheGhostAndPlacesTheChosenTrapFromStock()
+        {
+            PlayToStore(2);
+            Stock("Turret", 2);
+            Stock("Barricade", 1);
+            Press(KeyCode.B);
+            Assert.True(Build.building);
+            Press(KeyCode.Mouse0);
+            Assert.Empty(Object.FindObjectsOfType<HealthTrap>());
+
+            Choose("Turret");
+            Assert.Equal("2", GameObject.Find("Building Amount").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.NotNull(GameObject.Find("Turret Ghost(Clone)"));
+            Player.position = new Vector3(5, 0, 10);
+            Run(0.1f);
+            Assert.Equal(new Vector3(5, 0, 12), GameObject.Find("Turret Ghost(Clone)").transform.position);
+            Press(KeyCode.Mouse1);
+            Press(KeyCode.Mouse0);
+            Assert.Equal(new Vector3(5, 0, 12), Trap("Turret").transform.position);
+            Assert.Equal(337, Mathf.RoundToInt(Trap("Turret").transform.eulerAngles.y));
+            Assert.Equal(1, (int)BuildingManager.instance.GetTrapByName("Turret").amount);
+            Assert.Equal(5, (int)GameStatistics.instance.scoreBuilding);
+
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            Engine.SetMousePosition(new Vector3(-500, 0, 0));
+            Press(KeyCode.Mouse0);
+            Press(KeyCode.B);
+            Engine.Release(KeyCode.Tab);
+            Run(0.5f);
+            Assert.True(Build.building);
+            Assert.Single(Object.FindObjectsOfType<Turret>());
+            Press(KeyCode.N);
+            PlaceAt("Turret", new Vector3(-5, 0, 10));
+            Assert.Equal(0, (int)BuildingManager.instance.GetTrapByName("Turret").amount);
+            Assert.Null(GameObject.Find("Turret Ghost(Clone)"));
+            Press(KeyCode.Mouse0);
+            Assert.Equal(2, Object.FindObjectsOfType<Turret>().Length);
+            Assert.Equal(2, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Turret").amount);
+
+            Press(KeyCode.B);
+            Assert.False(Build.building);
+            Assert.False(GameObject.Find("Build Menu").GetComponent<OpenCircularMenu>().enabled);
+            Assert.Equal(2, (int)waves.currentWave);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void PlacedTrapsKillAndCountEnemiesInTheNextWave()
+        {
+            PlayToStore(2);
+            foreach (var name in Example.Scenes.trapNames) Stock(name, 1);
+            Press(KeyCode.B);
+            PlaceAt("Turret", new Vector3(0, 0, 0));
+            PlaceAt("Zombie Grinder", new Vector3(20, 0, 0));
+            PlaceAt("Flamethrower", new Vector3(-20, 0, 0));
+            PlaceAt("Barricade", new Vector3(0, 0, -10));
+            Press(KeyCode.B);
+            Player.position = new Vector3(0, 0, -40);
+            Press(KeyCode.N);
+            Run(8);
+            var zombies = Alive();
+            int left = int.Parse(waves.enemiesToEndWaveUI.text);
+            zombies[0].transform.position = new Vector3(0, 0, 7);
+            zombies[1].transform.position = new Vector3(20, 0, 2);
+            zombies[2].transform.position = new Vector3(-20, 0, 4);
+            Run(0.1f);
+            Assert.False(zombies[1]);
+            Assert.Equal((left - 1).ToString(), waves.enemiesToEndWaveUI.text);
+            Run(6);
+            Assert.True(zombies[0].isDead);
+            Assert.True(zombies[2].isDead);
+            Assert.Equal((left - 3).ToString(), waves.enemiesToEndWaveUI.text);
+            foreach (var name in new[] { "Turret", "Zombie Grinder", "Flamethrower" })
+                Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == name).zombieKilled);
+
+            var last = Alive()[0];
+            last.transform.position = new Vector3(0, 0, -6.5f);
+            Run(0.1f);
+            Assert.Equal(Trap("Barricade").transform, last.target);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void DamagedTrapIsRepairedForCashBetweenWavesAndBreaksAtZero()
+        {
+            PlayToStore(2);
+            Stock("Turret", 1);
+            Stock("Barricade", 1);
+            Press(KeyCode.B);
+            PlaceAt("Turret", Vector3.zero);
+            PlaceAt("Barricade", new Vector3(20, 0, 0));
+            Press(KeyCode.B);
+            Run(1);
+            Trap("Turret").TakeDamage(150);
+            Trap("Barricade").TakeDamage(700);
+            Run(0.1f);
+            Assert.Single(Object.FindObjectsOfType<HealthTrap>());
+
+            waves.ActivateRepairTraps(true);
+            Player.position = new Vector3(0, 0, 2);
+            Run(0.1f);
+            Assert.Equal("50", GameObject.Find("Trap Durability").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("50", GameObject.Find("Repair Price").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("TURRET", GameObject.Find("Repair Trap Name").GetComponent<UnityEngine.UI.Text>().text);
+
+            PlayerData.instance.cash = 40;
+            Press(KeyCode.E);
+            Assert.Equal(150f, Trap("Turret").currentHealth);
+            Assert.Equal(40, (int)PlayerData.instance.cash);
+
+            SkillManager.instance.skills.Add(new Skill("REPAIR", 1, 0));
+            Run(0.1f);
+            Assert.Equal("37", GameObject.Find("Repair Price").GetComponent<UnityEngine.UI.Text>().text);
+            Press(KeyCode.E);
+            Assert.Equal(300f, Trap("Turret").currentHealth);
+            Assert.Equal(3, (int)PlayerData.instance.cash);
+            Assert.Equal(10, (int)GameStatistics.instance.scoreRepair);
+            Assert.Null(GameObject.Find("Repair Trap Window"));
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void PlacedTrapsAreSavedWithTheirHealthAndRebuiltOnTheNextLoad()
+        {
+            PlayToStore(2);
+            Stock("Zombie Grinder", 2);
+            Press(KeyCode.B);
+            PlaceAt("Zombie Grinder", new Vector3(3, 0, 5));
+            Press(KeyCode.B);
+            Run(1);
+            Trap("Zombie Grinder").TakeDamage(100);
+            Object.FindObjectOfType<SaveManager>().SavePlayerData();
+
+            SceneManager.LoadScene("Zombie Scene");
+            Run(0.5f);
+            var trap = Trap("Zombie Grinder");
+            Assert.Equal(new Vector3(3, 0, 7), trap.transform.position);
+            Assert.Equal(300f, trap.currentHealth);
+            Assert.Equal(400f, trap.maxHealth);
+            Assert.NotNull(trap.GetComponent<ChainsawTrap>());
+            Assert.Equal(1, (int)BuildingManager.instance.GetTrapByName("Zombie Grinder").amount);
+            Assert.Empty(Engine.errors);
+        }
+    }
+}
