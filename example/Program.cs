@@ -25,7 +25,7 @@ namespace Example
             Scenes.Register();
             SceneManager.LoadScene("Main Menu");
             Console.WriteLine("Commands: a key name (N, E, B, Tab, Escape, Return, LeftArrow, Mouse0...) presses it; "
-                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'mouse X Y'; 'click OBJECT'; 'shoot'; 'attack'; 'quit'.");
+                + "'hold KEY' / 'release KEY'; 'wait SECONDS'; 'walk OBJECT'; 'point OBJECT'; 'click OBJECT'; 'shoot'; 'attack'; 'quit'.");
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
             {
@@ -39,8 +39,8 @@ namespace Example
                     case "hold": if (Key(arg, out var h)) Engine.Press(h); Run(Frame); break;
                     case "release": if (Key(arg, out var r)) Engine.Release(r); Run(Frame); break;
                     case "walk": Walk(arg); break;
+                    case "point": Point(arg); break;
                     case "shoot": Shoot(); break;
-                    case "mouse": Mouse(arg); break;
                     case "attack": Attack(); break;
                     case "click": Click(arg); break;
                     default:
@@ -86,16 +86,6 @@ namespace Example
             Run(Frame);
         }
 
-        static void Mouse(string arg)
-        {
-            var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            var n = System.Globalization.NumberStyles.Float;
-            var c = System.Globalization.CultureInfo.InvariantCulture;
-            if (xy.Length == 2 && float.TryParse(xy[0], n, c, out var x) && float.TryParse(xy[1], n, c, out var y)) Engine.SetMousePosition(new Vector3(x, y, 0));
-            else Console.WriteLine("mouse needs X and Y");
-            Run(Frame);
-        }
-
         static void Click(string name)
         {
             var target = GameObject.Find(name) ?? UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.text == name)?.gameObject;
@@ -112,6 +102,14 @@ namespace Example
             for (var t = target.transform; t != null; t = t.parent)
                 if (t.GetComponent<T>() is T handler) return handler;
             return null;
+        }
+
+        static void Point(string name)
+        {
+            var target = GameObject.Find(name);
+            if (target == null) { Console.WriteLine($"no '{name}' to point at"); return; }
+            Engine.SetMousePosition(target.transform.position);
+            Run(Frame);
         }
 
         static void Shoot()
