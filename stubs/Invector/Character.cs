@@ -1,4 +1,4 @@
-// Stand-in for the Invector third-person template's characters: health, damage, death and the game's kill score.
+// Stand-in for the Invector third-person template's characters: health, damage, death, the game's kill score, and an AI that walks to its target (the player by default).
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -62,6 +62,20 @@ namespace Invector
         public Transform target;
         public bool setScoreForKilledZombie;
         public int scoreForKill = 10;
+        public float chaseSpeed = 1.5f, stopDistance = 1.2f;
+
+        protected override void Update()
+        {
+            base.Update();
+            var player = target ? null : GameObject.FindWithTag("Player");
+            var goal = target ? target : player ? player.transform : null;
+            if (isDead || !goal)
+                return;
+            var way = goal.position - transform.position;
+            way.y = 0;
+            if (way.magnitude > stopDistance)
+                transform.position += way.normalized * Mathf.Min(chaseSpeed * Time.deltaTime, way.magnitude - stopDistance);
+        }
 
         internal override void OnDeath()
         {
