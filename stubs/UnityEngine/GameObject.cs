@@ -65,8 +65,9 @@ namespace UnityEngine
 
         internal void Activate()
         {
+            var children = transform.children.Where(t => t.gameObject.activeSelf).ToArray();
             foreach (var c in components.ToArray()) if (activeInHierarchy && Alive(c)) c.Wake();
-            foreach (Transform child in transform.children.ToArray()) if (child.gameObject.activeSelf && activeInHierarchy) child.gameObject.Activate();
+            foreach (Transform child in children) if (child.gameObject.activeSelf && activeInHierarchy) child.gameObject.Activate();
         }
 
         internal void Deactivate()
