@@ -23,13 +23,6 @@ namespace Example
             storeHint.storeHintGO = storeHints;
             storeHint.hintsTriggers.Add(trigger);
 
-            var tips = Obj("Control Tips", hud.transform, "Untagged", false);
-            tips.AddComponent<CanvasGroup>();
-            var controlTips = tips.AddComponent<ControlTips>();
-            controlTips.leftHandedTips = ResultsTip(tips, "Left Handed Tips", "Left-handed pad: right stick moves, left trigger shoots, right trigger aims");
-            controlTips.rightHandedTips = ResultsTip(tips, "Right Handed Tips", "Pad: left stick moves, right trigger shoots, left trigger aims");
-            tips.SetActive(true);
-
             var menu = waves.resultMenu = Obj("Result Menu", hud.transform, "Untagged", false);
             menu.AddComponent<CanvasGroup>();
             var result = menu.AddComponent<ResultMenu>();

@@ -115,10 +115,6 @@ namespace Example
             entrance.AddComponent<ShopEntertrigger>().enterToShop = true;
             entrance.GetComponent<ShopEntertrigger>().fadeTime = 0.1f;
             StoreTrigger("Shop Exit", waves.storeTriggers.transform, 100, -10).AddComponent<ShopEntertrigger>().fadeTime = 0.1f;
-            var hints = StoreTrigger("Store Hint Trigger", waves.storeRoom.transform, 100, 0).AddComponent<ShowStoreHints>();
-            hints.storeHintGO = Obj("Store Hint", hud.transform, "Untagged", false);
-            Label("Store Hint Text", hints.storeHintGO.transform).text = "WALK UP TO AN ITEM AND PRESS E TO BUY IT";
-            hints.hintsTriggers.Add(hints.gameObject);
 
             for (int i = 0; i < storeWeapons.Length; i++)
             {
