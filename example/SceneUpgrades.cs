@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Invector;
-using Invector.CharacterController;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,15 +7,7 @@ namespace Example
 {
     public static partial class Scenes
     {
-        // Per weapon: damage and magazine of levels 0..3 (level 0 is the store's weapon).
-        static readonly string[] benchWeapons = { "Handgun", "Shotgun", "Rifle", "Minigun" };
-        static readonly int[][] benchWeaponLevels =
-        {
-            new[] { 35, 12, 45, 15, 60, 18, 80, 20 },
-            new[] { 80, 6, 100, 8, 130, 8, 160, 10 },
-            new[] { 40, 30, 50, 35, 60, 40, 75, 45 },
-            new[] { 30, 100, 35, 150, 45, 200, 55, 250 },
-        };
+        // The workbench lists the store's weapons (storeWeapons); each level adds a quarter of the damage and half the clip.
         // Per trap: durability and damage of levels 0..3.
         static readonly string[] benchTraps = { "Turret", "Flamethrower", "Deadly Spinner", "Zombie Grinder", "Barricade" };
         static readonly int[][] benchTrapLevels =
@@ -46,19 +37,6 @@ namespace Example
         static void Workbench()
         {
             UpgradeWeaponManager.instance.upgradePoints = 0;
-            var upgradable = new List<GameObject>();
-            foreach (var w in player.GetComponentsInChildren<vShooterWeapon>(true)) upgradable.Add(w.gameObject);
-            foreach (var item in player.GetComponent<Invector.ItemManager.vItemManager>().itemListData)
-                if (item.originalObject) upgradable.Add(item.originalObject);
-            var buildTraps = waves.buildMenu ? waves.buildMenu.GetComponent<BuildTraps>() : null;
-            var trapPrefabs = new List<GameObject>();
-            foreach (var data in trapData) trapPrefabs.Add(data.prefab);
-            if (buildTraps) trapPrefabs.AddRange(new[] { buildTraps.trapPrefabBuilding1, buildTraps.trapPrefabBuilding2, buildTraps.traptPrefabBuilding3, buildTraps.traptPrefabBuilding4, buildTraps.traptPrefabBuilding5 });
-            foreach (var prefab in trapPrefabs)
-                if (prefab) foreach (var trap in prefab.GetComponentsInChildren<HealthTrap>(true)) upgradable.Add(trap.gameObject);
-            foreach (var go in upgradable)
-                if (!go.GetComponent<WeaponUpgrade>()) go.AddComponent<WeaponUpgrade>();
-
             var bench = Obj("Workbench", waves.storeRoom.transform);
             bench.transform.position = new Vector3(-20, 0, -20);
             bench.AddComponent<BoxCollider>().isTrigger = true;
@@ -107,10 +85,10 @@ namespace Example
             var weaponPrice = Label("Weapon Price", weaponNext.transform);
             var trapPrice = Label("Trap Price", trapNext.transform);
 
-            for (int i = 0; i < benchWeapons.Length + benchTraps.Length; i++)
+            for (int i = 0; i < storeWeapons.Length + benchTraps.Length; i++)
             {
-                bool isWeapon = i < benchWeapons.Length;
-                string name = isWeapon ? benchWeapons[i] : benchTraps[i - benchWeapons.Length];
+                bool isWeapon = i < storeWeapons.Length;
+                string name = isWeapon ? storeWeapons[i].name : benchTraps[i - storeWeapons.Length];
                 var go = Obj("Workbench " + name, list.transform);
                 go.AddComponent<Image>();
                 go.AddComponent<AudioSource>();
@@ -149,15 +127,17 @@ namespace Example
                 item.noteTitle = "NOTE";
                 item.noteDescription = name + " note";
                 item.noteUI = note;
-                var levels = isWeapon ? benchWeaponLevels[i] : benchTrapLevels[i - benchWeapons.Length];
                 for (int level = 0; level < 4; level++)
-                {
-                    int a = levels[2 * level], b = levels[2 * level + 1];
                     if (isWeapon)
-                        item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = a, magazinCapacity = b, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                    {
+                        var w = storeWeapons[i];
+                        item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = w.damage + level * w.damage / 4, magazinCapacity = w.clip + level * (w.clip + 1) / 2, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                    }
                     else
-                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = a, damage = b, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
-                }
+                    {
+                        var t = benchTrapLevels[i - storeWeapons.Length];
+                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = t[2 * level], damage = t[2 * level + 1], currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                    }
             }
         }
 

@@ -54,7 +54,7 @@ namespace Game.Tests
             Assert.Equal("20", Text("Total Score"));
             Assert.Equal("20", Text("Best Score"));
             Assert.Equal("<color=#701A1AFF><b>1</b></color> / 1", Text("World Rank"));
-            Assert.Equal("HANDGUN", Text("Title"));
+            Assert.Equal("COLT M1911", Text("Title"));
             Assert.Equal("2", Text("Kills"));
             Assert.Equal(20, BestStat());
             var achievements = (HashSet<string>)typeof(SteamAPI).GetField("achievements", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

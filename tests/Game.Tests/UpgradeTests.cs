@@ -11,13 +11,13 @@ namespace Game.Tests
     public class UpgradeTests : SceneTest
     {
         static GameObject Player => GameObject.FindGameObjectWithTag("Player");
-        static vShooterWeapon Handgun => Player.GetComponent<vShooterManager>().rWeapon;
+        static vShooterWeapon Colt => Player.GetComponent<vShooterManager>().rWeapon;
         static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
         static void ClearWave()
         {
             var waves = Object.FindObjectOfType<WaveController>();
-            for (int i = 0; i < 120 && !waves.canStartNewWave; i++)
+            for (int i = 0; i < 120 && !(waves.canStartNewWave && Object.FindObjectsOfType<v_AIController>().All(a => a.isDead)); i++)
             {
                 foreach (var zombie in Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead)) zombie.TakeDamage(new vDamage(1000));
                 Run(0.5f);
@@ -47,20 +47,20 @@ namespace Game.Tests
             Open("Workbench", 0);
             Assert.True(GameObject.Find("Workbench Menu").activeSelf);
             Assert.True(Time.timeScale < 0.01f);
-            Assert.Equal("HANDGUN", Text("Workbench Selected"));
-            Assert.Equal("45", Text("Next Damage"));
+            Assert.Equal("COLT M1911", Text("Workbench Selected"));
+            Assert.Equal("43", Text("Next Damage"));
 
             Press(KeyCode.Return);
             Assert.Equal(1, (int)UpgradeWeaponManager.instance.upgradePoints);
-            Assert.Equal(45, Handgun.maxDamage);
-            Assert.Equal(45, Handgun.minDamage);
-            Assert.Equal(15, Handgun.clipSize);
+            Assert.Equal(43, Colt.maxDamage);
+            Assert.Equal(43, Colt.minDamage);
+            Assert.Equal(11, Colt.clipSize);
             Assert.Equal("1", Text("Weapon Level"));
             Assert.Equal("1", Text("Upgrade Points"));
 
             Press(KeyCode.Return);
             Assert.Equal(1, (int)UpgradeWeaponManager.instance.upgradePoints);
-            Assert.Equal(45, Handgun.maxDamage);
+            Assert.Equal(43, Colt.maxDamage);
             Assert.Null(GameObject.Find("Apply Upgrade"));
 
             Press(KeyCode.UpArrow);
@@ -123,7 +123,7 @@ namespace Game.Tests
             Open("Workbench", 0);
             for (int i = 0; i < 4; i++) Press(KeyCode.Return);
             Assert.Equal(4, (int)UpgradeWeaponManager.instance.upgradePoints);
-            Assert.Equal(80, Handgun.maxDamage);
+            Assert.Equal(61, Colt.maxDamage);
             Assert.Equal("3", Text("Weapon Level"));
             Assert.Null(GameObject.Find("Weapon Upgrade"));
             Press(KeyCode.Escape);
@@ -163,7 +163,7 @@ namespace Game.Tests
 
             SceneManager.LoadScene("Zombie Scene");
             Run(1);
-            Assert.Equal(45, Handgun.maxDamage);
+            Assert.Equal(43, Colt.maxDamage);
             Assert.Equal(110, Player.GetComponent<vThirdPersonController>().maxHealth);
             Assert.Equal(1, SkillManager.instance.skills.Single(s => s.skillName == "HEALTH").currentStage);
             Run(6);
