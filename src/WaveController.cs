@@ -160,9 +160,8 @@ public class WaveController : MonoBehaviour
                 }
             }
         }
-        // The wave ends only after the full quota has been spawned and the count taken at the
-        // start of this pass found no live enemy.
-        if (allSpawnedZombies.Count >= numberOfZombiesInWave[currentWave - 1] && liveZombieOnScene == 0)
+        // The wave ends only after the full quota has been spawned and none of it is alive.
+        if (allSpawnedZombies.Count >= numberOfZombiesInWave[currentWave - 1] && allSpawnedZombies.TrueForAll(z => z == null || z.isDead))
         {
             StartCoroutine(EndWave());
         }

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
+using Invector;
+using Invector.CharacterController;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -31,6 +35,21 @@ namespace Game.Tests
         protected static void Run(float seconds)
         {
             for (float t = 0; t < seconds; t += 1 / 30f) Engine.Step(1 / 30f);
+        }
+
+        // Kills every living enemy that has walked off its spawn point (one killed on it would keep
+        // the point busy, as nothing walks it off), until the wave is over and nothing is alive.
+        protected static void ClearWave()
+        {
+            var waves = Object.FindObjectOfType<WaveController>();
+            for (int i = 0; i < 200 && !(waves.canStartNewWave && Object.FindObjectsOfType<v_AIController>().All(a => a.isDead)); i++)
+            {
+                foreach (var zombie in Object.FindObjectsOfType<v_AIController>())
+                    if (!zombie.isDead && Object.FindObjectsOfType<SpawnPoint>().All(p => Vector3.Distance(p.transform.position, zombie.transform.position) > 1.5f))
+                        zombie.TakeDamage(new vDamage(1000));
+                Run(0.5f);
+            }
+            Run(12);
         }
 
         protected static void Press(KeyCode key)

@@ -14,17 +14,6 @@ namespace Game.Tests
         static vShooterWeapon Colt => Player.GetComponent<vShooterManager>().rWeapon;
         static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-        static void ClearWave()
-        {
-            var waves = Object.FindObjectOfType<WaveController>();
-            for (int i = 0; i < 120 && !(waves.canStartNewWave && Object.FindObjectsOfType<v_AIController>().All(a => a.isDead)); i++)
-            {
-                foreach (var zombie in Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead)) zombie.TakeDamage(new vDamage(1000));
-                Run(0.5f);
-            }
-            Run(12);
-        }
-
         static void Open(string station, float wait)
         {
             Player.transform.position = GameObject.Find(station).transform.position;

@@ -80,5 +80,29 @@ namespace Game.Tests
 
             Assert.Empty(Engine.errors);
         }
+
+        [Fact]
+        public void AWaveEndsOnlyWhenItsLastEnemiesAreDeadAndTheNextWaveEndsToo()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            var waves = Object.FindObjectOfType<WaveController>();
+            Run(12);
+            foreach (var zombie in Alive()) zombie.TakeDamage(new vDamage(1000));
+            Run(2);
+            Assert.Single(Alive());
+            Assert.False(waves.canStartNewWave);
+            Run(2);
+            ClearWave();
+            Assert.Equal("0", waves.enemiesToEndWaveUI.text);
+
+            Press(KeyCode.N);
+            Run(4);
+            ClearWave();
+            Assert.Equal(2, (int)waves.currentWave);
+            Assert.True(waves.canStartNewWave);
+            Assert.Equal("0", waves.enemiesToEndWaveUI.text);
+            Assert.Equal(7, (int)GameStatistics.instance.zombieKilled);
+            Assert.Empty(Engine.errors);
+        }
     }
 }
