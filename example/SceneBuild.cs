@@ -16,7 +16,6 @@ namespace Example
         static void BuildMode()
         {
             trapData = new List<LoadTrapData>();
-            foreach (var kind in waves.enemyTypes) kind.prefab.layer = EnemyLayer;
             GameObject.Find("Building Smart System").GetComponent<BuildingSmartSystem>().floorLayers = 1 << FloorLayer;
 
             var menu = waves.buildMenu = Obj("Build Menu", hud.transform, "Untagged", false);

@@ -79,6 +79,7 @@ namespace Example
         static GameObject EnemyBody(string name, GameObject partSound, float dropPercentage, List<DropObjectBullet> bullets, List<DropObjectOther> other)
         {
             var zombie = Obj(name, null, "Untagged", false);
+            zombie.layer = EnemyLayer;
             zombie.AddComponent<CapsuleCollider>();
             zombie.AddComponent<Rigidbody>();
             var ai = zombie.AddComponent<v_AIController>();

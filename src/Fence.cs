@@ -9,10 +9,8 @@ public class Fence : MonoBehaviour {
 
   private void OnTriggerStay(Collider collider)
   {
-    if(collider)
+    if(collider.GetComponent<v_AIController>())
     {
-      // Assumes every collider that reaches this trigger has v_AIController. Anything else would
-      // throw.
       collider.GetComponent<v_AIController>().target = target;
     }
   }

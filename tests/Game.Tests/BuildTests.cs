@@ -23,10 +23,11 @@ namespace Game.Tests
             {
                 if (wave > 1) Press(KeyCode.N);
                 Run(4);
-                while (!waves.canStartNewWave)
+                while (!waves.canStartNewWave || Alive().Length > 0)
                 {
-                    foreach (var zombie in Alive()) zombie.TakeDamage(new vDamage(10000));
+                    var zombies = Alive();
                     Run(0.5f);
+                    foreach (var zombie in zombies) zombie.TakeDamage(new vDamage(10000));
                 }
                 Run(10);
             }
@@ -119,6 +120,7 @@ namespace Game.Tests
             Run(8);
             var zombies = Alive();
             int left = int.Parse(waves.enemiesToEndWaveUI.text);
+            foreach (var zombie in zombies) zombie.chaseSpeed = 0;
             zombies[0].transform.position = new Vector3(0, 0, 7);
             zombies[1].transform.position = new Vector3(20, 0, 2);
             zombies[2].transform.position = new Vector3(-20, 0, 4);

@@ -150,9 +150,9 @@ namespace Game.Tests
         public void AKilledEnemyMayDropAPickupThatThePlayerTakes()
         {
             Load();
-            var acid = Spawn(1, 5);
-            acid.GetComponent<SpawnDropObject>().dropPercentage = 100;
-            Shoot(acid, "Head", 1000);
+            var zombie = Spawn(0, 5);
+            zombie.GetComponent<SpawnDropObject>().dropPercentage = 100;
+            Shoot(zombie, "Head", 1000);
             var drop = Object.FindObjectOfType<DropObject>();
             Assert.NotNull(drop);
             Walk(drop.name);
@@ -170,13 +170,13 @@ namespace Game.Tests
         public void EachPickupGivesItsBonus()
         {
             Load();
-            player.GetComponent<vAmmoManager>().ammos.Add(new vAmmo { ammoID = 14, count = 3 });
+            int ammo = WeaponsManager.instance.GetAmmo(14);
             var drops = waves.enemyTypes[0].prefab.GetComponent<SpawnDropObject>().dropBullets.Select(b => b.prefab)
                 .Concat(waves.enemyTypes[1].prefab.GetComponent<SpawnDropObject>().dropOther.Select(o => o.prefab)).ToList();
             for (int i = 0; i < drops.Count; i++) Object.Instantiate(drops[i], new Vector3(5 * i, 0, -50), Quaternion.identity);
             Run(1.1f);
             Walk("Colt1911 Bullet 7(Clone)");
-            Assert.Equal(10, WeaponsManager.instance.GetAmmo(14));
+            Assert.Equal(ammo + 7, WeaponsManager.instance.GetAmmo(14));
             Assert.Equal("+7 AMMO COLT M1911", Message());
             int cash = PlayerData.instance.cash;
             Walk("cash 750(Clone)");
