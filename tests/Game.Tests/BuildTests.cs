@@ -23,13 +23,7 @@ namespace Game.Tests
             {
                 if (wave > 1) Press(KeyCode.N);
                 Run(4);
-                while (!waves.canStartNewWave || Alive().Length > 0)
-                {
-                    var zombies = Alive();
-                    Run(0.5f);
-                    foreach (var zombie in zombies) zombie.TakeDamage(new vDamage(10000));
-                }
-                Run(10);
+                ClearWave();
             }
         }
 
