@@ -77,7 +77,7 @@ namespace Example
                 circular.buttons.Add(button);
                 build.builingImages.Add(new Sprite());
                 ghosts[i] = Engine.Prefab(Obj(trapNames[i] + " Ghost", null, "Untagged", false));
-                traps[i] = BuildTrap(trapNames[i], new[] { 300, 300, 500, 400, 600 }[i]);
+                traps[i] = BuildTrap(trapNames[i], System.Array.Find(storeTraps, t => t.name == trapNames[i]).health);
             }
             TurretParts(traps[0]);
             FlamethrowerParts(traps[1]);

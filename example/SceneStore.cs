@@ -23,7 +23,7 @@ namespace Example
         // trap name (as BuildTraps and the trap upgrades name them), price, base health, max stock
         static readonly (string name, int price, int health, int maxStock)[] storeTraps =
         {
-            ("Barricade", 50, 300, 10), ("Turret", 300, 200, 4), ("Flamethrower", 500, 250, 4),
+            ("Barricade", 50, 600, 10), ("Turret", 300, 300, 4), ("Flamethrower", 500, 300, 4),
             ("Zombie Grinder", 800, 400, 4), ("Deadly Spinner", 1000, 500, 2),
         };
 

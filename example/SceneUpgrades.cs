@@ -8,16 +8,9 @@ namespace Example
     public static partial class Scenes
     {
         // The workbench lists the store's weapons (storeWeapons); each level adds a quarter of the damage and half the clip.
-        // Per trap: durability and damage of levels 0..3.
+        // Per trap: damage of levels 0..3; each level adds half the store's durability.
         static readonly string[] benchTraps = { "Turret", "Flamethrower", "Deadly Spinner", "Zombie Grinder", "Barricade" };
-        static readonly int[][] benchTrapLevels =
-        {
-            new[] { 500, 20, 700, 30, 900, 40, 1100, 50 },
-            new[] { 400, 40, 500, 50, 600, 60, 700, 70 },
-            new[] { 600, 0, 800, 0, 1000, 0, 1200, 0 },
-            new[] { 800, 0, 1000, 0, 1200, 0, 1500, 0 },
-            new[] { 1000, 0, 1500, 0, 2000, 0, 2500, 0 },
-        };
+        static readonly int[][] benchTrapDamage = { new[] { 60, 70, 80, 90 }, new[] { 40, 50, 60, 70 }, new int[4], new int[4], new int[4] };
         // Per skill: name, then the price and percent of each stage.
         static readonly object[][] perkSkills =
         {
@@ -135,8 +128,8 @@ namespace Example
                     }
                     else
                     {
-                        var t = benchTrapLevels[i - storeWeapons.Length];
-                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = t[2 * level], damage = t[2 * level + 1], currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                        int health = System.Array.Find(storeTraps, t => t.name == name).health;
+                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = health + level * health / 2, damage = benchTrapDamage[i - storeWeapons.Length][level], currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
                     }
             }
         }

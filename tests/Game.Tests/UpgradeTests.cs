@@ -56,7 +56,7 @@ namespace Game.Tests
             Assert.Equal("BARRICADE", Text("Workbench Selected"));
             Press(KeyCode.Return);
             Assert.Equal(0, (int)UpgradeWeaponManager.instance.upgradePoints);
-            Assert.Equal(1500, UpgradeWeaponManager.instance.trapUpgrade.Single(t => t.title == "Barricade").durability);
+            Assert.Equal(900, UpgradeWeaponManager.instance.trapUpgrade.Single(t => t.title == "Barricade").durability);
 
             Press(KeyCode.Escape);
             Assert.Null(GameObject.Find("Workbench Menu"));
