@@ -15,8 +15,7 @@ public class ControlTips : MonoBehaviour
 
 	void Start ()
 	{
-		// With no saved value the left-handed hints are shown.
-		if (PlayerPrefs.GetInt ("LEFT-HANDED", 1) == 1) 
+		if (PlayerPrefs.GetInt ("LEFT-HANDED", 0) == 1) 
 		{
 			leftHandedTips.SetActive (true);
 			rightHandedTips.SetActive (false);

@@ -180,6 +180,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheControlTipsInGameFollowTheSavedHandedness()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            Run(0.2f);
+            Assert.NotNull(GameObject.Find("Right-Handed Tips"));
+            Assert.Null(GameObject.Find("Left-Handed Tips"));
+            PlayerPrefs.SetInt("LEFT-HANDED", 1);
+            SceneManager.LoadScene("Zombie Scene");
+            Run(0.2f);
+            Assert.NotNull(GameObject.Find("Left-Handed Tips"));
+            Assert.Null(GameObject.Find("Right-Handed Tips"));
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
         public void LanguageSwitchTranslatesTheSelectorAndTheKeyRows()
         {
             OpenSettings(0);
