@@ -10,8 +10,6 @@ namespace Game.Tests
     public class BuildTests : SceneTest
     {
         WaveController waves;
-        static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
-        static Transform Player => GameObject.FindWithTag("Player").transform;
         static BuildTraps Build => Object.FindObjectOfType<BuildTraps>();
         static HealthTrap Trap(string name) => Object.FindObjectsOfType<HealthTrap>().First(t => t.trapName == name);
 
@@ -45,7 +43,7 @@ namespace Game.Tests
 
         static void PlaceAt(string trap, Vector3 playerPosition)
         {
-            Player.position = playerPosition;
+            Player.transform.position = playerPosition;
             Choose(trap);
             Press(KeyCode.Mouse0);
         }
@@ -64,7 +62,7 @@ namespace Game.Tests
             Choose("Turret");
             Assert.Equal("2", GameObject.Find("Building Amount").GetComponent<UnityEngine.UI.Text>().text);
             Assert.NotNull(GameObject.Find("Turret Ghost(Clone)"));
-            Player.position = new Vector3(5, 0, 10);
+            Player.transform.position = new Vector3(5, 0, 10);
             Run(0.1f);
             Assert.Equal(new Vector3(5, 0, 12), GameObject.Find("Turret Ghost(Clone)").transform.position);
             Press(KeyCode.Mouse1);
@@ -109,7 +107,7 @@ namespace Game.Tests
             PlaceAt("Flamethrower", new Vector3(-20, 0, 0));
             PlaceAt("Barricade", new Vector3(0, 0, -10));
             Press(KeyCode.B);
-            Player.position = new Vector3(0, 0, -40);
+            Player.transform.position = new Vector3(0, 0, -40);
             Press(KeyCode.N);
             Run(8);
             var zombies = Alive();
@@ -152,7 +150,7 @@ namespace Game.Tests
             Assert.Single(Object.FindObjectsOfType<HealthTrap>());
 
             waves.ActivateRepairTraps(true);
-            Player.position = new Vector3(0, 0, 2);
+            Player.transform.position = new Vector3(0, 0, 2);
             Run(0.1f);
             Assert.Equal("50", GameObject.Find("Trap Durability").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal("50", GameObject.Find("Repair Price").GetComponent<UnityEngine.UI.Text>().text);

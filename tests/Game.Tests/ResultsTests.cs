@@ -13,8 +13,6 @@ namespace Game.Tests
 {
     public class ResultsTests : SceneTest
     {
-        static GameObject Player => GameObject.FindWithTag("Player");
-        static string Text(string name) => Object.FindObjectsOfType<Text>().First(t => t.name == name).text;
         static bool Shown(string name) => GameObject.Find(name) != null;
 
         static WaveController Play(int kills)

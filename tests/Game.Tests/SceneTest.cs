@@ -37,15 +37,19 @@ namespace Game.Tests
             for (float t = 0; t < seconds; t += 1 / 30f) Engine.Step(1 / 30f);
         }
 
+        protected static GameObject Player => GameObject.FindWithTag("Player");
+        protected static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
+        protected static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
         // Kills every living enemy that has walked off its spawn point (one killed on it would keep
         // the point busy, as nothing walks it off), until the wave is over and nothing is alive.
         protected static void ClearWave()
         {
             var waves = Object.FindObjectOfType<WaveController>();
-            for (int i = 0; i < 200 && !(waves.canStartNewWave && Object.FindObjectsOfType<v_AIController>().All(a => a.isDead)); i++)
+            for (int i = 0; i < 200 && !(waves.canStartNewWave && Alive().Length == 0); i++)
             {
-                foreach (var zombie in Object.FindObjectsOfType<v_AIController>())
-                    if (!zombie.isDead && Object.FindObjectsOfType<SpawnPoint>().All(p => Vector3.Distance(p.transform.position, zombie.transform.position) > 1.5f))
+                foreach (var zombie in Alive())
+                    if (Object.FindObjectsOfType<SpawnPoint>().All(p => Vector3.Distance(p.transform.position, zombie.transform.position) > 1.5f))
                         zombie.TakeDamage(new vDamage(1000));
                 Run(0.5f);
             }

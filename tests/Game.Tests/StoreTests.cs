@@ -24,7 +24,6 @@ namespace Game.Tests
             Run(0.1f);
         }
 
-        static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
         [Fact]
         public void BuyingAWeaponTakesTheCashMarksItBoughtAndSwapsInItsAmmoOffer()

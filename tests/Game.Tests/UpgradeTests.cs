@@ -10,9 +10,7 @@ namespace Game.Tests
 {
     public class UpgradeTests : SceneTest
     {
-        static GameObject Player => GameObject.FindGameObjectWithTag("Player");
         static vShooterWeapon Colt => Player.GetComponent<vShooterManager>().rWeapon;
-        static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
         static void Open(string station, float wait)
         {

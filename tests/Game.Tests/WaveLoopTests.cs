@@ -9,8 +9,6 @@ namespace Game.Tests
 {
     public class WaveLoopTests : SceneTest
     {
-        static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
-
         [Fact]
         public void WaveOneSpawnsToItsCapCountsDeathsOpensTheStoreAndTheNewWaveKeyStartsWaveTwo()
         {
