@@ -16,9 +16,7 @@ namespace Example
                 "Mouse0 shoots, Mouse1 aims, R reloads", "Between waves the store opens; N starts the next wave");
             var storeHints = Obj("Store Hints", hud.transform, "Untagged", false);
             ResultsHints(storeHints, "Tutorial Store", "Walk up to an item and press E to buy it", "Tab opens the inventory and the build menu");
-            var trigger = Obj("Store Hint");
-            trigger.transform.position = new Vector3(20, 0, -10);
-            trigger.AddComponent<BoxCollider>().isTrigger = true;
+            var trigger = Trigger("Store Hint", null, new Vector3(20, 0, -10));
             var storeHint = trigger.AddComponent<ShowStoreHints>();
             storeHint.storeHintGO = storeHints;
             storeHint.hintsTriggers.Add(trigger);

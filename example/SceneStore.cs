@@ -111,10 +111,10 @@ namespace Example
             var prompt = Obj("Buy Prompt", hud.transform, "Untagged", false);
             Label("Buy Key", prompt.transform).text = "E";
 
-            var entrance = StoreTrigger("Shop Entrance", waves.storeTriggers.transform, 100, 0);
+            var entrance = Trigger("Shop Entrance", waves.storeTriggers.transform, new Vector3(100, 0, 0));
             entrance.AddComponent<ShopEntertrigger>().enterToShop = true;
             entrance.GetComponent<ShopEntertrigger>().fadeTime = 0.1f;
-            StoreTrigger("Shop Exit", waves.storeTriggers.transform, 100, -10).AddComponent<ShopEntertrigger>().fadeTime = 0.1f;
+            Trigger("Shop Exit", waves.storeTriggers.transform, new Vector3(100, 0, -10)).AddComponent<ShopEntertrigger>().fadeTime = 0.1f;
 
             for (int i = 0; i < storeWeapons.Length; i++)
             {
@@ -149,14 +149,6 @@ namespace Example
                 trap.maxStockUI = Label("Max Stock", trap.infoItemWindow.transform);
                 trap.currentStock = Label("Trap Stock", trap.infoItemWindow.transform);
             }
-        }
-
-        static GameObject StoreTrigger(string name, Transform parent, float x, float z)
-        {
-            var go = Obj(name, parent);
-            go.transform.position = new Vector3(x, 0, z);
-            go.AddComponent<BoxCollider>().isTrigger = true;
-            return go;
         }
 
         static T StoreOffer<T>(string name, float x, float z, string title, int price, GameObject prompt, GameObject go = null) where T : StoreItem

@@ -30,9 +30,7 @@ namespace Example
         static void Workbench()
         {
             UpgradeWeaponManager.instance.upgradePoints = 0;
-            var bench = Obj("Workbench", waves.storeRoom.transform);
-            bench.transform.position = new Vector3(-20, 0, -20);
-            bench.AddComponent<BoxCollider>().isTrigger = true;
+            var bench = Trigger("Workbench", waves.storeRoom.transform, new Vector3(-20, 0, -20));
             var open = bench.AddComponent<OpenWorkbenchMenu>();
             open.closeCraftMenu = new GenericInput("Escape", "", "");
             open.activateButton = Obj("Workbench Hint", bench.transform, "Untagged", false);
@@ -147,9 +145,7 @@ namespace Example
         {
             SkillManager.instance.skillPoints = 0;
             if (!player.GetComponent<Animator>()) player.AddComponent<Animator>();
-            var machine = Obj("Perks Machine", waves.storeRoom.transform);
-            machine.transform.position = new Vector3(20, 0, -20);
-            machine.AddComponent<BoxCollider>().isTrigger = true;
+            var machine = Trigger("Perks Machine", waves.storeRoom.transform, new Vector3(20, 0, -20));
             var perks = machine.AddComponent<PerksMachine>();
             perks.targetPlayerPosition = machine.transform.position;
             perks.targetPlayerRotation = Quaternion.identity;

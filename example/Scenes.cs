@@ -36,6 +36,14 @@ namespace Example
             return Obj(name, parent).AddComponent<Text>();
         }
 
+        static GameObject Trigger(string name, Transform parent, Vector3 position, string tag = "Untagged")
+        {
+            var go = Obj(name, parent, tag);
+            go.transform.position = position;
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            return go;
+        }
+
         public static AudioSource Sound(string name, Transform parent)
         {
             return Obj(name, parent).AddComponent<AudioSource>();
@@ -65,10 +73,7 @@ namespace Example
             var spawnRoot = Obj("Spawn Points");
             for (int i = 0; i < 6; i++)
             {
-                var point = Obj("Spawn Point " + i, spawnRoot.transform, "SpawnPoints");
-                point.transform.position = new Vector3(10 * (i - 3), 0, 30);
-                point.AddComponent<BoxCollider>().isTrigger = true;
-                point.AddComponent<SpawnPoint>();
+                Trigger("Spawn Point " + i, spawnRoot.transform, new Vector3(10 * (i - 3), 0, 30), "SpawnPoints").AddComponent<SpawnPoint>();
             }
 
             hud = Obj("HUD");
