@@ -63,12 +63,14 @@ namespace Invector
         public bool setScoreForKilledZombie;
         public int scoreForKill = 10;
         public float chaseSpeed = 1.5f, stopDistance = 1.2f;
+        Transform player;
 
         protected override void Update()
         {
             base.Update();
-            var player = target ? null : GameObject.FindWithTag("Player");
-            var goal = target ? target : player ? player.transform : null;
+            if (!target && !player)
+                player = GameObject.FindWithTag("Player")?.transform;
+            var goal = target ? target : player;
             if (isDead || !goal)
                 return;
             var way = goal.position - transform.position;
