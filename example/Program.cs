@@ -112,11 +112,16 @@ namespace Example
             Run(Frame);
         }
 
+        static v_AIController Nearest(Transform player)
+        {
+            return UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead && e.currentHealth > 0)
+                .OrderBy(e => Vector3.Distance(e.transform.position, player.position)).FirstOrDefault();
+        }
+
         static void Shoot()
         {
             var player = GameObject.FindGameObjectWithTag("Player");
-            var enemy = UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead && e.currentHealth > 0)
-                .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
+            var enemy = Nearest(player.transform);
             var part = enemy?.GetComponentInChildren<EnemyDetachedParts>();
             if (part == null) { Console.WriteLine("no enemy in sight"); Run(Frame); return; }
             var weapon = player.GetComponent<vShooterManager>().rWeapon;
@@ -129,8 +134,7 @@ namespace Example
         static void Attack()
         {
             var player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<vThirdPersonController>();
-            var enemy = player == null ? null : UnityEngine.Object.FindObjectsOfType<v_AIController>().Where(e => !e.isDead && e.currentHealth > 0)
-                .OrderBy(e => Vector3.Distance(e.transform.position, player.transform.position)).FirstOrDefault();
+            var enemy = player == null ? null : Nearest(player.transform);
             if (enemy == null) { Console.WriteLine("no enemy to attack"); Run(Frame); return; }
             Console.WriteLine($"{enemy.name} attacks");
             Scenes.EnemyAttack(enemy);
