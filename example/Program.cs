@@ -118,17 +118,29 @@ namespace Example
                 .OrderBy(e => Vector3.Distance(e.transform.position, player.position)).FirstOrDefault();
         }
 
+        // Turns the player to the nearest enemy, aims at its head and presses the shoot input until
+        // the weapon fires one round or swings once; the template refuses an empty clip.
         static void Shoot()
         {
             var player = GameObject.FindGameObjectWithTag("Player");
-            var enemy = Nearest(player.transform);
-            var part = enemy?.GetComponentInChildren<EnemyDetachedParts>();
-            if (part == null) { Console.WriteLine("no enemy in sight"); Run(Frame); return; }
+            if (player == null || player.GetComponent<vThirdPersonController>().isDead) { Console.WriteLine("the player can't shoot now"); Run(Frame); return; }
             var weapon = player.GetComponent<vShooterManager>().rWeapon;
-            int damage = weapon ? weapon.maxDamage : 25;
-            part.DamagePart(damage, new vDamage(damage) { sender = player.transform });
-            Console.WriteLine($"shot {enemy.name}: {Math.Max(0, enemy.currentHealth)} health left");
+            var blade = player.GetComponent<vMeleeManager>().rightWeapon;
+            var enemy = Nearest(player.transform);
+            if (enemy == null || Vector3.Distance(enemy.transform.position, player.transform.position) > (weapon ? weapon.range : blade ? blade.reach : 0))
+            { Console.WriteLine("no enemy in range"); Run(Frame); return; }
+            int clip = weapon ? weapon.ammoCount : 0;
+            Engine.Press(KeyCode.Mouse0);
+            for (float t = 0; t == 0 || weapon && weapon.ammoCount == clip && t <= weapon.shootFrequency; t += Frame)
+            {
+                player.transform.LookAt(new Vector3(enemy.transform.position.x, player.transform.position.y, enemy.transform.position.z));
+                if (weapon) weapon.muzzle.LookAt(enemy.GetComponentInChildren<EnemyDetachedParts>().transform);
+                Run(Frame);
+            }
+            Engine.Release(KeyCode.Mouse0);
             Run(Frame);
+            if (weapon && weapon.ammoCount == clip) Console.WriteLine(clip == 0 ? "click: the clip is empty (R reloads)" : "no shot fired");
+            else Console.WriteLine($"{(weapon ? "shot" : "swung at")} {enemy.name}: {Math.Max(0, enemy.currentHealth)} health left");
         }
 
         static void Attack()

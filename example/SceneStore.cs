@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Invector;
+using Invector.CharacterController;
 using Invector.ItemManager;
 using UnityEngine;
 using UnityEngine.UI;
@@ -58,33 +59,44 @@ namespace Example
                 gun.minDamage = w.damage * 3 / 4;
                 gun.maxDamage = w.damage;
                 gun.shootFrequency = w.name == "M134" ? 0.05f : 0.3f;
+                gun.muzzle = Obj("Muzzle", prefab.transform).transform;
+                gun.muzzle.localPosition = new Vector3(0, 1.5f, 0.5f);
                 prefab.AddComponent<WeaponPoseController>().leftHandIK = leftHand;
                 prefab.AddComponent<WeaponUpgrade>();
                 if (w.name == "Colt M1911") prefab.AddComponent<Handgun>();
                 if (w.name == "AWP")
                 {
+                    gun.hasScope = true;
                     prefab.AddComponent<SlowMotionWeapon>();
                     Obj("Scope", prefab.transform).AddComponent<StabilizeCameraScope>();
                 }
                 if (w.name == "M134") Obj("Rotor", prefab.transform).AddComponent<MinigunRotor>();
+                if (w.name == "RPG-7") Rocket(gun);
                 items.itemListData.Add(new vItem { id = w.id, name = w.name, originalObject = Engine.Prefab(prefab) });
                 items.startItems.Add(new ItemReference { id = w.id, autoEquip = w.price == 0 });
 
-                var slot = Obj("Wheel " + w.name, wheel.transform);
-                double angle = i * System.Math.PI / 4;
-                slot.transform.position = new Vector3((float)System.Math.Round(100 * System.Math.Sin(angle)), (float)System.Math.Round(100 * System.Math.Cos(angle)), 0);
-                slot.AddComponent<Image>();
-                slot.AddComponent<Collider2D>().size = new Vector2(60, 60);
-                var item = slot.AddComponent<CircularItemInventory>();
-                item.weaponID = w.id;
-                item.nameItem = w.name;
-                item.normalSprite = new Sprite();
-                item.highlightedSprite = new Sprite();
-                item.emptySprite = new Sprite();
-                item.amountUI = Label(w.name + " Ammo", slot.transform);
-                menu.buttons.Add(item);
+                var item = WheelSlot(menu, i, w.id, w.name);
+                item.amountUI = Label(w.name + " Ammo", item.transform);
             }
             weapons.currentWeaponID = storeWeapons[0].id;
+
+            player.AddComponent<vMeleeManager>();
+            var machete = Obj("Machete", null, "Untagged", false);
+            machete.transform.position = new Vector3(0, 1.6f, 0.4f);
+            var blade = machete.AddComponent<vMeleeWeapon>();
+            blade.nameWeapon = "Machete";
+            Obj("Blade Hit Box", machete.transform).AddComponent<vHitBox>();
+            var decals = machete.AddComponent<MeleeWeapon>();
+            decals.decalBladeBlood = new[] { Obj("Blade Blood Decal", machete.transform, "Untagged", false) };
+            decals.decalBladeAcid = new[] { Obj("Blade Acid Decal", machete.transform, "Untagged", false) };
+            blade.onHit.AddListener(decals.ActivateDecalBlade);
+            blade.onHit.AddListener(decals.ActivateMeleeDamagedDecal);
+            machete.AddComponent<WeaponUpgrade>();
+            machete.AddComponent<MeleeWeaponPoseController>().positionDefaultEquipPoint = new Vector3(0, 1.2f, 0.3f);
+            weapons.weapons.Add(new WeaponData(105, 0, true));
+            items.itemListData.Add(new vItem { id = 105, name = "Machete", originalObject = Engine.Prefab(machete) });
+            items.startItems.Add(new ItemReference { id = 105 });
+            WheelSlot(menu, storeWeapons.Length, 105, "Machete");
 
             var open = player.AddComponent<OpenCircularMenu>();
             open.circularMenu = wheel;
@@ -102,6 +114,41 @@ namespace Example
             bar.infinitySprite = Obj("Infinity", bar.transform, "Untagged", false).AddComponent<Image>();
             for (int i = 0; i < 6; i++) bar.ammoSprites.Add(new Sprite());
             shooter.onChangeWeapon.AddListener(bar.WeaponChange);
+        }
+
+        static CircularItemInventory WheelSlot(CircularMenu menu, int i, int id, string name)
+        {
+            var slot = Obj("Wheel " + name, menu.transform);
+            double angle = i * System.Math.PI / 4;
+            slot.transform.position = new Vector3((float)System.Math.Round(100 * System.Math.Sin(angle)), (float)System.Math.Round(100 * System.Math.Cos(angle)), 0);
+            slot.AddComponent<Image>();
+            slot.AddComponent<Collider2D>().size = new Vector2(60, 60);
+            var item = slot.AddComponent<CircularItemInventory>();
+            item.weaponID = id;
+            item.nameItem = name;
+            item.normalSprite = new Sprite();
+            item.highlightedSprite = new Sprite();
+            item.emptySprite = new Sprite();
+            menu.buttons.Add(item);
+            return item;
+        }
+
+        // The rocket the RPG-7 fires: each hit explodes a fresh one there, leaving its trail behind.
+        static void Rocket(vShooterWeapon rpg)
+        {
+            var rocket = Obj("Rocket", null, "Untagged", false);
+            rocket.AddComponent<vDestroyGameObject>();
+            var trail = Obj("Rocket Trail", rocket.transform);
+            trail.AddComponent<TrailRenderer>();
+            var fade = trail.AddComponent<vDestroyGameObject>();
+            fade.enabled = false;
+            fade.delay = 1;
+            var explosion = Obj("Rocket Explosion", rocket.transform, "Untagged", false).AddComponent<RPGExplosion>();
+            explosion.gameObject.AddComponent<vDestroyGameObject>().delay = 2;
+            explosion.trail = trail;
+            explosion.light = Obj("Rocket Light", rocket.transform);
+            Engine.Prefab(rocket);
+            rpg.onHit.AddListener(hit => Object.Instantiate(rocket, hit.targetCollider.bounds.center, Quaternion.identity).GetComponentInChildren<RPGExplosion>(true).Explosion());
         }
 
         static void Store()

@@ -8,6 +8,7 @@ namespace Example
     public static partial class Scenes
     {
         // The workbench lists the store's weapons (storeWeapons); each level adds a quarter of the damage and half the clip.
+        // Then the Machete: each level adds a quarter to its hit box's damage percentage.
         // Per trap: damage of levels 0..3; each level adds half the store's durability.
         static readonly string[] benchTraps = { "Turret", "Flamethrower", "Deadly Spinner", "Zombie Grinder", "Barricade" };
         static readonly int[][] benchTrapDamage = { new[] { 60, 70, 80, 90 }, new[] { 40, 50, 60, 70 }, new int[4], new int[4], new int[4] };
@@ -76,10 +77,11 @@ namespace Example
             var weaponPrice = Label("Weapon Price", weaponNext.transform);
             var trapPrice = Label("Trap Price", trapNext.transform);
 
-            for (int i = 0; i < storeWeapons.Length + benchTraps.Length; i++)
+            for (int i = 0; i <= storeWeapons.Length + benchTraps.Length; i++)
             {
-                bool isWeapon = i < storeWeapons.Length;
-                string name = isWeapon ? storeWeapons[i].name : benchTraps[i - storeWeapons.Length];
+                bool isWeapon = i <= storeWeapons.Length, isMachete = i == storeWeapons.Length;
+                int trap = i - storeWeapons.Length - 1;
+                string name = isMachete ? "Machete" : isWeapon ? storeWeapons[i].name : benchTraps[trap];
                 var go = Obj("Workbench " + name, list.transform);
                 go.AddComponent<Image>();
                 go.AddComponent<AudioSource>();
@@ -119,7 +121,9 @@ namespace Example
                 item.noteDescription = name + " note";
                 item.noteUI = note;
                 for (int level = 0; level < 4; level++)
-                    if (isWeapon)
+                    if (isMachete)
+                        item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = 100 + level * 25, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                    else if (isWeapon)
                     {
                         var w = storeWeapons[i];
                         item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = w.damage + level * w.damage / 4, magazinCapacity = w.clip + level * (w.clip + 1) / 2, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
@@ -127,7 +131,7 @@ namespace Example
                     else
                     {
                         int health = System.Array.Find(storeTraps, t => t.name == name).health;
-                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = health + level * health / 2, damage = benchTrapDamage[i - storeWeapons.Length][level], currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                        item.trapUpgradeLevels.Add(new TrapUpgradeLevel { durability = health + level * health / 2, damage = benchTrapDamage[trap][level], currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
                     }
             }
         }

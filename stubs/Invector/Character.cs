@@ -91,8 +91,11 @@ namespace Invector
             {
                 var shooter = damage.sender.GetComponent<vShooterManager>();
                 var weapon = shooter ? shooter.rWeapon : damage.sender.GetComponent<vShooterWeapon>();
+                var melee = damage.sender.GetComponent<vMeleeWeapon>();
                 if (weapon)
                     nameWeapon = weapon.nameWeapon;
+                else if (melee)
+                    nameWeapon = melee.nameWeapon;
             }
             GameStatistics.instance.AddZombieSurvivalPoints(Mathf.RoundToInt(scoreForKill * (1f + bonus)), nameWeapon, setScoreForKilledZombie, needPlusKilledZombie);
             if (needPlusKilledZombie)
@@ -125,6 +128,16 @@ namespace Invector.CharacterController
         {
             damageValue = value;
         }
+
+        public void Hit(Collider collider)
+        {
+            var part = collider.GetComponentInParent<EnemyDetachedParts>();
+            var character = collider.GetComponentInParent<vCharacter>();
+            if (part)
+                part.DamagePart(damageValue, this);
+            if (character)
+                character.TakeDamage(this);
+        }
     }
 
     public class vThirdPersonController : vCharacter
@@ -154,6 +167,33 @@ namespace Invector.CharacterController
     public class vMeleeWeapon : MonoBehaviour
     {
         public string nameWeapon;
+        public vDamage damage = new vDamage(40);
+        public float reach = 2f;
+        public vOnHitEvent onHit = new vOnHitEvent();
+
+        public void Attack()
+        {
+            v_AIController target = null;
+            foreach (var ai in FindObjectsOfType<v_AIController>())
+                if (!ai.isDead && Distance(ai.transform) <= reach && (!target || Distance(ai.transform) < Distance(target.transform)))
+                    target = ai;
+            if (!target)
+                return;
+            Collider collider = null;
+            foreach (var c in target.GetComponentsInChildren<Collider>())
+                if (c.enabled && !c.isTrigger && (!collider || (c.bounds.center - transform.position).sqrMagnitude < (collider.bounds.center - transform.position).sqrMagnitude))
+                    collider = c;
+            var hit = new vDamage(damage.damageValue * GetComponentInChildren<vHitBox>().damagePercentage / 100);
+            hit.sender = transform;
+            hit.hitPosition = collider.bounds.center;
+            hit.Hit(collider);
+            onHit.Invoke(new vHitInfo { targetCollider = collider });
+        }
+
+        float Distance(Transform other)
+        {
+            return Vector3.Distance(other.position, transform.root.position);
+        }
     }
 
     public class vHitBox : MonoBehaviour
@@ -176,6 +216,9 @@ public class vHitInfo
 {
     public Collider targetCollider;
 }
+
+[Serializable]
+public class vOnHitEvent : UnityEvent<vHitInfo> { }
 
 public class vThirdPersonCamera : MonoBehaviour
 {

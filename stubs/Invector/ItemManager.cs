@@ -90,8 +90,7 @@ namespace Invector.ItemManager
             {
                 shooter.rWeapon = equipArea.equippedObject.GetComponent<vShooterWeapon>();
                 shooter.UpdateTotalAmmo(false);
-                if (shooter.rWeapon)
-                    shooter.onChangeWeapon.Invoke(shooter.rWeapon.ammoID);
+                shooter.onChangeWeapon.Invoke(shooter.rWeapon ? shooter.rWeapon.ammoID : item.id);
             }
         }
     }

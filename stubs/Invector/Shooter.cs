@@ -1,4 +1,4 @@
-// Stand-in for the Invector shooter/melee template: ammo stock, clips, shots, and the player's shooter input.
+// Stand-in for the Invector shooter/melee template: ammo stock, clips, shots, melee swings, and the player's shooter input.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -72,9 +72,10 @@ public class vShooterWeapon : MonoBehaviour
     public int minDamage, maxDamage;
     public float shootFrequency;
     public int equipID;
-    public bool usingScope;
+    public bool usingScope, hasScope;
     public Transform muzzle;
     public float range = 100f;
+    public vOnHitEvent onHit = new vOnHitEvent();
 
     public void ShootEffect(Transform sender)
     {
@@ -89,11 +90,8 @@ public class vShooterWeapon : MonoBehaviour
         var damage = new vDamage(UnityEngine.Random.Range(minDamage, maxDamage + 1));
         damage.sender = sender ? sender : transform;
         damage.hitPosition = target.point;
-        var part = target.collider.GetComponentInParent<EnemyDetachedParts>();
-        if (part)
-            part.DamagePart(damage.damageValue, damage);
-        if (character)
-            character.TakeDamage(damage);
+        damage.Hit(target.collider);
+        onHit.Invoke(new vHitInfo { targetCollider = target.collider });
     }
 }
 
@@ -101,6 +99,39 @@ public class vShooterMeleeInput : MonoBehaviour
 {
     public bool canShoot = true, canRoll = true, pause, isAiming, changeCameraState;
     public string customCameraState;
+    public GenericInput shootInput = new GenericInput("Mouse0", "", ""), aimInput = new GenericInput("Mouse1", "", "");
+    public GenericInput reloadInput = new GenericInput("R", "", ""), attackInput = new GenericInput("Mouse0", "", "");
+    vShooterManager shooter;
+    vMeleeManager melee;
+    vCharacter character;
+    float nextShotTime;
+
+    void Start()
+    {
+        shooter = GetComponent<vShooterManager>();
+        melee = GetComponent<vMeleeManager>();
+        character = GetComponent<vCharacter>();
+    }
+
+    void Update()
+    {
+        var weapon = shooter.rWeapon;
+        bool active = canShoot && !pause && !character.isDead;
+        isAiming = active && aimInput.GetAxis() != 0;
+        shooter.isShooting = active && weapon && weapon.ammoCount > 0 && shootInput.GetAxis() != 0;
+        if (weapon)
+            weapon.usingScope = isAiming && weapon.hasScope;
+        if (shooter.isShooting && Time.time >= nextShotTime)
+        {
+            weapon.ammoCount--;
+            nextShotTime = Time.time + weapon.shootFrequency;
+            weapon.ShootEffect(transform);
+        }
+        if (active && weapon && reloadInput.GetButtonDown())
+            shooter.UpdateTotalAmmo(true);
+        if (active && !weapon && melee && melee.rightWeapon && attackInput.GetButtonDown())
+            melee.rightWeapon.Attack();
+    }
 }
 
 public class vMeleeManager : MonoBehaviour

@@ -1,0 +1,86 @@
+using System.Linq;
+using Invector;
+using Invector.CharacterController;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WeaponTests : SceneTest
+    {
+        static v_AIController Nearest() => Alive().OrderBy(a => Vector3.Distance(a.transform.position, Player.transform.position)).First();
+
+        static GameObject Child(Component c, string name) => c.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+        static WeaponStatistics Kills(string weapon) => GameStatistics.instance.weaponStatistics.Find(w => w.nameWeapon == weapon);
+
+        [Fact]
+        public void AShotSpendsARoundAndAnEmptyClipRefusesUntilRReloadsFromTheStock()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            Run(10);
+            var colt = Player.GetComponent<vShooterManager>().rWeapon;
+            var enemy = Nearest();
+            Player.transform.LookAt(enemy.transform);
+            colt.muzzle.LookAt(Child(enemy, "Head").transform);
+            Press(KeyCode.Mouse0);
+            Assert.Equal(6, colt.ammoCount);
+            Assert.True(enemy.currentHealth < enemy.maxHealth);
+            Run(0.3f);
+            Press(KeyCode.Mouse0);
+            Assert.True(enemy.isDead);
+            Assert.Equal(1, Kills("Colt M1911").zombieKilled);
+
+            for (int i = 0; i < 5; i++)
+            {
+                Run(0.3f);
+                Press(KeyCode.Mouse0);
+            }
+            Assert.Equal(0, colt.ammoCount);
+            Run(0.3f);
+            Engine.Press(KeyCode.Mouse0);
+            Run(0.1f);
+            Assert.False(Player.GetComponent<vShooterManager>().isShooting);
+            Engine.Release(KeyCode.Mouse0);
+            Assert.Equal(0, colt.ammoCount);
+            Assert.Equal("0", Text("Clip"));
+
+            Press(KeyCode.R);
+            Assert.Equal(7, colt.ammoCount);
+            Assert.Equal("35", Text("Ammo"));
+            Assert.Equal("7", Text("Clip"));
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void AMacheteKillIsCountedUnderMacheteAndShowsItsDecals()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            Run(8);
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            Engine.SetMousePosition(new Vector3(-71, 71, 0));
+            Press(KeyCode.Mouse0);
+            Engine.Release(KeyCode.Tab);
+            Run(0.2f);
+            var machete = Player.GetComponent<vMeleeManager>().rightWeapon;
+            Assert.Equal("Machete", machete.nameWeapon);
+            Assert.Null(Player.GetComponent<vShooterManager>().rWeapon);
+            Assert.Equal("--", Text("Ammo"));
+
+            for (int i = 0; i < 60 && Vector3.Distance(Nearest().transform.position, Player.transform.position) > 2; i++) Run(0.5f);
+            var enemy = Nearest();
+            Player.transform.LookAt(enemy.transform);
+            Press(KeyCode.Mouse0);
+            Assert.False(enemy.isDead);
+            Assert.Contains(enemy.GetComponentsInChildren<Transform>(), t => t.name == "Cut Decal");
+            Assert.True(Child(machete, "Blade Blood Decal").activeSelf);
+            Run(0.4f);
+            Press(KeyCode.Mouse0);
+            Assert.True(enemy.isDead);
+            Assert.Equal(1, Kills("Machete").zombieKilled);
+            Assert.Empty(Engine.errors);
+        }
+    }
+}
