@@ -63,15 +63,15 @@ public class DropObject : MonoBehaviour {
 			// its case here.
 			switch (dropObjectType.ToString ()) {
 			case "Cash_250":
-				PlayerData.instance.cash += 150;
+				PlayerData.instance.cash += 250;
 				MessageManager.instance.ShowMessage (messagePrefab, "250");
 				break;
 			case "Cash_500":
-				PlayerData.instance.cash += 300;
+				PlayerData.instance.cash += 500;
 				MessageManager.instance.ShowMessage (messagePrefab, "500");
 				break;
 			case "Cash_750":
-				PlayerData.instance.cash += 500;
+				PlayerData.instance.cash += 750;
 				MessageManager.instance.ShowMessage (messagePrefab, "750");
 				break;
 			case "Medkit":

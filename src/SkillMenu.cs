@@ -34,7 +34,7 @@ public class SkillMenu : MonoBehaviour
 	public AudioSource injectionSound;
 
 
-	void Start()
+	void OnEnable()
 	{
 		InitSkillMenu();
 

@@ -180,7 +180,7 @@ namespace Game.Tests
             Assert.Equal("+7 AMMO COLT M1911", Message());
             int cash = PlayerData.instance.cash;
             Walk("cash 750(Clone)");
-            Assert.Equal(cash + 500, (int)PlayerData.instance.cash);
+            Assert.Equal(cash + 750, (int)PlayerData.instance.cash);
             Assert.Equal("+750 ", Message());
             player.currentHealth = 50;
             Walk("Medkit(Clone)");

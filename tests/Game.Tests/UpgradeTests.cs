@@ -156,6 +156,14 @@ namespace Game.Tests
             Run(6);
             Open("Workbench", 0);
             Assert.Equal("1", Text("Weapon Level"));
+            Press(KeyCode.Escape);
+            SkillManager.instance.skillPoints = 2;
+            Open("Perks Machine", 2.5f);
+            Assert.Equal("2", Text("Stage"));
+            Assert.Equal("2", Text("Skill Price"));
+            Press(KeyCode.Return);
+            Assert.Equal(2, SkillManager.instance.skills.Single(s => s.skillName == "HEALTH").currentStage);
+            Assert.Equal(125, Player.GetComponent<vThirdPersonController>().maxHealth);
             Assert.Empty(Engine.errors);
         }
     }
