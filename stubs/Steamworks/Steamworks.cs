@@ -1,4 +1,4 @@
-// Stand-in for Steamworks.NET: one signed-in local user; stats, achievements and one leaderboard kept in memory; callbacks and call results delivered by SteamAPI.RunCallbacks.
+// Stand-in for Steamworks.NET: one signed-in local user; stats, achievements and a leaderboard per name kept in memory; callbacks and call results delivered by SteamAPI.RunCallbacks.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -91,7 +91,7 @@ namespace Steamworks
         internal static readonly List<object> posted = new List<object>();
         internal static readonly Dictionary<string, int> stats = new Dictionary<string, int>();
         internal static readonly HashSet<string> achievements = new HashSet<string>();
-        internal static readonly Dictionary<ulong, int> scores = new Dictionary<ulong, int>();
+        internal static readonly List<(string name, Dictionary<ulong, int> scores)> boards = new List<(string name, Dictionary<ulong, int> scores)>();
         internal static readonly List<int[]> downloads = new List<int[]>();
         static ulong lastCall;
 
@@ -104,7 +104,7 @@ namespace Steamworks
                 posted.Clear();
                 stats.Clear();
                 achievements.Clear();
-                scores.Clear();
+                boards.Clear();
                 downloads.Clear();
                 lastCall = 0;
             });
@@ -173,20 +173,31 @@ namespace Steamworks
 
         public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName)
         {
-            return SteamAPI.Call(new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = 1 }, m_bLeaderboardFound = 1 });
+            int index = SteamAPI.boards.FindIndex(b => b.name == pchLeaderboardName);
+            if (index < 0)
+            {
+                index = SteamAPI.boards.Count;
+                SteamAPI.boards.Add((pchLeaderboardName, new Dictionary<ulong, int>()));
+            }
+            return SteamAPI.Call(new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = (ulong)index + 1 }, m_bLeaderboardFound = 1 });
+        }
+
+        static Dictionary<ulong, int> Scores(SteamLeaderboard_t hSteamLeaderboard)
+        {
+            return SteamAPI.boards[(int)hSteamLeaderboard.m_SteamLeaderboard - 1].scores;
         }
 
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
-            SteamAPI.scores[SteamUser.GetSteamID().m_SteamID] = nScore;
+            Scores(hSteamLeaderboard)[SteamUser.GetSteamID().m_SteamID] = nScore;
             return SteamAPI.Call(new LeaderboardScoreUploaded_t());
         }
 
-        public static int GetLeaderboardEntryCount(SteamLeaderboard_t hSteamLeaderboard) => SteamAPI.scores.Count;
+        public static int GetLeaderboardEntryCount(SteamLeaderboard_t hSteamLeaderboard) => Scores(hSteamLeaderboard).Count;
 
         public static SteamAPICall_t DownloadLeaderboardEntriesForUsers(SteamLeaderboard_t hSteamLeaderboard, CSteamID[] prgUsers, int cUsers)
         {
-            var scores = SteamAPI.scores;
+            var scores = Scores(hSteamLeaderboard);
             SteamAPI.downloads.Add(prgUsers.Take(cUsers).Where(u => scores.ContainsKey(u.m_SteamID)).Select(u => 1 + scores.Values.Count(s => s > scores[u.m_SteamID])).ToArray());
             return SteamAPI.Call(new LeaderboardScoresDownloaded_t { m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t { m_SteamLeaderboardEntries = (ulong)SteamAPI.downloads.Count } });
         }
