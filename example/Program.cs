@@ -12,12 +12,14 @@ namespace Example
 {
     /// <summary>
     /// The host's part: loads the menu, runs the frame loop and plays the player's input from
-    /// standard input, printing each UI text when it changes.
+    /// standard input, printing each UI text when it changes and each pad icon when it is shown or
+    /// hidden.
     /// </summary>
     public static class Program
     {
         const float Frame = 1 / 30f;
         static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
+        static readonly Dictionary<Image, bool> iconsShown = new Dictionary<Image, bool>();
 
         public static void Main()
         {
@@ -73,6 +75,13 @@ namespace Example
                 if (string.IsNullOrEmpty(text.text) || shown.TryGetValue(text, out var old) && old == text.text) continue;
                 shown[text] = text.text;
                 Console.WriteLine($"{Time.time,7:0.0}s [{text.name}] {text.text}");
+            }
+            foreach (var icon in UnityEngine.Object.FindObjectsOfType<PadIconLeftRight>())
+            {
+                var image = icon.GetComponent<Image>();
+                if (iconsShown.TryGetValue(image, out var was) && was == image.enabled) continue;
+                iconsShown[image] = image.enabled;
+                Console.WriteLine($"{Time.time,7:0.0}s [{icon.name}] {(image.enabled ? "shown" : "hidden")}");
             }
         }
 

@@ -30,6 +30,12 @@ namespace Example
             build.buildingAmount = Label("Building Amount", build.buildingIcon.transform);
             build.buildingTipsGO = Obj("Building Tips", menu.transform);
             build.buildingTipsGO.AddComponent<CanvasGroup>();
+            foreach (bool leftHanded in new[] { false, true })
+            {
+                var padIcon = Obj(leftHanded ? "Trap Wheel Pad RB" : "Trap Wheel Pad LB", build.buildingTipsGO.transform);
+                padIcon.AddComponent<Image>();
+                padIcon.AddComponent<PadIconLeftRight>().left_handedIcon = leftHanded;
+            }
             build.enterToBuildMod = Obj("Enter Build Mode Tip", menu.transform).AddComponent<CanvasGroup>();
             build.startNewWave = Obj("Start New Wave Tip", menu.transform).AddComponent<CanvasGroup>();
             build.buildingFloor = Obj("Building Floor", null, "Untagged", false);

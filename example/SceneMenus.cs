@@ -132,6 +132,19 @@ namespace Example
             return item;
         }
 
+        static KeyIcon MenusKeyIcon(Transform parent, string label)
+        {
+            var icon = Obj(label + " Icon", parent);
+            icon.AddComponent<Image>();
+            var keyIcon = icon.AddComponent<KeyIcon>();
+            keyIcon.layoutElement = icon.AddComponent<LayoutElement>();
+            keyIcon.keyNameUI = Label(label, icon.transform);
+            keyIcon.keyNameUI.gameObject.AddComponent<LayoutElement>();
+            keyIcon.keyNameUI.gameObject.AddComponent<RectTransform>();
+            keyIcon.keyImageUI = Obj("Key Image", icon.transform).AddComponent<Image>();
+            return keyIcon;
+        }
+
         static MenuPadBack MenusBack(Transform parent, UnityAction back)
         {
             var button = Obj("Back", parent).AddComponent<MenuPadBack>();
@@ -240,14 +253,7 @@ namespace Example
             var bindField = field.AddComponent<KeyBindField>();
             bindField.backgroundImage = field.AddComponent<Image>();
             bindField.actionNameTextField = Label("Action", field.transform);
-            var icon = Obj("Key Icon", field.transform);
-            icon.AddComponent<Image>();
-            bindField.keyIcon = icon.AddComponent<KeyIcon>();
-            bindField.keyIcon.layoutElement = icon.AddComponent<LayoutElement>();
-            bindField.keyIcon.keyNameUI = Label("Key", icon.transform);
-            bindField.keyIcon.keyNameUI.gameObject.AddComponent<LayoutElement>();
-            bindField.keyIcon.keyNameUI.gameObject.AddComponent<RectTransform>();
-            bindField.keyIcon.keyImageUI = Obj("Key Image", icon.transform).AddComponent<Image>();
+            bindField.keyIcon = MenusKeyIcon(field.transform, "Key");
             bindings.keyBindFieldPrefab = Engine.Prefab(field);
 
             var gamepad = controlPanel.panels[1];
@@ -278,6 +284,7 @@ namespace Example
                 var tab = MenusItem(new[] { "Game", "Graphics", "Controls" }[i], tabs.transform, () => panel.SetActive(true));
                 tab.keepActivatedState = true;
                 tab.OnItemDeactivate.AddListener(() => panel.SetActive(false));
+                if (panel == graphicsPanel) tab.OnItemDeactivate.AddListener(graphics.Close);
                 if (inits[i] != null) tab.OnInit.AddListener(inits[i]);
             }
             return settings;

@@ -106,10 +106,10 @@ namespace Example
 
         static void Store()
         {
-            PlayerData.instance.cash = 0;
+            if (!waves.hordeMode) PlayerData.instance.cash = 0;
             Obj("Cash Controller", hud.transform).AddComponent<CashControllerUI>().cashUI = Label("Cash", hud.transform);
             var prompt = Obj("Buy Prompt", hud.transform, "Untagged", false);
-            Label("Buy Key", prompt.transform).text = "E";
+            MenusKeyIcon(prompt.transform, "Buy Key").actionName = "USE";
 
             var entrance = Trigger("Shop Entrance", waves.storeTriggers.transform, new Vector3(100, 0, 0));
             entrance.AddComponent<ShopEntertrigger>().enterToShop = true;

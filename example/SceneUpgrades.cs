@@ -44,7 +44,7 @@ namespace Example
             points.gameObject.AddComponent<UpgradePointsAvable>().avablePoints = points;
             var list = Obj("Workbench Items", menu.transform).AddComponent<MenuPad>();
             list.firstItemActivateOnStart = list.activateItemWithSwitch = true;
-            list.switchScrollItem = new GenericInput("UpArrow", "", "");
+            list.switchScrollItem = new GenericInput("Vertical", "", "");
             list.activateItem = new GenericInput("Return", "", "");
             list.exitFromPanel = new GenericInput("Escape", "", "");
 
@@ -122,7 +122,7 @@ namespace Example
                     if (isWeapon)
                     {
                         var w = storeWeapons[i];
-                        item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = w.damage + level * w.damage / 4, magazinCapacity = w.clip + level * (w.clip + 1) / 2, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
+                        item.weaponUpgradeLevels.Add(new WeaponUpgradeLevel { damage = w.damage + level * w.damage / 4, magazinCapacity = w.clip + level * (w.clip + 1) / 2, bulletStock = w.maxStock, currentUpgradeLevel = level, upgradePointsPrice = level, survivalPoints = 100 * level });
                     }
                     else
                     {
@@ -156,8 +156,8 @@ namespace Example
             perks.closePerksMenu = new GenericInput("Escape", "", "");
             var menuGO = perks.skillsMenuUI = Obj("Skills Menu", machine.transform, "Untagged", false);
             var table = menuGO.AddComponent<TableMenu>();
-            table.changeRowButton = new GenericInput("UpArrow", "", "");
-            table.changeItemButton = new GenericInput("RightArrow", "", "");
+            table.changeRowButton = new GenericInput("Vertical", "", "");
+            table.changeItemButton = new GenericInput("Horizontal", "", "");
             table.audioSource = menuGO.AddComponent<AudioSource>();
             var menu = menuGO.AddComponent<SkillMenu>();
             table.OnSelect.AddListener(menu.ActivateSkillItem);

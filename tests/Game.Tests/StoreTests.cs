@@ -1,5 +1,7 @@
+using System.Linq;
 using Invector;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -67,6 +69,24 @@ namespace Game.Tests
             Assert.Equal("70", Text("Ammo Stock"));
             Assert.Equal(100, (int)PlayerData.instance.cash);
             Assert.Equal(70, player.GetComponent<vAmmoManager>().ammos.Find(a => a.ammoID == 14).count);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void TheBuyPromptShowsTheKeyUseIsReboundToAndThatKeyBuys()
+        {
+            SceneManager.LoadScene("Main Menu");
+            Run(0.1f);
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.Return);
+            Press(KeyCode.Tab);
+            Object.FindObjectsOfType<KeyBindField>().First(f => f.actionNameTextField.text == "USE").OnPointerDown(new PointerEventData());
+            Press(KeyCode.F);
+            OpenStore(50);
+            Walk("Store Colt M1911 Ammo");
+            Assert.Equal("F", Text("Buy Key"));
+            Press(KeyCode.F);
+            Assert.Equal(56, WeaponsManager.instance.GetAmmo(14));
             Assert.Empty(Engine.errors);
         }
 

@@ -61,6 +61,10 @@ namespace Game.Tests
             Run(1);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Object.FindObjectOfType<OpenMainMenu>().isOpen);
+            PlayerData.instance.cash = 50;
+            Open("Store Colt M1911 Ammo", 0);
+            Assert.Equal("/ 70", Text("Max Stock"));
+            Assert.Equal(56, WeaponsManager.instance.GetAmmo(14));
             Assert.Empty(Engine.errors);
         }
 
