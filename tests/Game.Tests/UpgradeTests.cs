@@ -61,6 +61,10 @@ namespace Game.Tests
             Run(1);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Object.FindObjectOfType<OpenMainMenu>().isOpen);
+            PlayerData.instance.cash = 50;
+            Open("Store Colt M1911 Ammo", 0);
+            Assert.Equal("/ 70", Text("Max Stock"));
+            Assert.Equal(56, WeaponsManager.instance.GetAmmo(14));
             Assert.Empty(Engine.errors);
         }
 
@@ -156,6 +160,14 @@ namespace Game.Tests
             Run(6);
             Open("Workbench", 0);
             Assert.Equal("1", Text("Weapon Level"));
+            Press(KeyCode.Escape);
+            SkillManager.instance.skillPoints = 2;
+            Open("Perks Machine", 2.5f);
+            Assert.Equal("2", Text("Stage"));
+            Assert.Equal("2", Text("Skill Price"));
+            Press(KeyCode.Return);
+            Assert.Equal(2, SkillManager.instance.skills.Single(s => s.skillName == "HEALTH").currentStage);
+            Assert.Equal(125, Player.GetComponent<vThirdPersonController>().maxHealth);
             Assert.Empty(Engine.errors);
         }
     }
