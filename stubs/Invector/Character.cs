@@ -1,5 +1,6 @@
-// Stand-in for the Invector third-person template's characters: health, damage, death, the game's kill score, and an AI that walks to its target (the player by default).
+// Stand-in for the Invector third-person template's characters: health, damage, death, the game's kill score, an AI that walks to its target (the player by default) unless its ragdoll is down, and whose colliders a death switches off.
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using Invector.CharacterController;
@@ -71,7 +72,8 @@ namespace Invector
             if (!target && !player)
                 player = GameObject.FindWithTag("Player")?.transform;
             var goal = target ? target : player;
-            if (isDead || !goal)
+            var ragdoll = GetComponent<vRagdoll>();
+            if (isDead || !goal || ragdoll && ragdoll.isActive)
                 return;
             var way = goal.position - transform.position;
             way.y = 0;
@@ -81,6 +83,8 @@ namespace Invector
 
         internal override void OnDeath()
         {
+            foreach (var collider in GetComponentsInChildren<Collider>())
+                collider.enabled = false;
             if (!setScoreForKilledZombie)
                 SetScoreForEnemy(lastDamage);
         }
@@ -148,6 +152,13 @@ namespace Invector.CharacterController
         public void ActivateRagdoll()
         {
             isActive = true;
+            StartCoroutine(Stabilize());
+        }
+
+        IEnumerator Stabilize()
+        {
+            yield return new WaitForSeconds(StabilizationTime);
+            isActive = false;
         }
     }
 

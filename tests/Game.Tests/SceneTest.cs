@@ -41,16 +41,14 @@ namespace Game.Tests
         protected static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
         protected static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
-        // Kills every living enemy that has walked off its spawn point (one killed on it would keep
-        // the point busy, as nothing walks it off), until the wave is over and nothing is alive.
+        // Kills every living enemy until the wave is over and nothing is alive.
         protected static void ClearWave()
         {
             var waves = Object.FindObjectOfType<WaveController>();
             for (int i = 0; i < 200 && !(waves.canStartNewWave && Alive().Length == 0); i++)
             {
                 foreach (var zombie in Alive())
-                    if (Object.FindObjectsOfType<SpawnPoint>().All(p => Vector3.Distance(p.transform.position, zombie.transform.position) > 1.5f))
-                        zombie.TakeDamage(new vDamage(1000));
+                    zombie.TakeDamage(new vDamage(1000));
                 Run(0.5f);
             }
             Run(12);
