@@ -136,10 +136,15 @@ namespace Example
             var player = GameObject.FindGameObjectWithTag("Player")?.GetComponent<vThirdPersonController>();
             var enemy = player == null ? null : Nearest(player.transform);
             if (enemy == null) { Console.WriteLine("no enemy to attack"); Run(Frame); return; }
-            Console.WriteLine($"{enemy.name} attacks");
+            var trap = enemy.target ? enemy.target.GetComponent<HealthTrap>() : null;
+            string name = trap ? trap.name : "the player";
+            Console.WriteLine($"{enemy.name} attacks {name}");
             Scenes.EnemyAttack(enemy);
-            Run(0.5f);
-            Console.WriteLine($"player health {Math.Max(0, player.currentHealth)}, armor {player.GetComponent<Armor>().currentArmor}");
+            Run(1);
+            if (trap is null)
+                Console.WriteLine($"player health {Math.Max(0, player.currentHealth)}, armor {player.GetComponent<Armor>().currentArmor}");
+            else
+                Console.WriteLine(trap ? $"{name} health {Math.Max(0, trap.currentHealth)} of {trap.maxHealth}" : $"{name} destroyed");
         }
     }
 }

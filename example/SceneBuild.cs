@@ -133,6 +133,7 @@ namespace Example
             repair.repairPrice = 100;
             repair.survivalPointsForRepair = 20;
             trap.AddComponent<WeaponUpgrade>();
+            Obj("Electric End Point", trap.transform).AddComponent<ElecticZombieEndPoin>().transform.localPosition = new Vector3(0, 1, 0);
             trapData.Add(new LoadTrapData { trapName = name, prefab = trap });
             return trap;
         }
@@ -151,7 +152,6 @@ namespace Example
         {
             var turret = trap.AddComponent<Turret>();
             turret.towerTurret = Obj("Tower", trap.transform);
-            turret.towerTurret.transform.localPosition = new Vector3(0, 0.5f, 0);
             turret.muzzleFlash = Obj("Muzzle Flash", turret.towerTurret.transform, "Untagged", false);
             turret.characterMask = 1 << EnemyLayer;
             turret.detectionDistance = 8;
@@ -169,6 +169,7 @@ namespace Example
             gun.maxDamage = 60;
             gun.range = 8;
             gun.muzzle = Obj("Muzzle", turret.towerTurret.transform).transform;
+            gun.muzzle.localPosition = new Vector3(0, 0.5f, 0);
         }
 
         static void FlamethrowerParts(GameObject trap)

@@ -36,6 +36,7 @@ namespace Example
             };
             var partSound = EnemySoundPrefab("Body Part Sound");
             var zombie = EnemyBody("Zombie", partSound, 20, bullets, null);
+            zombie.AddComponent<vMeleeManager>();
 
             var acid = EnemyBody("Zombie Acid", partSound, 40, null, other);
             var spit = Obj("Acid Spit", acid.transform);
@@ -84,6 +85,7 @@ namespace Example
             zombie.AddComponent<Rigidbody>();
             var ai = zombie.AddComponent<v_AIController>();
             ai.maxHealth = 100;
+            zombie.AddComponent<vRagdoll>();
             var dead = zombie.AddComponent<ZombieDead>();
             var effects = zombie.AddComponent<EnemyEffects>();
             var drop = zombie.AddComponent<SpawnDropObject>();
@@ -130,6 +132,8 @@ namespace Example
             part.aIController = ai;
             part.soundExplosionBodyPart = partSound.GetComponent<global::Sound>();
             part.partColliders.Add(bone.AddComponent<BoxCollider>());
+            bone.AddComponent<Rigidbody>();
+            bone.AddComponent<CharacterJoint>().connectedBody = ai.GetComponent<Rigidbody>();
             var mesh = Obj(bone.name + " Mesh", bone.transform);
             mesh.AddComponent<MeshRenderer>();
             part.disabledGo.Add(mesh);
@@ -178,20 +182,26 @@ namespace Example
 
         public static void EnemyAttack(v_AIController enemy)
         {
-            enemy.transform.position = player.transform.position + player.transform.forward * 2;
-            enemy.transform.LookAt(player.transform);
+            var goal = enemy.target ? enemy.target : player.transform;
+            var way = enemy.transform.position - goal.position;
+            way.y = 0;
+            enemy.transform.position = goal.position + (way.magnitude > 0.1f ? way.normalized : goal.forward) * enemy.stopDistance;
+            enemy.transform.LookAt(goal);
             enemy.GetComponent<EnemySound>().Attack();
             if (enemy.GetComponent<AcidEnemy>())
                 enemy.GetComponent<AcidEnemy>().AcidAttack();
             if (enemy.GetComponent<ElectricEnemy>())
-                enemy.StartCoroutine(ElectricAttackClip(enemy.GetComponent<ElectricEnemy>()));
+                enemy.StartCoroutine(ElectricAttackClip(enemy.GetComponent<ElectricEnemy>(), goal));
             if (enemy.GetComponent<ZombieBomber>())
                 enemy.GetComponent<ZombieBomber>().Attack();
+            var melee = enemy.GetComponent<vMeleeManager>();
+            if (melee && goal.GetComponent<vCharacter>())
+                goal.GetComponent<vCharacter>().TakeDamage(new vDamage(melee.defaultDamage.damageValue) { sender = enemy.transform, hitPosition = enemy.transform.position });
         }
 
-        static IEnumerator ElectricAttackClip(ElectricEnemy electric)
+        static IEnumerator ElectricAttackClip(ElectricEnemy electric, Transform goal)
         {
-            electric.ElectricAttackStart(player.transform);
+            electric.ElectricAttackStart(goal);
             yield return new WaitForSeconds(1);
             electric.ElectricAttackEnd();
         }

@@ -134,6 +134,80 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTurretKillsAnEnemyStandingBesideAFreshCorpse()
+        {
+            PlayToStore(2);
+            Stock("Turret", 1);
+            Press(KeyCode.B);
+            PlaceAt("Turret", Vector3.zero);
+            Press(KeyCode.B);
+            Player.transform.position = new Vector3(0, 0, -40);
+            Press(KeyCode.N);
+            Run(8);
+            var zombies = Alive();
+            foreach (var zombie in zombies) zombie.chaseSpeed = 0;
+            zombies[0].transform.position = new Vector3(0, 0, 5);
+            zombies[1].transform.position = new Vector3(0, 0, 6);
+            zombies[0].TakeDamage(new vDamage(1000));
+            Run(8);
+            Assert.True(zombies[1].isDead);
+            Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Turret").zombieKilled);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void TheDeadlySpinnerCatchesAnEnemyWalkingIntoItAndIsCreditedTheKill()
+        {
+            PlayToStore(2);
+            Stock("Deadly Spinner", 1);
+            Press(KeyCode.B);
+            PlaceAt("Deadly Spinner", Vector3.zero);
+            Press(KeyCode.B);
+            Player.transform.position = new Vector3(0, 0, -40);
+            Press(KeyCode.N);
+            Run(8);
+            var zombies = Alive();
+            int left = int.Parse(waves.enemiesToEndWaveUI.text);
+            foreach (var zombie in zombies.Skip(1)) zombie.chaseSpeed = 0;
+            zombies[0].transform.position = new Vector3(0, 0, 8);
+            Run(4);
+            Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Deadly Spinner").zombieKilled);
+            Run(9);
+            Assert.False(zombies[0]);
+            Assert.Equal((left - 1).ToString(), waves.enemiesToEndWaveUI.text);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void AcidAndElectricEnemiesDrawnToABarricadeWearItDownAndARepairRestoresItForCash()
+        {
+            PlayToStore(2);
+            Stock("Barricade", 1);
+            Press(KeyCode.B);
+            PlaceAt("Barricade", Vector3.zero);
+            Press(KeyCode.B);
+            Run(1);
+            var barricade = Trap("Barricade");
+            foreach (int kind in new[] { 1, 2 })
+            {
+                var enemy = Object.Instantiate(waves.enemyTypes[kind].prefab, barricade.transform.TransformPoint(new Vector3(0, 0, 1.5f)), Quaternion.identity);
+                Run(0.1f);
+                Example.Scenes.EnemyAttack(enemy.GetComponent<v_AIController>());
+                Run(1);
+            }
+            Assert.Equal(578f, barricade.currentHealth);
+            Assert.Equal(100f, Player.GetComponent<vThirdPersonController>().currentHealth);
+
+            waves.ActivateRepairTraps(true);
+            PlayerData.instance.cash = 100;
+            Run(0.1f);
+            Press(KeyCode.E);
+            Assert.Equal(600f, barricade.currentHealth);
+            Assert.Equal(97, (int)PlayerData.instance.cash);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
         public void DamagedTrapIsRepairedForCashBetweenWavesAndBreaksAtZero()
         {
             PlayToStore(2);

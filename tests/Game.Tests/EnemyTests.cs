@@ -83,6 +83,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlainZombieBitesThePlayerWithItsWaveRaisedDamage()
+        {
+            Load();
+            Run(3);
+            Example.Scenes.EnemyAttack(waves.allSpawnedZombies[0]);
+            Assert.Equal(100 - 11, player.currentHealth);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
         public void AcidSpitHitsThePlayerWithItsSoundAndTheResistanceSkillHalvesIt()
         {
             Load();
