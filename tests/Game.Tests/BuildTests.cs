@@ -133,18 +133,24 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
-        [Fact]
-        public void TheTurretKillsAnEnemyStandingBesideAFreshCorpse()
+        // Places one trap at the origin, starts the next wave with the player far off and returns its enemies.
+        v_AIController[] WaveAfterPlacing(string trap)
         {
             PlayToStore(2);
-            Stock("Turret", 1);
+            Stock(trap, 1);
             Press(KeyCode.B);
-            PlaceAt("Turret", Vector3.zero);
+            PlaceAt(trap, Vector3.zero);
             Press(KeyCode.B);
             Player.transform.position = new Vector3(0, 0, -40);
             Press(KeyCode.N);
             Run(8);
-            var zombies = Alive();
+            return Alive();
+        }
+
+        [Fact]
+        public void TheTurretKillsAnEnemyStandingBesideAFreshCorpse()
+        {
+            var zombies = WaveAfterPlacing("Turret");
             foreach (var zombie in zombies) zombie.chaseSpeed = 0;
             zombies[0].transform.position = new Vector3(0, 0, 5);
             zombies[1].transform.position = new Vector3(0, 0, 6);
@@ -158,15 +164,7 @@ namespace Game.Tests
         [Fact]
         public void TheDeadlySpinnerCatchesAnEnemyWalkingIntoItAndIsCreditedTheKill()
         {
-            PlayToStore(2);
-            Stock("Deadly Spinner", 1);
-            Press(KeyCode.B);
-            PlaceAt("Deadly Spinner", Vector3.zero);
-            Press(KeyCode.B);
-            Player.transform.position = new Vector3(0, 0, -40);
-            Press(KeyCode.N);
-            Run(8);
-            var zombies = Alive();
+            var zombies = WaveAfterPlacing("Deadly Spinner");
             int left = int.Parse(waves.enemiesToEndWaveUI.text);
             foreach (var zombie in zombies.Skip(1)) zombie.chaseSpeed = 0;
             zombies[0].transform.position = new Vector3(0, 0, 8);
