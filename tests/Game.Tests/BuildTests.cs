@@ -87,7 +87,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("Turret Ghost(Clone)"));
             Press(KeyCode.Mouse0);
             Assert.Equal(2, Object.FindObjectsOfType<Turret>().Length);
-            Assert.Equal(2, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Turret").amount);
+            Assert.Equal(2, Statistic("Turret").amount);
 
             Press(KeyCode.B);
             Assert.False(Build.building);
@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.True(zombies[2].isDead);
             Assert.Equal((left - 3).ToString(), waves.enemiesToEndWaveUI.text);
             foreach (var name in new[] { "Turret", "Zombie Grinder", "Flamethrower" })
-                Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == name).zombieKilled);
+                Assert.Equal(1, Statistic(name).zombieKilled);
 
             var last = Alive()[0];
             last.transform.position = new Vector3(0, 0, -6.5f);
@@ -157,7 +157,7 @@ namespace Game.Tests
             zombies[0].TakeDamage(new vDamage(1000));
             Run(8);
             Assert.True(zombies[1].isDead);
-            Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Turret").zombieKilled);
+            Assert.Equal(1, Statistic("Turret").zombieKilled);
             Assert.Empty(Engine.errors);
         }
 
@@ -169,7 +169,7 @@ namespace Game.Tests
             foreach (var zombie in zombies.Skip(1)) zombie.chaseSpeed = 0;
             zombies[0].transform.position = new Vector3(0, 0, 8);
             Run(4);
-            Assert.Equal(1, GameStatistics.instance.weaponStatistics.Find(s => s.nameWeapon == "Deadly Spinner").zombieKilled);
+            Assert.Equal(1, Statistic("Deadly Spinner").zombieKilled);
             Run(9);
             Assert.False(zombies[0]);
             Assert.Equal((left - 1).ToString(), waves.enemiesToEndWaveUI.text);

@@ -41,8 +41,6 @@ namespace Game.Tests
             Run(0.1f);
         }
 
-        static GameObject Child(Component c, string name) => c.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-
         static string Message() => Object.FindObjectsOfType<MessageItem>().Last().value.text;
 
         [Fact]

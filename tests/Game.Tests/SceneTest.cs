@@ -40,6 +40,8 @@ namespace Game.Tests
         protected static GameObject Player => GameObject.FindWithTag("Player");
         protected static v_AIController[] Alive() => Object.FindObjectsOfType<v_AIController>().Where(a => !a.isDead).ToArray();
         protected static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+        protected static WeaponStatistics Statistic(string weapon) => GameStatistics.instance.weaponStatistics.Find(w => w.nameWeapon == weapon);
+        protected static GameObject Child(Component c, string name) => c.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
 
         // Kills every living enemy until the wave is over and nothing is alive.
         protected static void ClearWave()

@@ -11,10 +11,6 @@ namespace Game.Tests
     {
         static v_AIController Nearest() => Alive().OrderBy(a => Vector3.Distance(a.transform.position, Player.transform.position)).First();
 
-        static GameObject Child(Component c, string name) => c.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-
-        static WeaponStatistics Kills(string weapon) => GameStatistics.instance.weaponStatistics.Find(w => w.nameWeapon == weapon);
-
         [Fact]
         public void AShotSpendsARoundAndAnEmptyClipRefusesUntilRReloadsFromTheStock()
         {
@@ -30,7 +26,7 @@ namespace Game.Tests
             Run(0.3f);
             Press(KeyCode.Mouse0);
             Assert.True(enemy.isDead);
-            Assert.Equal(1, Kills("Colt M1911").zombieKilled);
+            Assert.Equal(1, Statistic("Colt M1911").zombieKilled);
 
             for (int i = 0; i < 5; i++)
             {
@@ -79,7 +75,7 @@ namespace Game.Tests
             Run(0.4f);
             Press(KeyCode.Mouse0);
             Assert.True(enemy.isDead);
-            Assert.Equal(1, Kills("Machete").zombieKilled);
+            Assert.Equal(1, Statistic("Machete").zombieKilled);
             Assert.Empty(Engine.errors);
         }
     }
