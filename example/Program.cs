@@ -90,6 +90,10 @@ namespace Example
             var target = GameObject.Find(name);
             var player = GameObject.FindGameObjectWithTag("Player");
             if (target == null || player == null) { Console.WriteLine($"no '{name}' to walk to"); return; }
+            var way = target.transform.position - player.transform.position;
+            way.y = 0;
+            if (target.GetComponent<Collider>() is Collider area && area.isTrigger) player.transform.rotation = target.transform.rotation;
+            else if (way.magnitude > 0.01f) player.transform.rotation = Quaternion.LookRotation(way);
             player.transform.position = target.transform.position;
             Console.WriteLine($"walked to {name}");
             Run(Frame);
@@ -139,6 +143,10 @@ namespace Example
             if (enemy == null || Vector3.Distance(enemy.transform.position, player.transform.position) > (weapon ? weapon.range : blade ? blade.reach : 0))
             { Console.WriteLine("no enemy in range"); Run(Frame); return; }
             int clip = weapon ? weapon.ammoCount : 0;
+            Collider struck = null;
+            UnityEngine.Events.UnityAction<vHitInfo> seen = hit => struck = struck ?? hit.targetCollider;
+            var onHit = weapon ? weapon.onHit : blade.onHit;
+            onHit.AddListener(seen);
             Engine.Press(KeyCode.Mouse0);
             for (float t = 0; t == 0 || weapon && weapon.ammoCount == clip && t <= weapon.shootFrequency; t += Frame)
             {
@@ -148,8 +156,11 @@ namespace Example
             }
             Engine.Release(KeyCode.Mouse0);
             Run(Frame);
+            onHit.RemoveListener(seen);
+            var victim = struck ? struck.GetComponentInParent<v_AIController>() : null;
             if (weapon && weapon.ammoCount == clip) Console.WriteLine(clip == 0 ? "click: the clip is empty (R reloads)" : "no shot fired");
-            else Console.WriteLine($"{(weapon ? "shot" : "swung at")} {enemy.name}: {Math.Max(0, enemy.currentHealth)} health left");
+            else if (struck is null) Console.WriteLine(weapon ? "the shot hit nothing" : "the swing hit nothing");
+            else Console.WriteLine($"{(weapon ? "shot" : "swung at")} {(victim ? victim.name : struck.name)}" + (victim ? $": {Math.Max(0, victim.currentHealth)} health left" : ""));
         }
 
         static void Attack()

@@ -133,6 +133,9 @@ namespace Example
             healthTrap.maxHealth = healthTrap.currentHealth = health;
             healthTrap.damageDelay = 0.5f;
             healthTrap.buildAudioGO = Sound(name + " Build Sound", trap.transform).gameObject;
+            healthTrap.deadEffect = Engine.Prefab(Blast(name + " Explosion", 3));
+            healthTrap.trapParts = Obj(name + " Debris", trap.transform, "Untagged", false);
+            healthTrap.trapParts.AddComponent<MeshRenderer>();
             var repair = trap.AddComponent<RepairTrapCollider>();
             repair.healthTrap = healthTrap;
             repair.repairIcon = Obj("Repair Icon", trap.transform, "Untagged", false);
@@ -142,6 +145,18 @@ namespace Example
             Obj("Electric End Point", trap.transform).AddComponent<ElecticZombieEndPoin>().transform.localPosition = new Vector3(0, 1, 0);
             trapData.Add(new LoadTrapData { trapName = name, prefab = trap });
             return trap;
+        }
+
+        // A blast that kills the enemies it catches, credited to its ExplosionTrigger's attacker, and then clears.
+        static GameObject Blast(string name, float radius, Transform parent = null)
+        {
+            var blast = Obj(name, parent, "Untagged", false);
+            var sphere = blast.AddComponent<SphereCollider>();
+            sphere.isTrigger = true;
+            sphere.radius = radius;
+            blast.AddComponent<ExplosionTrigger>();
+            blast.AddComponent<vDestroyGameObject>().delay = 3;
+            return blast;
         }
 
         static GameObject BuildTrigger(GameObject trap, string name, Vector3 center, Vector3 size)

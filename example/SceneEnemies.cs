@@ -39,13 +39,14 @@ namespace Example
             zombie.AddComponent<vMeleeManager>();
 
             var acid = EnemyBody("Zombie Acid", partSound, 40, null, other);
-            var spit = Obj("Acid Spit", acid.transform);
-            spit.transform.localPosition = new Vector3(0, 0.5f, 0.6f);
+            var spit = Obj("Acid Spit", null, "Untagged", false);
             spit.AddComponent<ParticleSystem>();
             spit.AddComponent<AcidEnemyAttackController>().damage = 2;
+            spit.AddComponent<vDestroyGameObject>().delay = 2;
             var acidEnemy = acid.AddComponent<AcidEnemy>();
-            acidEnemy.acidParticlePrefab = spit;
-            acidEnemy.spawnPoint = spit.transform;
+            acidEnemy.acidParticlePrefab = Engine.Prefab(spit);
+            acidEnemy.spawnPoint = Obj("Spit Point", acid.transform).transform;
+            acidEnemy.spawnPoint.localPosition = new Vector3(0, 0.5f, 0.6f);
 
             var electric = EnemyBody("Zombie Electric", partSound, 40, null, other);
             var electricEnemy = electric.AddComponent<ElectricEnemy>();
@@ -58,14 +59,10 @@ namespace Example
             var zombieBomber = bomber.AddComponent<ZombieBomber>();
             zombieBomber.audioSource = Sound("Bomber Sound", bomber.transform);
             zombieBomber.soundAttackExplosion = EnemySoundPrefab("Explosion Sound").GetComponent<global::Sound>();
-            zombieBomber.explosion = Obj("Explosion", bomber.transform, "Untagged", false);
-            var blast = zombieBomber.explosion.AddComponent<SphereCollider>();
-            blast.isTrigger = true;
-            blast.radius = 4;
-            var trigger = zombieBomber.explosion.AddComponent<ExplosionTrigger>();
+            zombieBomber.explosion = Blast("Explosion", 4, bomber.transform);
+            var trigger = zombieBomber.explosion.GetComponent<ExplosionTrigger>();
             trigger.attakerName = "Bomber";
             trigger.needDestroyAll = trigger.needDestroyZombieBomber = true;
-            zombieBomber.explosion.AddComponent<vDestroyGameObject>().delay = 3;
             zombieBomber.zombieAB_Parts = EnemyParts(bomber.transform);
 
             return new[]
@@ -191,7 +188,10 @@ namespace Example
             if (enemy.GetComponent<AcidEnemy>())
                 enemy.GetComponent<AcidEnemy>().AcidAttack();
             if (enemy.GetComponent<ElectricEnemy>())
-                enemy.StartCoroutine(ElectricAttackClip(enemy.GetComponent<ElectricEnemy>(), goal));
+            {
+                enemy.GetComponent<ElectricEnemy>().StopAllCoroutines();
+                enemy.GetComponent<ElectricEnemy>().StartCoroutine(ElectricAttackClip(enemy.GetComponent<ElectricEnemy>(), goal));
+            }
             if (enemy.GetComponent<ZombieBomber>())
                 enemy.GetComponent<ZombieBomber>().Attack();
             var melee = enemy.GetComponent<vMeleeManager>();

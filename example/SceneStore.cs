@@ -143,8 +143,8 @@ namespace Example
             var fade = trail.AddComponent<vDestroyGameObject>();
             fade.enabled = false;
             fade.delay = 1;
-            var explosion = Obj("Rocket Explosion", rocket.transform, "Untagged", false).AddComponent<RPGExplosion>();
-            explosion.gameObject.AddComponent<vDestroyGameObject>().delay = 2;
+            var explosion = Blast("Rocket Explosion", 4, rocket.transform).AddComponent<RPGExplosion>();
+            explosion.GetComponent<ExplosionTrigger>().attakerName = rpg.nameWeapon;
             explosion.trail = trail;
             explosion.light = Obj("Rocket Light", rocket.transform);
             Engine.Prefab(rocket);

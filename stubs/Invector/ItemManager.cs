@@ -1,4 +1,5 @@
-// Stand-in for the Invector item manager: items from the start list, an inventory's equip areas, equipping weapons.
+// Stand-in for the Invector item manager: items from the start list, an inventory's equip areas, equipping weapons
+// (a gun's clip stays with its item while another is held).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,6 +28,7 @@ namespace Invector.ItemManager
         public int id;
         public string name;
         public int amount;
+        public int? ammoCount;
         public List<vItemAttribute> attributes = new List<vItemAttribute>();
         public GameObject originalObject;
     }
@@ -79,9 +81,15 @@ namespace Invector.ItemManager
             if (equipArea.currentEquippedItem == item)
                 return;
             if (equipArea.equippedObject)
+            {
+                if (equipArea.equippedObject.GetComponent<vShooterWeapon>() is vShooterWeapon held && held)
+                    equipArea.currentEquippedItem.ammoCount = held.ammoCount;
                 Destroy(equipArea.equippedObject);
+            }
             equipArea.currentEquippedItem = item;
             equipArea.equippedObject = Instantiate(item.originalObject, transform);
+            if (equipArea.equippedObject.GetComponent<vShooterWeapon>() is vShooterWeapon weapon && weapon && item.ammoCount.HasValue)
+                weapon.ammoCount = item.ammoCount.Value;
             var shooter = GetComponent<vShooterManager>();
             var melee = GetComponent<vMeleeManager>();
             if (melee)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events: UnityEvent keeps the listeners added by code and calls them on Invoke.
+// Stand-in for UnityEngine.Events: UnityEvent keeps the listeners added (and not removed) by code and calls them on Invoke.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,6 +10,7 @@ namespace UnityEngine.Events
     {
         readonly List<TAction> calls = new List<TAction>();
         public void AddListener(TAction call) { calls.Add(call); }
+        public void RemoveListener(TAction call) { calls.Remove(call); }
         protected IEnumerable<TAction> Listeners()
         {
             foreach (var call in calls.ToArray())

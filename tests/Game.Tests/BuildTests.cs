@@ -177,7 +177,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AcidAndElectricEnemiesDrawnToABarricadeWearItDownAndARepairRestoresItForCash()
+        public void AcidAndElectricEnemiesDrawnToABarricadeWearItDownARepairRestoresItForCashAndItsBreakKillsThem()
         {
             PlayToStore(2);
             Stock("Barricade", 1);
@@ -202,6 +202,15 @@ namespace Game.Tests
             Press(KeyCode.E);
             Assert.Equal(600f, barricade.currentHealth);
             Assert.Equal(97, (int)PlayerData.instance.cash);
+
+            barricade.currentHealth = 10;
+            Run(1);
+            Example.Scenes.EnemyAttack(Object.FindObjectOfType<AcidEnemy>().GetComponent<v_AIController>());
+            Run(1);
+            Assert.False(barricade);
+            Assert.True(GameObject.Find("Barricade Debris").activeSelf);
+            Assert.Empty(Object.FindObjectsOfType<v_AIController>());
+            Assert.Equal(2, Statistic("Barricade").zombieKilled);
             Assert.Empty(Engine.errors);
         }
 

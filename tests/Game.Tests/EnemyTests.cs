@@ -99,7 +99,7 @@ namespace Game.Tests
             Run(0.5f);
             Assert.Equal(98, player.currentHealth);
             Assert.True(player.GetComponent<PlayerSounds>().acidDamageSound.isPlaying);
-            acid.GetComponentInChildren<AcidEnemyAttackController>().damage = 10;
+            acid.GetComponent<AcidEnemy>().acidParticlePrefab.GetComponent<AcidEnemyAttackController>().damage = 10;
             SkillManager.instance.AddSkill("RESISTANCE TO ACID", 1, 50);
             acid.GetComponent<AcidEnemy>().AcidAttack();
             Run(0.5f);
@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ElectricAttackDamagesThePlayerUntilItEnds()
+        public void ElectricAttackDamagesThePlayerUntilItEndsAndANewAttackReplacesIt()
         {
             Load();
             var electric = Spawn(2, 10);
@@ -118,10 +118,13 @@ namespace Game.Tests
             Assert.True(bolt.gameObject.activeSelf);
             Assert.Equal(Child(player, "Electric End Point"), bolt.LightningPath.List[1]);
             Assert.Equal(70, player.currentHealth);
+            Example.Scenes.EnemyAttack(electric);
+            Run(0.6f);
+            Assert.True(bolt.gameObject.activeSelf);
             Run(1);
             Assert.False(bolt.gameObject.activeSelf);
             float health = player.currentHealth;
-            Assert.Equal(50, health);
+            Assert.Equal(20, health);
             Run(1);
             Assert.Equal(health, player.currentHealth);
             Assert.Empty(Engine.errors);

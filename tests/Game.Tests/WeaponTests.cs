@@ -1,6 +1,7 @@
 using System.Linq;
 using Invector;
 using Invector.CharacterController;
+using Invector.ItemManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -49,17 +50,46 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
-        [Fact]
-        public void AMacheteKillIsCountedUnderMacheteAndShowsItsDecals()
+        static void Wheel(Vector3 slot)
         {
-            SceneManager.LoadScene("Zombie Scene");
-            Run(8);
             Engine.Press(KeyCode.Tab);
             Run(0.2f);
-            Engine.SetMousePosition(new Vector3(-71, 71, 0));
+            Engine.SetMousePosition(slot);
             Press(KeyCode.Mouse0);
             Engine.Release(KeyCode.Tab);
             Run(0.2f);
+        }
+
+        [Fact]
+        public void AnRpgRocketKillsTheEnemiesAroundItsHitForTheRpg()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            Run(8);
+            var items = Player.GetComponent<vItemManager>();
+            items.EquipItemV2(Player.GetComponent<vInventory>().changeEquipmentControllers[0].equipArea, items.GetItem(16));
+            var zombies = Alive().Take(2).ToArray();
+            for (int i = 0; i < 2; i++)
+            {
+                zombies[i].chaseSpeed = 0;
+                zombies[i].transform.position = Player.transform.position + new Vector3(i, 0, 8 + i);
+            }
+            Run(0.1f);
+            Player.GetComponent<vShooterManager>().rWeapon.muzzle.LookAt(Child(zombies[0], "Head").transform);
+            Press(KeyCode.Mouse0);
+            Run(0.1f);
+            Assert.False(zombies[0] && !zombies[0].isDead);
+            Assert.False(zombies[1]);
+            Assert.Equal(2, Statistic("RPG-7").zombieKilled);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void AMacheteKillIsCountedUnderMacheteAndShowsItsDecalsWhileTheColtKeepsItsClip()
+        {
+            SceneManager.LoadScene("Zombie Scene");
+            Run(8);
+            Player.GetComponent<vShooterManager>().rWeapon.ammoCount = 3;
+            Wheel(new Vector3(-71, 71, 0));
             var machete = Player.GetComponent<vMeleeManager>().rightWeapon;
             Assert.Equal("Machete", machete.nameWeapon);
             Assert.Null(Player.GetComponent<vShooterManager>().rWeapon);
@@ -76,6 +106,9 @@ namespace Game.Tests
             Press(KeyCode.Mouse0);
             Assert.True(enemy.isDead);
             Assert.Equal(1, Statistic("Machete").zombieKilled);
+            Wheel(new Vector3(0, 100, 0));
+            Assert.Equal(3, Player.GetComponent<vShooterManager>().rWeapon.ammoCount);
+            Assert.Equal("3", Text("Clip"));
             Assert.Empty(Engine.errors);
         }
     }
