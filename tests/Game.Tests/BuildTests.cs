@@ -31,20 +31,10 @@ namespace Game.Tests
             for (int i = 0; i < count; i++) BuildingManager.instance.AddBuilding(trap, 300, 3);
         }
 
-        static void Choose(string trap)
-        {
-            Engine.Press(KeyCode.Tab);
-            Run(0.2f);
-            Engine.SetMousePosition(GameObject.Find(trap + " Item").transform.position);
-            Press(KeyCode.Mouse0);
-            Engine.Release(KeyCode.Tab);
-            Run(0.2f);
-        }
-
         static void PlaceAt(string trap, Vector3 playerPosition)
         {
             Player.transform.position = playerPosition;
-            Choose(trap);
+            Choose(trap + " Item");
             Press(KeyCode.Mouse0);
         }
 
@@ -59,7 +49,7 @@ namespace Game.Tests
             Press(KeyCode.Mouse0);
             Assert.Empty(Object.FindObjectsOfType<HealthTrap>());
 
-            Choose("Turret");
+            Choose("Turret Item");
             Assert.Equal("2", GameObject.Find("Building Amount").GetComponent<UnityEngine.UI.Text>().text);
             Assert.NotNull(GameObject.Find("Turret Ghost(Clone)"));
             Player.transform.position = new Vector3(5, 0, 10);

@@ -56,6 +56,17 @@ namespace Game.Tests
             Run(12);
         }
 
+        // Holds Tab, points at the named wheel entry, clicks it and lets Tab go.
+        protected static void Choose(string entry)
+        {
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            Engine.SetMousePosition(GameObject.Find(entry).transform.position);
+            Press(KeyCode.Mouse0);
+            Engine.Release(KeyCode.Tab);
+            Run(0.2f);
+        }
+
         protected static void Press(KeyCode key)
         {
             Engine.Press(key);

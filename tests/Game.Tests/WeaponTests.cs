@@ -50,16 +50,6 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
-        static void Wheel(Vector3 slot)
-        {
-            Engine.Press(KeyCode.Tab);
-            Run(0.2f);
-            Engine.SetMousePosition(slot);
-            Press(KeyCode.Mouse0);
-            Engine.Release(KeyCode.Tab);
-            Run(0.2f);
-        }
-
         [Fact]
         public void AnRpgRocketKillsTheEnemiesAroundItsHitForTheRpg()
         {
@@ -89,7 +79,7 @@ namespace Game.Tests
             SceneManager.LoadScene("Zombie Scene");
             Run(8);
             Player.GetComponent<vShooterManager>().rWeapon.ammoCount = 3;
-            Wheel(new Vector3(-71, 71, 0));
+            Choose("Wheel Machete");
             var machete = Player.GetComponent<vMeleeManager>().rightWeapon;
             Assert.Equal("Machete", machete.nameWeapon);
             Assert.Null(Player.GetComponent<vShooterManager>().rWeapon);
@@ -106,7 +96,7 @@ namespace Game.Tests
             Press(KeyCode.Mouse0);
             Assert.True(enemy.isDead);
             Assert.Equal(1, Statistic("Machete").zombieKilled);
-            Wheel(new Vector3(0, 100, 0));
+            Choose("Wheel Colt M1911");
             Assert.Equal(3, Player.GetComponent<vShooterManager>().rWeapon.ammoCount);
             Assert.Equal("3", Text("Clip"));
             Assert.Empty(Engine.errors);
