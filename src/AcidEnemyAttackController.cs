@@ -21,9 +21,7 @@ public class AcidEnemyAttackController : MonoBehaviour {
 	void OnParticleCollision(GameObject other) {
 		int numCollisionEvents = GetComponent<ParticleSystem> ().GetCollisionEvents (other, collisionEvents);
 		if (Time.time > nextActionTime) {
-			// Adds to the previous time rather than to Time.time, so after a long pause several
-			// hits in a row can pass the check.
-			nextActionTime += period;
+			nextActionTime = Time.time + period;
 
 			if (collisionEvents [0].colliderComponent.gameObject.tag == "Player") {
 

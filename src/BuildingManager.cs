@@ -106,7 +106,7 @@ public class BuildingManager : MonoBehaviour
     /// </summary>
     public void RemoveBuilding(string name)
     {
-        if (GetTrapByName(name).amount > 0)
+        if (GetTrapByName(name) != null && GetTrapByName(name).amount > 0)
         {
             Building building = GetTrapByName(name);
             building.amount -= 1;

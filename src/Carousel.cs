@@ -33,12 +33,13 @@ public class Carousel : MonoBehaviour
         // the longer value.
         other.transform.root.GetComponent<vRagdoll>().StabilizationTime = 10f;
         other.transform.root.GetComponent<vRagdoll>().ActivateRagdoll();
-        gameObject.AddComponent<FixedJoint>();
-        gameObject.GetComponent<FixedJoint>().autoConfigureConnectedAnchor = true;
+        FixedJoint fixedJoint = gameObject.AddComponent<FixedJoint>();
+        fixedJoint.autoConfigureConnectedAnchor = true;
         // This joint ties the spinner to the limb's Rigidbody, so the body turns with the spinner.
-        gameObject.AddComponent<FixedJoint>().connectedBody = other.GetComponent<Rigidbody>();
-        // Credits the kill to "Deadly Spinner" with a null sender.
-        other.transform.root.GetComponent<v_AIController>().SetScoreForEnemy(null, "Deadly Spinner");
+        fixedJoint.connectedBody = other.GetComponent<Rigidbody>();
+        // Credits the kill to "Deadly Spinner" with a null sender, once for all its limbs.
+        if (!other.transform.root.GetComponent<v_AIController>().setScoreForKilledZombie)
+          other.transform.root.GetComponent<v_AIController>().SetScoreForEnemy(null, "Deadly Spinner");
       }
     }
   }

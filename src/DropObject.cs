@@ -36,6 +36,7 @@ public class DropObject : MonoBehaviour {
 
 
 	private bool canTake;
+	private Coroutine waitToDestroy;
 	public AudioSource audioSource;
 
 	void Start(){
@@ -44,7 +45,7 @@ public class DropObject : MonoBehaviour {
 		}
 		// The 1 s delay keeps the pickup from being taken the moment it spawns.
 		StartCoroutine (WaitCanTake ());
-		StartCoroutine (WaitToDestroy ());
+		waitToDestroy = StartCoroutine (WaitToDestroy ());
 		RaycastHit hit1; 
 		// Casts up to 10 units down against spawnGround and, on a hit, rests the pickup
 		// spawnHeight above the ground.
@@ -147,7 +148,7 @@ public class DropObject : MonoBehaviour {
             GameStatistics.instance.AddOtherSurvivalPoints (scoreDrop, "scoreDrop");
 			// Clearing canTake blocks a second pickup while the object waits to be destroyed.
 			canTake = false;
-			StopCoroutine (WaitToDestroy ());
+			StopCoroutine (waitToDestroy);
 			foreach (var meshRenderers in blinkMeshRenderers) {
 				meshRenderers.enabled = false;
 			}

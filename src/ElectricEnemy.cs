@@ -14,6 +14,7 @@ public class ElectricEnemy : MonoBehaviour {
 	private vThirdPersonController player;
 	private bool attacking;
 	private GameObject target;
+	private Coroutine damagePlayer;
     public AudioSource audioSource;
     public AudioClip[] audioClipsAttack;
     // Use this for initialization
@@ -38,7 +39,9 @@ public class ElectricEnemy : MonoBehaviour {
 		electricPath.LightningPath.List [1] = target.gameObject.GetComponentInChildren<ElecticZombieEndPoin>().gameObject;
 		electricPath.gameObject.SetActive (true);
 		attacking = true;
-		StartCoroutine (DamagePlayer ());
+		if (damagePlayer != null)
+			StopCoroutine (damagePlayer);
+		damagePlayer = StartCoroutine (DamagePlayer ());
 	}
 
 	public void ElectricAttackEnd()
@@ -79,7 +82,7 @@ public class ElectricEnemy : MonoBehaviour {
 
 			yield return new WaitForSeconds (0.2f);
 			if (attacking)
-				StartCoroutine (DamagePlayer ());
+				damagePlayer = StartCoroutine (DamagePlayer ());
 		} else if (target.GetComponent<HealthTrap>()) {
 			target.GetComponent<HealthTrap>().TakeDamage(damage, false);
 		}

@@ -116,7 +116,7 @@ public class EnemyDetachedParts : MonoBehaviour
 
 			// Counts shotgun headshots; the achievement fires when the count reaches exactly 100.
 			if (isHead && vdamage != null)
-				if (vdamage.sender.GetComponent<vShooterManager>())
+				if (vdamage.sender.GetComponent<vShooterManager>() && vdamage.sender.GetComponent<vShooterManager>().rWeapon)
 					if (vdamage.sender.GetComponent<vShooterManager>().rWeapon.nameWeapon == "Shotgun")
 				{
 					SteamAchievements.ShotgunHeadshots++;

@@ -107,9 +107,11 @@ public class Firegun : IntervalClass
         }
       }
       var enemy = hit.transform.root.GetComponent<v_AIController>();
+      if (!enemy)
+        continue;
 
-      // Damage per tick scales with the current frame time: 1000 * 0.016 gives 16 per 0.3 s tick.
-      enemy.currentHealth -= damage * Time.deltaTime;
+      // damage is per second, so each 0.3 s tick takes 0.3 of it: 1000 gives 300 per tick.
+      enemy.currentHealth -= damage * 0.3f;
       enemy.target = transform;
 
       // The flag makes sure each kill is scored only once.

@@ -350,7 +350,8 @@ public class GameStatistics : MonoBehaviour
         LeaderboardEntry_t leaderboardEntry;
         // Only one user was requested, so the single result is at index 0.
         bool bSuccess = SteamUserStats.GetDownloadedLeaderboardEntry(m_SteamLeaderboardEntries, 0, out leaderboardEntry, null, 0);
-        currentPositionInLeaderboard = leaderboardEntry.m_nGlobalRank.ToString();
+        if (bSuccess && !bIOFailure)
+            currentPositionInLeaderboard = leaderboardEntry.m_nGlobalRank.ToString();
     }
 
     private void OnLeaderboardScoreUploaded(LeaderboardScoreUploaded_t pCallback, bool bIOFailure)

@@ -95,7 +95,6 @@ public class PerksMachine : MonoBehaviour {
             // player is set only while facing the machine, so pressing Use from the wrong angle
             // does nothing.
             if (player && canTakePerk) {
-                OnDoAction.Invoke();
                 openMainMenu.canOpenMainMenu = false;
                 StartCoroutine(ActivatePerksMachine());
                 FadeOtherMenus(true);
@@ -117,7 +116,6 @@ public class PerksMachine : MonoBehaviour {
             o.blockMenu = false;
         }
 
-        canTakePerk = true;
         perksMenuOpen = false;
 
         hideMouse.Hide();
@@ -151,13 +149,10 @@ public class PerksMachine : MonoBehaviour {
             "y", targetPlayerPosition.y,
             "z", targetPlayerPosition.z,
             "delay", 0.5f));
-        // Passes quaternion components as x, y, z and w, while iTween RotateTo reads these keys as
-        // Euler angles.
         iTween.RotateTo(player, iTween.Hash(
-            "x", targetPlayerRotation.x,
-            "y", targetPlayerRotation.y,
-            "z", targetPlayerRotation.z,
-            "w", targetPlayerRotation.w,
+            "x", targetPlayerRotation.eulerAngles.x,
+            "y", targetPlayerRotation.eulerAngles.y,
+            "z", targetPlayerRotation.eulerAngles.z,
             "delay", 0.5f));
 
         // Turns off player input so the character holds still during the sequence.
@@ -251,6 +246,7 @@ public class PerksMachine : MonoBehaviour {
         openMainMenu.canOpenMainMenu = true;
         player.GetComponent<vShooterMeleeInput>().enabled = true;
         FadeOtherMenus(false);
+        canTakePerk = true;
     }
 
     void FadeOtherMenus(bool isFade) {

@@ -106,6 +106,7 @@ public class SaveManager : MonoBehaviour
 
         }
         ObscuredPrefsX.SetStringArray(playerSteamName + "_skills", listNameSkills.ToArray());
+        ObscuredPrefs.SetInt(playerSteamName + "_skillPoints", SkillManager.instance.skillPoints);
 
         // Upgrade
         ObscuredPrefs.SetInt(playerSteamName + "_upgradePoints", UpgradeWeaponManager.instance.upgradePoints);
@@ -249,6 +250,7 @@ public class SaveManager : MonoBehaviour
 
         }
         ObscuredPrefs.DeleteKey(playerSteamName + "_skills");
+        ObscuredPrefs.DeleteKey(playerSteamName + "_skillPoints");
     }
 
     public void LoadPlayerData()
@@ -354,6 +356,7 @@ public class SaveManager : MonoBehaviour
             // list as it stands at each step.
             player.GetComponent<PlayerSkillUpgrade>().UpgradePlayer(); // Set player skill in load
         }
+        SkillManager.instance.skillPoints = ObscuredPrefs.GetInt(playerSteamName + "_skillPoints");
     }
 
     private void LoadTrapsData()

@@ -50,9 +50,6 @@ public class Sound : MonoBehaviour {
 			audioSource.Play();
 			
 		if(!audioSource.loop) {
-			// Reads the clip length when OnEnable runs, which is before Start picks a random clip,
-			// so the wait covers the clip assigned in the inspector.
-			time = GetComponent<AudioSource>().clip.length;
 			StartCoroutine(DestroySound());
 		}
 	}
@@ -62,6 +59,9 @@ public class Sound : MonoBehaviour {
 	}
 
 	IEnumerator DestroySound() {
+		// OnEnable runs before Start picks a random clip, so the length is read a frame later.
+		yield return null;
+		time = GetComponent<AudioSource>().clip.length;
 		yield return new WaitForSeconds(time);
 		Destroy(gameObject);
     }

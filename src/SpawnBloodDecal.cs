@@ -49,7 +49,7 @@ public class SpawnBloodDecal : MonoBehaviour
             go.transform.localScale = new Vector3(value, go.transform.localScale.y, value);
         }
         // Turns the decal's up axis to face along the surface normal.
-        go.transform.rotation = Quaternion.FromToRotation(go.transform.up, collisionEvents[0].normal);
+        go.transform.rotation = Quaternion.FromToRotation(go.transform.up, collisionEvents[0].normal) * go.transform.rotation;
         go.GetComponent<ThreeEyedGames.Decal>().LimitTo = collisionEvents[0].colliderComponent.gameObject;
         // Parenting makes the decal follow the hit object, and LimitTo keeps the decal drawn on
         // that object only.

@@ -68,18 +68,20 @@ public class SteamAchievements : MonoBehaviour {
     {
         if (!SteamManager.Initialized || DenyRecordAchievement())
             return;
-        // Only the band the total falls in is set, so a total of 30000 sets only "25_K"; lower
-        // tiers rely on earlier calls having set them.
-        if (count >= 10000 && count < 25000) {
+        // Every tier the total has reached is set, so a total of 30000 sets "10_K" and "25_K".
+        if (count >= 10000) {
             SteamUserStats.SetAchievement("10_K");
             SteamUserStats.StoreStats();
-        } else if (count >= 25000 && count < 100000) {
+        }
+        if (count >= 25000) {
             SteamUserStats.SetAchievement("25_K");
             SteamUserStats.StoreStats();
-        } else if (count >= 100000 && count < 1000000) {
+        }
+        if (count >= 100000) {
             SteamUserStats.SetAchievement("100_K");
             SteamUserStats.StoreStats();
-        } else if (count >= 1000000) {
+        }
+        if (count >= 1000000) {
             SteamUserStats.SetAchievement("MILLIONAIRE");
             SteamUserStats.StoreStats();
         };

@@ -233,8 +233,9 @@ public class WaveController : MonoBehaviour
         canStartNewWave = true;
         storeTriggers.SetActive(true);
 
-        // Points for wave 1 are given later in this coroutine, after a longer delay.
-        if (currentWave > 1)
+        // Points for wave 1 are given later in this coroutine, after a longer delay. A load past
+        // wave 1 gives none, as its points were saved with the wave.
+        if (currentWave > 1 && needSave)
         {
             if (!hordeMode)
             {

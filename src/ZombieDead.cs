@@ -18,7 +18,7 @@ public class ZombieDead : MonoBehaviour
         waveController = FindObjectOfType<WaveController>();
     }
 
-    public void EnemyDead()
+    public void EnemyDead(bool killed = true)
     {
         if (waveController)
         {
@@ -31,12 +31,12 @@ public class ZombieDead : MonoBehaviour
                 {
                     Destroy(GetComponent<vMeleeManager>());
                 }
-                // No cash is awarded in the infinite scene.
-                if (LoadLevel.levelNameStatic != "Zombie Scene Infinite")
+                // No cash is awarded in the infinite scene, nor for an enemy removed without a kill.
+                if (killed && LoadLevel.levelNameStatic != "Zombie Scene Infinite")
                 {
                     PlayerData.instance.cash += cashForZombie;
                 }
-                if (GetComponent<SpawnDropObject>())
+                if (killed && GetComponent<SpawnDropObject>())
                 {
                     GetComponent<SpawnDropObject>().Spawn();
                 }
@@ -49,13 +49,14 @@ public class ZombieDead : MonoBehaviour
     }
 
     /// <summary>
-    /// Covers enemies removed without a death call, so the wave count can still reach zero.
+    /// Covers enemies removed without a death call, so the wave count can still reach zero. Only
+    /// one a trap or blast credited as a kill pays its cash and drop.
     /// </summary>
     void OnDisable()
     {
         if (!dead)
         {
-            EnemyDead();
+            EnemyDead(GetComponent<Invector.v_AIController>().setScoreForKilledZombie);
         }
     }
 

@@ -97,6 +97,14 @@ namespace Game.Tests
             PlaceAt("Flamethrower", new Vector3(-20, 0, 0));
             PlaceAt("Barricade", new Vector3(0, 0, -10));
             Press(KeyCode.B);
+            // The flame goes on burning after its ray meets a collider that is no enemy.
+            var barrel = Object.FindObjectOfType<Firegun>().towerTurret.transform;
+            var crate = new GameObject("Crate");
+            crate.AddComponent<BoxCollider>();
+            crate.layer = Example.Scenes.EnemyLayer;
+            crate.transform.position = barrel.position + Vector3.up * 1.5f + barrel.forward * 2;
+            Run(0.5f);
+            Object.Destroy(crate);
             Player.transform.position = new Vector3(0, 0, -40);
             Press(KeyCode.N);
             Run(8);
@@ -158,11 +166,14 @@ namespace Game.Tests
             int left = int.Parse(waves.enemiesToEndWaveUI.text);
             foreach (var zombie in zombies.Skip(1)) zombie.chaseSpeed = 0;
             zombies[0].transform.position = new Vector3(0, 0, 8);
+            int cash = PlayerData.instance.cash;
             Run(4);
             Assert.Equal(1, Statistic("Deadly Spinner").zombieKilled);
+            Assert.Equal(zombies[0].scoreForKill, Statistic("Deadly Spinner").survivalScore);
             Run(9);
             Assert.False(zombies[0]);
             Assert.Equal((left - 1).ToString(), waves.enemiesToEndWaveUI.text);
+            Assert.Equal(cash + 100, (int)PlayerData.instance.cash);
             Assert.Empty(Engine.errors);
         }
 

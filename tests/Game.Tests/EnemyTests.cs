@@ -104,6 +104,11 @@ namespace Game.Tests
             acid.GetComponent<AcidEnemy>().AcidAttack();
             Run(0.5f);
             Assert.Equal(93, player.currentHealth);
+            // Several particles hitting within one period deal the damage once.
+            var spit = Object.FindObjectsOfType<AcidEnemyAttackController>().Single(s => s.damage == 10);
+            Run(0.2f);
+            for (int i = 0; i < 3; i++) spit.SendMessage("OnParticleCollision", player.gameObject);
+            Assert.Equal(88, player.currentHealth);
             Assert.Empty(Engine.errors);
         }
 
@@ -127,6 +132,18 @@ namespace Game.Tests
             Assert.Equal(20, health);
             Run(1);
             Assert.Equal(health, player.currentHealth);
+
+            // An end and a new start between two ticks leave one damage loop running.
+            var bolts = electric.GetComponent<ElectricEnemy>();
+            player.currentHealth = 100;
+            bolts.ElectricAttackStart(player.transform);
+            Run(0.1f);
+            bolts.ElectricAttackEnd();
+            bolts.ElectricAttackStart(player.transform);
+            Run(0.5f);
+            bolts.ElectricAttackEnd();
+            Run(0.5f);
+            Assert.Equal(60, player.currentHealth);
             Assert.Empty(Engine.errors);
         }
 
@@ -138,6 +155,7 @@ namespace Game.Tests
             var near = Spawn(0, 4);
             var far = Spawn(0, 30);
             var other = Spawn(3, 3.5f);
+            bomber.GetComponent<ZombieBomber>().soundAttackExplosion.audioClips = new[] { new AudioClip { length = 3 } };
             player.GetComponent<PlayerBonuses>().Activateinvulnerability();
             Example.Scenes.EnemyAttack(bomber);
             Run(0.1f);
@@ -150,7 +168,9 @@ namespace Game.Tests
             Assert.Equal(100, player.currentHealth);
             Assert.Equal("0", waves.enemiesToEndWaveUI.text);
             Assert.True(GameStatistics.instance.totalScore > 0);
-            Run(11);
+            Run(2);
+            Assert.Contains(Object.FindObjectsOfType<Sound>(), s => s.name.StartsWith("Explosion Sound(Clone)"));
+            Run(9);
             Example.Scenes.EnemyAttack(Spawn(3, 10));
             Run(0.1f);
             Assert.True(player.isDead);
@@ -174,6 +194,21 @@ namespace Game.Tests
             Assert.StartsWith("+", Message());
             Run(3.5f);
             Assert.False(drop);
+
+            // An enemy removed without a kill counts for the wave but pays no cash and drops nothing.
+            var fallen = Spawn(0, 5);
+            fallen.GetComponent<SpawnDropObject>().dropPercentage = 100;
+            int cash = PlayerData.instance.cash;
+            string left = waves.enemiesToEndWaveUI.text;
+            var pit = new GameObject("Pit");
+            pit.AddComponent<BoxCollider>().isTrigger = true;
+            pit.AddComponent<DestroyEnemyTrigger>();
+            pit.transform.position = fallen.transform.position;
+            Run(0.1f);
+            Assert.False(fallen);
+            Assert.Equal((int.Parse(left) - 1).ToString(), waves.enemiesToEndWaveUI.text);
+            Assert.Equal(cash, (int)PlayerData.instance.cash);
+            Assert.Null(Object.FindObjectOfType<DropObject>());
             Assert.Empty(Engine.errors);
         }
 

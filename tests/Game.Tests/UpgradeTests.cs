@@ -39,6 +39,7 @@ namespace Game.Tests
 
             Press(KeyCode.Return);
             Assert.Equal(1, (int)UpgradeWeaponManager.instance.upgradePoints);
+            Assert.Equal(1, (int)SkillManager.instance.skillPoints);
             Assert.Equal(43, Colt.maxDamage);
             Assert.Equal(43, Colt.minDamage);
             Assert.Equal(11, Colt.clipSize);
@@ -47,6 +48,7 @@ namespace Game.Tests
 
             Press(KeyCode.Return);
             Assert.Equal(1, (int)UpgradeWeaponManager.instance.upgradePoints);
+            Assert.Equal(1, (int)SkillManager.instance.skillPoints);
             Assert.Equal(43, Colt.maxDamage);
             Assert.Null(GameObject.Find("Apply Upgrade"));
 
@@ -76,8 +78,10 @@ namespace Game.Tests
             ClearWave();
             Assert.True(SkillManager.instance.skillPoints > 0);
             SkillManager.instance.skillPoints = 2;
+            Object.FindObjectOfType<PerksMachine>().targetPlayerRotation = Quaternion.Euler(0, 90, 0);
 
             Open("Perks Machine", 2.5f);
+            Assert.Equal(90, Mathf.RoundToInt(Player.transform.eulerAngles.y));
             Assert.Equal("HEALTH", Text("Skill"));
             Assert.Equal("1", Text("Skill Price"));
             Press(KeyCode.Return);
@@ -158,6 +162,8 @@ namespace Game.Tests
             Assert.Equal(110, Player.GetComponent<vThirdPersonController>().maxHealth);
             Assert.Equal(1, SkillManager.instance.skills.Single(s => s.skillName == "HEALTH").currentStage);
             Run(6);
+            Assert.Equal(1, (int)UpgradeWeaponManager.instance.upgradePoints);
+            Assert.Equal(1, (int)SkillManager.instance.skillPoints);
             Open("Workbench", 0);
             Assert.Equal("1", Text("Weapon Level"));
             Press(KeyCode.Escape);
