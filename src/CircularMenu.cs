@@ -134,9 +134,7 @@ public class CircularMenu : Pause
 			{
 				a = a + 360;
 			}
-			// Integer division: when 360 is not a multiple of the count, the last slice's index
-			// can reach buttons.Count.
-			curMenuItem = (int)(a/(360/buttons.Count));
+			curMenuItem = (int)(a/(360f/buttons.Count));
 			if (buttons [curMenuItem].isAvailable && curMenuItem != oldMenuItem) 
 			{
 				disSelectAllItems ();

@@ -147,6 +147,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APadStickJustLeftOfUpPicksTheLastSlotOfASevenSlotWheel()
+        {
+            OpenStore(0);
+            var menu = player.GetComponent<OpenCircularMenu>().circularMenu.GetComponent<CircularMenu>();
+            menu.buttons.RemoveAt(7);
+            menu.horizontalStick = new GenericInput("RightAnalogHorizontal", "", "");
+            menu.verticalStick = new GenericInput("RightAnalogVertical", "", "");
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            menu.SetKeyboard(false);
+            menu.SetJoystick(true);
+            Engine.SetAxis("RightAnalogHorizontal", -0.05f);
+            Engine.SetAxis("RightAnalogVertical", 1);
+            Run(0.1f);
+            Assert.Equal(6, menu.curMenuItem);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
         public void LeavingTheShopReopensTheBuildMenuOnTheSecondPass()
         {
             OpenStore(0);
