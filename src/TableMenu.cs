@@ -113,8 +113,8 @@ public class TableMenu : MonoBehaviour
 			currentRow--;
 		else return;
 
-		// Keeps currentItem when changing row, so rows shorter than the current column would index
-		// out of range.
+		// Keeps currentItem when changing row, or takes the last item of a shorter row.
+		currentItem = Mathf.Min (currentItem, rows [currentRow].items.Count - 1);
 		if(!rows[currentRow].items[currentItem].selected)
 		rows [currentRow].items [currentItem].Highlight ();
 		SelectItem ();
@@ -126,6 +126,7 @@ public class TableMenu : MonoBehaviour
 		if (currentRow < rows.Count-1)
 			currentRow++;
 		else return;
+		currentItem = Mathf.Min (currentItem, rows [currentRow].items.Count - 1);
 		if(!rows[currentRow].items[currentItem].selected)
 		rows [currentRow].items [currentItem].Highlight ();
 		SelectItem ();

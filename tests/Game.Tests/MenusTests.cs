@@ -246,6 +246,38 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
+        [Fact]
+        public void TheTableMenuMovesUpOrDownOntoTheLastItemOfAShorterRow()
+        {
+            var table = new GameObject("Table").AddComponent<TableMenu>();
+            table.changeRowButton = new Invector.GenericInput("Vertical", "", "");
+            table.changeItemButton = new Invector.GenericInput("Horizontal", "", "");
+            table.audioSource = table.gameObject.AddComponent<AudioSource>();
+            foreach (int length in new[] { 1, 3, 2 })
+            {
+                var row = new TableMenuRow();
+                for (int i = 0; i < length; i++)
+                {
+                    var item = new GameObject("Cell").AddComponent<TableMenuItem>();
+                    item.selectedImage = item.gameObject.AddComponent<Image>();
+                    item.highlightImage = new GameObject("Highlight").AddComponent<Image>();
+                    row.items.Add(item);
+                }
+                table.rows.Add(row);
+            }
+            table.ResetAllItems();
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.DownArrow);
+            Assert.True(table.rows[2].items[1].selected);
+            Press(KeyCode.UpArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.UpArrow);
+            Assert.True(table.rows[0].items[0].selected);
+            Assert.Empty(Engine.errors);
+        }
+
         static bool PauseMenuOpen() => Object.FindObjectOfType<OpenMainMenu>().mainMenu.activeSelf;
     }
 }
