@@ -18,9 +18,14 @@ public class CameraMove : MonoBehaviour {
         StartCoroutine(CameraMoveCort());
     }
 
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     /// <summary>
-    /// Restarts itself after each frame's end, so it runs once per frame. Every OnEnable starts
-    /// another chain.
+    /// Restarts itself after each frame's end, so it runs once per frame. OnEnable starts the chain
+    /// and OnDisable stops it.
     /// </summary>
     IEnumerator CameraMoveCort()
     {

@@ -278,6 +278,25 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
+        [Fact]
+        public void TheFreeCameraStandsStillWhileDisabledAndMovesOneStepAFrameWhenEnabledAgain()
+        {
+            var camera = new GameObject("Free Camera").AddComponent<CameraMove>();
+            Engine.Press(KeyCode.KeypadEnter);
+            Engine.Press(KeyCode.W);
+            Engine.Step(1 / 30f);
+            float z = camera.transform.position.z;
+            Assert.Equal(0.2f, z, 3);
+            camera.enabled = false;
+            Run(0.1f);
+            Assert.Equal(z, camera.transform.position.z, 3);
+            camera.enabled = true;
+            z = camera.transform.position.z;
+            Engine.Step(1 / 30f);
+            Assert.Equal(z + 0.2f, camera.transform.position.z, 3);
+            Assert.Empty(Engine.errors);
+        }
+
         static bool PauseMenuOpen() => Object.FindObjectOfType<OpenMainMenu>().mainMenu.activeSelf;
     }
 }
