@@ -12,6 +12,7 @@ public class ShowUIHints : MonoBehaviour
 {
 	public bool showHintOnStart;
 	private int currentHint;
+	private bool hintShown;
 	public AudioSource audioSource;
 	public AudioSource musicHint;
 	public OpenMainMenu openMainMenu;
@@ -27,7 +28,7 @@ public class ShowUIHints : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		if (PlayerPrefs.GetString (nameTutorial, "No") != "No" || (int)waveController.currentWave > 1) 
+		if (PlayerPrefs.GetString (nameTutorial, "No") != "No" || (waveController && (int)waveController.currentWave > 1)) 
 		{
 			Destroy (this.gameObject);
 		} 
@@ -48,7 +49,7 @@ public class ShowUIHints : MonoBehaviour
 	void Update () 
 	{
 		// The last press past the final hint closes the menu and saves the tutorial as seen.
-		if (switchHint.GetButtonDown())
+		if (switchHint.GetButtonDown() && hintShown)
 		{
 			currentHint++;
 			if (currentHint < hints.Count) 
@@ -89,11 +90,13 @@ public class ShowUIHints : MonoBehaviour
 		{
 			hint.SetActive (true);
 		}
+		hintShown = true;
 	}
 
 	void CloseHintsMenu ()
 	{
 		DisableAllHints ();
+		hintShown = false;
 		Pause.ActivatePauseStatic (false);
 		openMainMenu.canOpenMainMenu = true;
 		audioSource.Play ();

@@ -119,6 +119,8 @@ namespace Game.Tests
             PlayerPrefs.DeleteKey("Tutorial Start");
             PlayerPrefs.DeleteKey("Tutorial Store");
             SceneManager.LoadScene("Zombie Scene");
+            Run(0.5f);
+            Press(KeyCode.A);
             Run(1.5f);
             Assert.True(Shown("Tutorial Start Hint 1"));
             Assert.True(Time.timeScale < 0.01f);
