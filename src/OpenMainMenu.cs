@@ -95,7 +95,8 @@ public class OpenMainMenu : Pause
 
     void FadeValue0()
     {
-        ActivatePause(true);
+        if (isOpen)
+            ActivatePause(true);
     }
 
     public void OpenMainPart(bool open)
