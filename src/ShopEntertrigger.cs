@@ -33,6 +33,7 @@ public class ShopEntertrigger : MonoBehaviour {
             if (firstEnterShoop) { 
             waveController.gameObject.SetActive(true);
             waveController.buildMenu.gameObject.SetActive(true);
+                waveController.buildMenu.GetComponent<CanvasGroup>().DOKill();
                 waveController.buildMenu.GetComponent<CanvasGroup>().DOFade(1f, fadeTime).OnComplete(FadeValue1);
 
                 waveController.canStartNewWave = true;

@@ -25,6 +25,7 @@ public abstract class StoreItem : MonoBehaviour {
         if (player.tag == "Player") {
             playerCanBuy = true;
             infoItemWindow.SetActive(true);
+            infoItemWindow.GetComponent<CanvasGroup>().DOKill();
             infoItemWindow.GetComponent<CanvasGroup>().DOFade(1f, 0.1f);
             InitInfoWindow();
         }

@@ -50,6 +50,11 @@ namespace DG.Tweening
             return this;
         }
 
+        internal static int Kill(UnityEngine.Object target)
+        {
+            return active.RemoveAll(tween => tween.target == target);
+        }
+
         static void StepAll()
         {
             foreach (Tweener tween in active.ToArray())
@@ -82,6 +87,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target)
+        {
+            return Tweener.Kill(target);
+        }
+
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             float from = target.alpha;
