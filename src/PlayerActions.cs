@@ -225,6 +225,7 @@ public class PlayerActions : PlayerActionSet
 
         // Clearing the instance makes the next _playerActions read rebuild the set from the
         // bindings just saved.
+        playerActions.Destroy();
         playerActions = null;
     }
 }

@@ -234,6 +234,11 @@ namespace InControl
             }
         }
 
+        public void Destroy()
+        {
+            live.Remove(this);
+        }
+
         internal static void Listen(PlayerAction action, BindingSource binding)
         {
             listening = action;
