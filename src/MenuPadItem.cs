@@ -76,7 +76,7 @@ public class MenuPadItem : MonoBehaviour, IPointerEnterHandler, IPointerClickHan
         activated = true;
         if (keepActivatedState)
         {
-            GetComponentInChildren<Text>().color = highlightedColorText;
+            GetComponentInChildren<Text>().color = activateColorText;
             GetComponent<Image>().color = activateColorBackground;
         }
         
