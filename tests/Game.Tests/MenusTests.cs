@@ -246,6 +246,57 @@ namespace Game.Tests
             Assert.Empty(Engine.errors);
         }
 
+        [Fact]
+        public void TheTableMenuMovesUpOrDownOntoTheLastItemOfAShorterRow()
+        {
+            var table = new GameObject("Table").AddComponent<TableMenu>();
+            table.changeRowButton = new Invector.GenericInput("Vertical", "", "");
+            table.changeItemButton = new Invector.GenericInput("Horizontal", "", "");
+            table.audioSource = table.gameObject.AddComponent<AudioSource>();
+            foreach (int length in new[] { 1, 3, 2 })
+            {
+                var row = new TableMenuRow();
+                for (int i = 0; i < length; i++)
+                {
+                    var item = new GameObject("Cell").AddComponent<TableMenuItem>();
+                    item.selectedImage = item.gameObject.AddComponent<Image>();
+                    item.highlightImage = new GameObject("Highlight").AddComponent<Image>();
+                    row.items.Add(item);
+                }
+                table.rows.Add(row);
+            }
+            table.ResetAllItems();
+            Press(KeyCode.DownArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.DownArrow);
+            Assert.True(table.rows[2].items[1].selected);
+            Press(KeyCode.UpArrow);
+            Press(KeyCode.RightArrow);
+            Press(KeyCode.UpArrow);
+            Assert.True(table.rows[0].items[0].selected);
+            Assert.Empty(Engine.errors);
+        }
+
+        [Fact]
+        public void TheFreeCameraStandsStillWhileDisabledAndMovesOneStepAFrameWhenEnabledAgain()
+        {
+            var camera = new GameObject("Free Camera").AddComponent<CameraMove>();
+            Engine.Press(KeyCode.KeypadEnter);
+            Engine.Press(KeyCode.W);
+            Engine.Step(1 / 30f);
+            float z = camera.transform.position.z;
+            Assert.Equal(0.2f, z, 3);
+            camera.enabled = false;
+            Run(0.1f);
+            Assert.Equal(z, camera.transform.position.z, 3);
+            camera.enabled = true;
+            z = camera.transform.position.z;
+            Engine.Step(1 / 30f);
+            Assert.Equal(z + 0.2f, camera.transform.position.z, 3);
+            Assert.Empty(Engine.errors);
+        }
+
         static bool PauseMenuOpen() => Object.FindObjectOfType<OpenMainMenu>().mainMenu.activeSelf;
     }
 }
