@@ -42,7 +42,11 @@ public class MenuBase : Pause
     }
     void FadeValue0()
     {
-        fade0_CompleteMenuEvent.Invoke();
+        // If an open begins before the close fade ends, the close-complete event is skipped.
+        if (closing)
+        {
+            fade0_CompleteMenuEvent.Invoke();
+        }
 
     }
 }

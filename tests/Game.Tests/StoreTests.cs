@@ -143,6 +143,14 @@ namespace Game.Tests
             Run(0.3f);
             Assert.False(wheel.activeSelf);
             Assert.True(player.GetComponent<vShooterMeleeInput>().canShoot);
+
+            // An open that starts during the close fade keeps the wheel open.
+            Engine.Press(KeyCode.Tab);
+            Run(0.2f);
+            player.GetComponent<OpenCircularMenu>().FadeMenu(0f);
+            player.GetComponent<OpenCircularMenu>().FadeMenu(1f);
+            Run(0.3f);
+            Assert.True(wheel.activeSelf);
             Assert.Empty(Engine.errors);
         }
 
