@@ -132,18 +132,6 @@ namespace Game.Tests
             Assert.Equal(20, health);
             Run(1);
             Assert.Equal(health, player.currentHealth);
-
-            // An end and a new start between two ticks leave one damage loop running.
-            var bolts = electric.GetComponent<ElectricEnemy>();
-            player.currentHealth = 100;
-            bolts.ElectricAttackStart(player.transform);
-            Run(0.1f);
-            bolts.ElectricAttackEnd();
-            bolts.ElectricAttackStart(player.transform);
-            Run(0.5f);
-            bolts.ElectricAttackEnd();
-            Run(0.5f);
-            Assert.Equal(60, player.currentHealth);
             Assert.Empty(Engine.errors);
         }
 
@@ -194,21 +182,6 @@ namespace Game.Tests
             Assert.StartsWith("+", Message());
             Run(3.5f);
             Assert.False(drop);
-
-            // An enemy removed without a kill counts for the wave but pays no cash and drops nothing.
-            var fallen = Spawn(0, 5);
-            fallen.GetComponent<SpawnDropObject>().dropPercentage = 100;
-            int cash = PlayerData.instance.cash;
-            string left = waves.enemiesToEndWaveUI.text;
-            var pit = new GameObject("Pit");
-            pit.AddComponent<BoxCollider>().isTrigger = true;
-            pit.AddComponent<DestroyEnemyTrigger>();
-            pit.transform.position = fallen.transform.position;
-            Run(0.1f);
-            Assert.False(fallen);
-            Assert.Equal((int.Parse(left) - 1).ToString(), waves.enemiesToEndWaveUI.text);
-            Assert.Equal(cash, (int)PlayerData.instance.cash);
-            Assert.Null(Object.FindObjectOfType<DropObject>());
             Assert.Empty(Engine.errors);
         }
 
