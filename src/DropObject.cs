@@ -46,12 +46,12 @@ public class DropObject : MonoBehaviour {
 		// The 1 s delay keeps the pickup from being taken the moment it spawns.
 		StartCoroutine (WaitCanTake ());
 		waitToDestroy = StartCoroutine (WaitToDestroy ());
-		RaycastHit hit1; 
+		RaycastHit hit; 
 		// Casts up to 10 units down against spawnGround and, on a hit, rests the pickup
 		// spawnHeight above the ground.
-		if (Physics.Raycast(transform.position, -transform.up, out hit1, 10, spawnGround))
+		if (Physics.Raycast(transform.position, -transform.up, out hit, 10, spawnGround))
 		{
-			this.transform.position = new Vector3(hit1.point.x, hit1.point.y + spawnHeight, hit1.point.z);
+			this.transform.position = new Vector3(hit.point.x, hit.point.y + spawnHeight, hit.point.z);
 		}
 	}
 
