@@ -136,8 +136,8 @@ public class DropObject : MonoBehaviour {
 				MessageManager.instance.ShowMessage (messagePrefab, "", true, false, "Invulnerability");
 				GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerBonuses> ().Activateinvulnerability ();
 				// The invulnerability pickup also deactivates its blinking meshes.
-				foreach (var meshRenderers in blinkMeshRenderers) {
-					meshRenderers.gameObject.SetActive (false);
+				foreach (var meshRenderer in blinkMeshRenderers) {
+					meshRenderer.gameObject.SetActive (false);
 				}
 				break;
             case "Armor":
@@ -149,8 +149,8 @@ public class DropObject : MonoBehaviour {
 			// Clearing canTake blocks a second pickup while the object waits to be destroyed.
 			canTake = false;
 			StopCoroutine (waitToDestroy);
-			foreach (var meshRenderers in blinkMeshRenderers) {
-				meshRenderers.enabled = false;
+			foreach (var meshRenderer in blinkMeshRenderers) {
+				meshRenderer.enabled = false;
 			}
 			audioSource.Play ();
 			// The 3 s delay lets the pickup sound play before the object goes.
