@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class KolBullet : MonoBehaviour 
 {
-	bool test;
+	bool pinned;
 
 	void OnTriggerEnter(Collider collision)
 	{
 		// Only the first hit counts; later triggers are ignored.
-		if (test)
+		if (pinned)
 			return;
 		// Hits whose root has no vRagdoll are ignored and do not consume the single hit.
 		if (!collision.gameObject.transform.root.GetComponent<Invector.CharacterController.vRagdoll>()) return;
@@ -21,7 +21,7 @@ public class KolBullet : MonoBehaviour
 		gameObject.AddComponent<FixedJoint>();
 		gameObject.GetComponent<FixedJoint>().autoConfigureConnectedAnchor = true;
 		gameObject.AddComponent<FixedJoint>().connectedBody = collision.gameObject.GetComponent<Rigidbody>();
-		test = true;
+		pinned = true;
 	}
 
 	void Update () 
