@@ -23,11 +23,11 @@ public class LifeBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        lifeBarFull.fillAmount = (float)thirdPersonController.currentHealth / (float)thirdPersonController.maxHealth;
+        lifeBarFull.fillAmount = thirdPersonController.currentHealth / (float)thirdPersonController.maxHealth;
         // Negative health is shown as 0.
         if (thirdPersonController.currentHealth>0)
         {
-            lifeBarValue.text = ((int)(((float)thirdPersonController.currentHealth*100 / baseLife))).ToString();
+            lifeBarValue.text = ((int)(thirdPersonController.currentHealth*100 / baseLife)).ToString();
         }
         else
         {
