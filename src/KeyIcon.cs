@@ -49,11 +49,11 @@ public class KeyIcon : MonoBehaviour
     /// </summary>
     public void InitKeyIcon()
     {
-        foreach (var playerActions in PlayerActions._playerActions.Actions)
+        foreach (var playerAction in PlayerActions._playerActions.Actions)
         {
-            if (playerActions.Name == actionName)
+            if (playerAction.Name == actionName)
             {
-                foreach (var bind in playerActions.Bindings)
+                foreach (var bind in playerAction.Bindings)
                 {
                     if (bind.DeviceName == "Mouse" || bind.DeviceName == "Keyboard")
                     {
