@@ -66,9 +66,9 @@ public class PerksMachine : MonoBehaviour {
 
             // Distance between two unit forward vectors: 0 when facing the same way, up to 2 when
             // opposite, so 0.8 or less means roughly facing the machine the same way.
-            float dot = Vector3.Distance(player.transform.forward, transform.forward);
+            float distance = Vector3.Distance(player.transform.forward, transform.forward);
 
-            if (dot <= 0.8f) {
+            if (distance <= 0.8f) {
                 OnPlayerEnter.Invoke();
                 this.player = player.gameObject;
             }
