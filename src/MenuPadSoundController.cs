@@ -24,7 +24,7 @@ public class MenuPadSoundController : MonoBehaviour
     /// When set, the first activation after opening is silent; the close sound re-arms the skip.
     /// </summary>
     public bool skipFirstActivationSound;
-    bool skip;
+    bool skipped;
 
     // Use this for initialization
     void Start()
@@ -34,9 +34,9 @@ public class MenuPadSoundController : MonoBehaviour
 
     public void PlayActivateSound()
     {
-        if(skipFirstActivationSound && skip == false)
+        if(skipFirstActivationSound && skipped == false)
         {
-            skip = true;
+            skipped = true;
             return;
         }
 
@@ -78,7 +78,7 @@ public class MenuPadSoundController : MonoBehaviour
         // Re-arms the skip so the next opening again mutes its first activation.
         if (skipFirstActivationSound)
         {
-            skip = false;
+            skipped = false;
         }
         audioSourceClose.clip = closeSound;
         audioSourceClose.Play();
