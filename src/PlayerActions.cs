@@ -161,8 +161,7 @@ public class PlayerActions : PlayerActionSet
         // them.
         if (PlayerPrefs.HasKey("Bindings"))
         {
-            string Result = PlayerPrefs.GetString("Bindings");
-            playerActions.Load(Result);
+            playerActions.Load(PlayerPrefs.GetString("Bindings"));
         }
 
         return playerActions;
@@ -220,8 +219,7 @@ public class PlayerActions : PlayerActionSet
 
         // The bindings are saved after either branch, so the stored string always matches the
         // chosen layout.
-        string Result = playerActions.Save();
-        PlayerPrefs.SetString("Bindings", Result);
+        PlayerPrefs.SetString("Bindings", playerActions.Save());
 
         // Clearing the instance makes the next _playerActions read rebuild the set from the
         // bindings just saved.
