@@ -35,17 +35,17 @@ public class SoundManager : MonoBehaviour {
         }
         // While pausing, non-menu entries drop to zero and menu entries keep the current volume;
         // on resume every entry gets the current volume back.
-        foreach (AudioSourceController music in music)
+        foreach (AudioSourceController musicController in music)
         {
-            if (music)
+            if (musicController)
             {
-                if(!music.isMenuSound && activate)
+                if(!musicController.isMenuSound && activate)
                 {
-                    music.SetVolume(0);
+                    musicController.SetVolume(0);
                 }
                 else
                 {
-                    music.SetVolume(_volumeMusic);
+                    musicController.SetVolume(_volumeMusic);
                 }
             }
         }
