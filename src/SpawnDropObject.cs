@@ -115,10 +115,10 @@ public class SpawnDropObject : MonoBehaviour
 		case DropObjectType.Other:
 
 			int itemOther = GetRandomOtherDrop ();
-			Skill skill2 = SkillManager.instance.skills.Find (x => x.skillName == "ARMOR");
+			Skill armorSkill = SkillManager.instance.skills.Find (x => x.skillName == "ARMOR");
 			// Armor is only dropped once the ARMOR skill is owned; otherwise this roll drops
 			// nothing.
-			if (skill2 == null && dropOther[itemOther].prefab.name == "Armor")
+			if (armorSkill == null && dropOther[itemOther].prefab.name == "Armor")
 				return;
 
 			//do not spit cash in infinite level
