@@ -18,6 +18,6 @@ public class StaminaBar : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        staminaFull.fillAmount = (float)thirdPersonController.currentStamina / (float)thirdPersonController.maxStamina;
+        staminaFull.fillAmount = thirdPersonController.currentStamina / thirdPersonController.maxStamina;
     }
 }
