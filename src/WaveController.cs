@@ -189,16 +189,16 @@ public class WaveController : MonoBehaviour
         enemisToEndWave--;
         enemiesToEndWaveUI.text = enemisToEndWave.ToString();
 
-        int emptyEnemy = 0;
+        int liveEnemies = 0;
         var allEnemy = FindObjectsOfType<v_AIController>();
         for (int a = 0; a < allEnemy.Length; a++)
         {
             if (allEnemy[a].currentHealth > 0)
             {
-                emptyEnemy++;
+                liveEnemies++;
             }
         }
-        if (emptyEnemy == 0 && enemisToEndWave <= 2 && enemisToEndWave != 0)
+        if (liveEnemies == 0 && enemisToEndWave <= 2 && enemisToEndWave != 0)
         {
             StopCoroutine(spawnChain);
             spawnChain = StartCoroutine(SpawnZombieCor());
