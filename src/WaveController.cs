@@ -126,15 +126,15 @@ public class WaveController : MonoBehaviour
             for (int i = 0; i < (maxSpawnEnemies - liveZombieOnScene); i++)
             {
                 GameObject zombiePrefab = enemyTypes[GetRandomEnemy()].prefab;
-                bool pointSelected = true;
+                bool searchingPoint = true;
                 // Retries a random point every half second until a free one is found; if all
                 // points stay busy, this waits forever.
-                while (pointSelected)
+                while (searchingPoint)
                 {
                     spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Count)].GetComponent<SpawnPoint>();
                     if (!spawnPoint.pointBusy)
                     {
-                        pointSelected = false;
+                        searchingPoint = false;
                     }
                     yield return new WaitForSeconds(0.5f);
                 }
