@@ -73,9 +73,9 @@ public class Turret : IntervalClass
   bool isInFront(Transform target, float angle)
   {
     var direction = target.position - towerTurret.transform.position;
-    float angleToAlly = Vector3.Angle(towerTurret.transform.forward, direction);
+    float angleToTarget = Vector3.Angle(towerTurret.transform.forward, direction);
     // Vector3.Angle is never negative, so the Abs call does not change the test.
-    if (Mathf.Abs(angleToAlly) < angle)
+    if (Mathf.Abs(angleToTarget) < angle)
     {
       return true;
     }
