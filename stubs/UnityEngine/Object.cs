@@ -48,12 +48,12 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Instantiate(original, parent, true, (position, rotation));
+        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, null, (position, rotation));
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Instantiate(original, parent, (position, rotation));
 
-        static T Instantiate<T>(T original, Transform parent, bool placed, (Vector3 pos, Quaternion rot)? place) where T : Object
+        static T Instantiate<T>(T original, Transform parent, (Vector3 pos, Quaternion rot)? place) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
